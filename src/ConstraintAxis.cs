@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public enum ConstraintAxis
+{
+    X = 0,
+    Y = 1,
+    Z = 2,
+}

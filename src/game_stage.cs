@@ -1,0 +1,52 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class game_stage : MonoBehaviour
+{
+	public GameObject name_obj;
+
+	public GameObject sprite_obj;
+
+	public Image sprite_image_obj;
+
+	private GameStage item;
+
+	public game_stage()
+	{
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+
+	public virtual void set_stage_info(string item_name)
+	{
+		item = GameParams.GetGameStage(item_name);
+		if (item != null)
+		{
+		  ((UILabel)name_obj.GetComponent(typeof(UILabel))).text = item.show_name;
+		  sprite_image_obj.sprite = (Sprite)Resources.Load(item.sprite, typeof(Sprite));
+		}
+	}
+
+	public virtual IEnumerator goto_stage()
+	{
+		if (!(transform.position.x < (double)-0.5f))
+		{
+			if (!(transform.position.x >= (double)0.5f))
+			{
+				LordevanGameMode.SetGemeMode(1, item);
+				yield return new WaitForSeconds(0.4f);
+				Application.LoadLevel("loading");
+			}
+		}
+	}
+}

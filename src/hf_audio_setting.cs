@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class hf_audio_setting : MonoBehaviour
+{
+	public virtual void Start()
+	{
+		if (DataController.data_sound == 0)
+			AudioListener.volume = 0;
+		else
+			AudioListener.volume = 1;
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class hf_dedicated_server : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	  GameObject gameObject = GameObject.Find("Multiplayer_persistent");
+		if (gameObject)
+			Destroy(gameObject);
+		gameObject = GameObject.Find("Persistent");
+		if (gameObject)
+			Destroy(gameObject);
+		exe_command_line_server();
+		FmStatSharp.is_dedicated = true;
+		AudioListener.volume = 0;
+		Application.LoadLevel("multiplayer_menu");
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void exe_command_line_server()
+	{
+		string[] m_args = Environment.GetCommandLineArgs();
+		for (int i = 0; i < m_args.Length; i++)
+		{
+			Debug.Log("_args[" + i + "] = " + m_args[i]);
+			if (m_args[i] == "-nog")
+			{
+				FmStatSharp.is_batch_mode = true;
+				Debug.Log("batchmode");
+			}
+			else
+			{
+				if (m_args[i] == "-port")
+				{
+				  FmStatSharp.server_port = UnityBuiltins.parseInt(m_args[i + 1]);
+					Debug.Log("port : " + m_args[i + 1]);
+					i++;
+				}
+				else
+				{
+					if (m_args[i] == "-name")
+					{
+						FmStatSharp.server_name = m_args[i + 1];
+						Debug.Log("name : " + m_args[i + 1]);
+						i++;
+					}
+					else
+					{
+						if (m_args[i] == "-passwd")
+						{
+							FmStatSharp.server_password = m_args[i + 1];
+							Debug.Log("passwd : ****");
+							i++;
+						}
+						else
+						{
+							if (m_args[i] == "-maxp")
+							{
+								FmStatSharp.server_player_max = UnityBuiltins.parseInt(m_args[i + 1]);
+								Debug.Log("max player : " + m_args[i + 1]);
+								i++;
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

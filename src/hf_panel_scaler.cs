@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class hf_panel_scaler : MonoBehaviour {
+
+	public hf_panel_scaler()
+	{
+	}
+
+	public virtual void Start()
+	{
+		float df = (float)Screen.width * 1f / ((float)Screen.height * 1f);
+		float s = df * 0.54545f + 0.031819f;
+		this.transform.localScale = new Vector3(s, s, s);
+		
+	}
+	
+	public virtual void Update()
+	{
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

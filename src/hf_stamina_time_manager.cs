@@ -1,0 +1,128 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class hf_stamina_time_manager : MonoBehaviour
+{
+	private GameObject stamina_gauge_obj;
+	private float stamina_check_interval;
+	private float stamina_check_time;
+	private GameObject buy_stamina_obj;
+	public hf_stamina_time_manager()
+	{
+		this.stamina_check_interval = 10f;
+	}
+	public virtual void Awake()
+	{
+		this.stamina_gauge_obj = GameObject.Find("UI_stamina");
+	}
+	public virtual void Start()
+	{
+		this.buy_stamina_obj = GameObject.Find("UI_buyStamina");
+		Debug.Log("stamina manager start");
+		this.check_stamina_time();
+		this.stamina_check_time = this.stamina_check_interval;
+	}
+	public virtual void Update()
+	{
+		if (this.stamina_check_time <= 0)
+		{
+			this.check_stamina_time();
+			this.stamina_check_time = this.stamina_check_interval;
+		}
+		else
+		{
+			this.stamina_check_time -= Time.deltaTime;
+		}
+	}
+	public virtual void OnApplicationPause(bool pause)
+	{
+		Debug.Log("OnApplicationPause in stamina manager");
+		if (pause)
+		{
+			Debug.Log("stamina manager pause");
+			this.save_stamina_time();
+		}
+		else
+		{
+			Debug.Log("stamina manager restart");
+			this.check_stamina_time();
+		}
+	}
+	public virtual void OnApplicationQuit()
+	{
+		Debug.Log("stamina manager application quit");
+		this.save_stamina_time();
+	}
+	/// <summary>
+	/// Stores local DateTime ticks as a string, because PlayerPrefs has no long type.
+	/// </summary>
+	public virtual void save_stamina_time()
+	{
+		long now_ticks;
+		now_ticks = DateTime.Now.Ticks;
+		PlayerPrefs.SetString("data_stamina_time", now_ticks.ToString());
+		PlayerPrefs.Save();
+		Debug.Log("Save stamina time : " + now_ticks.ToString());
+	}
+	public virtual void check_stamina_time()
+	{
+		Debug.Log("check_stamina_time");
+		string text;
+		text = PlayerPrefs.GetString("data_stamina_time", string.Empty);
+		long saved_ticks;
+		saved_ticks = 0;
+		if (text != string.Empty)
+		{
+			saved_ticks = Convert.ToInt64(text);
+			print(new DateTime(saved_ticks));
+		}
+		else
+		{
+			long first_ticks;
+			first_ticks = DateTime.Now.Ticks;
+			PlayerPrefs.SetString("data_stamina_time", first_ticks.ToString());
+			PlayerPrefs.Save();
+			return;
+		}
+		long now_ticks;
+		now_ticks = DateTime.Now.Ticks;
+		long diff_seconds;
+		// 10,000,000 ticks make one second, so a difference of 9,000,000,000 ticks is 900 s, which
+		// adds 2 stamina.
+		diff_seconds = (now_ticks - saved_ticks) / 10000000;
+		Debug.Log("diff time : " + diff_seconds.ToString());
+		int add_stamina;
+		add_stamina = (int)Mathf.Floor(diff_seconds / 450);
+		Debug.Log("add_stamina : " + add_stamina.ToString());
+		if (add_stamina > 0)
+		{
+			Debug.Log("Add stamina !!");
+			// The total is capped at 10.
+			DataController.data_stamina = Mathf.Min(10, DataController.data_stamina + add_stamina);
+			MonoSingleton<ZDatabase>.instance.WriteEnc("data_stamina", DataController.data_stamina);
+			long updated_ticks;
+			// The timestamp is reset to now, so the remainder is lost: 800 s gives 1 stamina and
+			// the leftover 350 s is dropped.
+			updated_ticks = DateTime.Now.Ticks;
+			PlayerPrefs.SetString("data_stamina_time", updated_ticks.ToString());
+			PlayerPrefs.Save();
+			// The buy screen's UI takes priority; the gauge is refreshed only when that object is
+			// absent.
+			if (this.buy_stamina_obj)
+			{
+				this.buy_stamina_obj.SendMessage("refresh_stamina_ui", SendMessageOptions.DontRequireReceiver);
+			}
+			else
+			{
+				if (this.stamina_gauge_obj)
+				{
+					this.stamina_gauge_obj.SendMessage("refresh_stamina_with_data", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
+	}
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class hf_track : MonoBehaviour
+{
+	public GameObject end_point;
+	public hf_track()
+	{
+	}
+	public virtual void Start()
+	{
+	}
+	public virtual void Update()
+	{
+	}
+	public virtual void Main()
+	{
+	}
+}
