@@ -1,0 +1,15 @@
+// Stands in for the Unity engine: the UnityEngine.UI widgets. Nothing is drawn; each keeps its values.
+namespace UnityEngine.UI
+{
+	public class Text : MonoBehaviour
+	{
+		public string text = "";
+	}
+
+	public class ToggleGroup : MonoBehaviour { }
+
+	public class Toggle : MonoBehaviour
+	{
+		public ToggleGroup group;
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from a clear world, a fresh data folder and the game's statics as at launch.
+public abstract class EngineTest
+{
+	protected readonly string data_dir = Path.Combine(Path.GetTempPath(), "engine-tests", Guid.NewGuid().ToString("N"));
+
+	protected EngineTest()
+	{
+		EngineHost.Reset(data_dir);
+		Network.peerType = NetworkPeerType.Disconnected;
+		FmStatSharp.is_dedicated = false;
+		FmStatSharp.is_local_game = false;
+		FmStatSharp.pre_scene_name = string.Empty;
+		FmStatSharp.after_player_name_scene = string.Empty;
+		UniFileBrowser.use = null;
+		MultiplayerFunctions.SP = null;
+		Application.targetFrameRate = -1;
+	}
+
+	// Saves the prefs and starts again, as a new launch reads them.
+	protected void relaunch()
+	{
+		PlayerPrefs.Save();
+		EngineHost.Reset(data_dir);
+	}
+
+	protected static void press(string handler)
+	{
+		MenuHome.press(handler);
+		EngineHost.Frames(60);
+	}
+}
