@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZDatabase;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;

@@ -390,17 +390,17 @@ public class hf_setting_contoller : MonoBehaviour
 		MobileMove.jump_button_h = hf_setting_contoller.get_horizontal_pos(input);
 	}
 	/// <summary>
-	/// MobileMove gets get_option_size (0.5..1.5), while the preview transform gets
-	/// get_aim_button_size (0..2). For the default 0.5 both give 1.
+	/// MobileMove and the preview transform both get get_aim_button_size (0..2), as
+	/// load_button_setting does.
 	/// </summary>
 	public virtual void on_aim_size_change(float input)
 	{
-		MobileMove.aim_button_scale = hf_setting_contoller.get_option_size(input);
+		MobileMove.aim_button_scale = hf_setting_contoller.get_aim_button_size(input);
 		this.aim_button_tran.localScale = Vector3.one * hf_setting_contoller.get_aim_button_size(input);
 	}
 	public virtual void on_aim_vertival_change(float input)
 	{
-		MobileMove.aim_button_v = hf_setting_contoller.get_vertical_pos(input);
+		MobileMove.aim_button_v = hf_setting_contoller.get_aim_button_y(input);
 		float pos_y = hf_setting_contoller.get_aim_button_y(input);
 		Vector3 position = this.aim_button_tran.localPosition;
 		position.y = pos_y;
@@ -408,7 +408,7 @@ public class hf_setting_contoller : MonoBehaviour
 	}
 	public virtual void on_aim_horizontal_change(float input)
 	{
-		MobileMove.aim_button_h = hf_setting_contoller.get_horizontal_pos(input);
+		MobileMove.aim_button_h = hf_setting_contoller.get_aim_button_x(input);
 		float pos_x = hf_setting_contoller.get_aim_button_x(input);
 		Vector3 position = this.aim_button_tran.localPosition;
 		position.x = pos_x;

@@ -17,6 +17,9 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string persistentDataPath { get { Directory.CreateDirectory(data_root); return data_root; } }
+		// The game's shipped data: the Data folder beside the program, where the build copies it.
+		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
+		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
 		public static void LoadLevel(string name) { EngineHost.pending_level = name; }
 
@@ -105,9 +108,11 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return all.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+		public static float GetFloat(string key, float defaultValue) { return all.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return all.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { all[key] = value; }
+		public static void SetFloat(string key, float value) { all[key] = value; }
 		public static void SetString(string key, string value) { all[key] = value; }
 
 		public static void Save()

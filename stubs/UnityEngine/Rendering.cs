@@ -1,4 +1,5 @@
 // Stands in for the Unity engine: meshes, renderers, materials, cameras and GL. Nothing is drawn; each keeps the values it is given.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -53,7 +54,85 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
-	public class Texture2D : Texture { }
+	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
+
+	// Keeps its pixels (row 0 at the bottom, as in Unity); ReadPixels of the screen, where nothing is rendered, gives blank pixels.
+	public class Texture2D : Texture
+	{
+		Color[] pixels;
+		public int width { get; private set; }
+		public int height { get; private set; }
+
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
+
+		public bool Resize(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			pixels = new Color[width * height];
+			return true;
+		}
+
+		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
+		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, false); }
+
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+		{
+			for (int y = 0; y < (int)source.height && destY + y < height; y++)
+				for (int x = 0; x < (int)source.width && destX + x < width; x++)
+					pixels[(destY + y) * width + destX + x] = Color.black;
+		}
+
+		public void Apply() { }
+
+		// An 8-bit RGBA PNG, rows written from the top.
+		public byte[] EncodeToPNG()
+		{
+			System.IO.MemoryStream raw = new System.IO.MemoryStream();
+			for (int y = height - 1; y >= 0; y--)
+			{
+				raw.WriteByte(0);
+				for (int x = 0; x < width; x++)
+				{
+					Color c = pixels[y * width + x];
+					foreach (float v in new[] { c.r, c.g, c.b, c.a }) raw.WriteByte((byte)(Mathf.Clamp01(v) * 255f + 0.5f));
+				}
+			}
+			System.IO.MemoryStream z = new System.IO.MemoryStream();
+			using (System.IO.Compression.ZLibStream zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+			System.IO.MemoryStream png = new System.IO.MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			byte[] header = new byte[13];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header, width);
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
+			header[8] = 8;
+			header[9] = 6;
+			png_chunk(png, "IHDR", header);
+			png_chunk(png, "IDAT", z.ToArray());
+			png_chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static void png_chunk(System.IO.Stream s, string type, byte[] data)
+		{
+			byte[] len = new byte[4], crc = new byte[4];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(len, data.Length);
+			s.Write(len);
+			byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+			s.Write(body);
+			uint c = 0xffffffff;
+			foreach (byte b in body)
+			{
+				c ^= b;
+				for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xedb88320 ^ (c >> 1) : c >> 1;
+			}
+			System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(crc, c ^ 0xffffffff);
+			s.Write(crc);
+		}
+	}
+
+	public class GUISkin : Object { }
 
 	public class Material : Object
 	{

@@ -21,6 +21,8 @@ public abstract class EngineTest
 		UniFileBrowser.use = null;
 		MultiplayerFunctions.SP = null;
 		Application.targetFrameRate = -1;
+		cInput.showing_menu = false;
+		cInput.cSkin = null;
 	}
 
 	// Saves the prefs and starts again, as a new launch reads them.

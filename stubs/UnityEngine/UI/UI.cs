@@ -6,6 +6,16 @@ namespace UnityEngine.UI
 		public string text = "";
 	}
 
+	public class InputField : MonoBehaviour
+	{
+		public string text = "";
+	}
+
+	public class Slider : MonoBehaviour
+	{
+		public float value;
+	}
+
 	public class ToggleGroup : MonoBehaviour { }
 
 	public class Toggle : MonoBehaviour
