@@ -63,6 +63,6 @@ public static class Program
 			MenuHome.press(line);
 			EngineHost.Frames(60);
 		}
-		PlayerPrefs.Save();
+		EngineHost.Quit();
 	}
 }

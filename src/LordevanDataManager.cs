@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public class LordevanDataManager
 {
+	public static int data_total_gems;
+
 	public static string get_file_name(string p_name)
 	{
 		return get_file_name(p_name, false);

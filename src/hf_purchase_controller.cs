@@ -25,6 +25,26 @@ public class hf_purchase_controller : MonoBehaviour
 	{
 		this.camera_ui_c = (UICamera)this.camera_obj.GetComponent("UICamera");
 		this.init_price_labels();
+		GoogleIAB.purchase_answered = this.purchase_answered;
+	}
+
+	// The store's answer: a paid sku gets its grant, and every answer ends the purchase.
+	public virtual void purchase_answered(string p_sku, bool p_paid)
+	{
+		if (!p_paid)
+			this.out_process();
+		else if (p_sku == "com.dordelix.dblocks3.add15000g")
+			this.store_add_15000_g();
+		else if (p_sku == "com.dordelix.dblocks3.add31500g")
+			this.store_add_31500_g();
+		else if (p_sku == "com.dordelix.dblocks3.add49500g")
+			this.store_add_49500_g();
+		else if (p_sku == "com.dordelix.dblocks3.add90000g")
+			this.store_add_90000_g();
+		else if (p_sku == "com.dordelix.dblocks3.add200000g")
+			this.store_add_200000_g();
+		else
+			this.store_weapon(p_sku);
 	}
 	
 	public virtual void Update()

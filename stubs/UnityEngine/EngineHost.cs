@@ -52,6 +52,8 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			foreach (MonoBehaviour mb in behaviours())
 				if (mb.started && running(mb)) call(mb, "LateUpdate");
+			foreach (MonoBehaviour mb in behaviours())
+				if (mb.started && running(mb)) call(mb, "OnGUI");
 			foreach (KeyValuePair<Object, float> d in destroy_queue.ToList())
 				if (Time.time >= d.Value - 1e-5f) { destroy_queue.Remove(d); destroy_now(d.Key); }
 			if (pending_level != null) load_level();
@@ -70,6 +72,19 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Time.reset(); Input.reset(); PlayerPrefs.reset();
 			AudioListener.volume = 1f;
+		}
+
+		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every behaviour.</summary>
+		public static void Pause(bool pause)
+		{
+			foreach (MonoBehaviour mb in behaviours()) if (running(mb)) invoke(mb, "OnApplicationPause", pause, out bool found);
+		}
+
+		/// <summary>The app quits: OnApplicationQuit to every behaviour, then PlayerPrefs are saved.</summary>
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in behaviours()) if (running(mb)) call(mb, "OnApplicationQuit");
+			PlayerPrefs.Save();
 		}
 
 		/// <summary>Presses a key for the next frame: GetKeyDown and GetKey answer it then, GetKeyUp the frame after.</summary>

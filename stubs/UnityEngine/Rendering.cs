@@ -186,6 +186,13 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component { }
 
+	// Immediate-mode GUI: nothing is drawn and no button is ever clicked.
+	public static class GUI
+	{
+		public static Color color = Color.white;
+		public static void DrawTexture(Rect position, Texture image) { }
+	}
+
 	public static class GL
 	{
 		public const int LINES = 1;

@@ -23,6 +23,8 @@ public abstract class EngineTest
 		Application.targetFrameRate = -1;
 		cInput.showing_menu = false;
 		cInput.cSkin = null;
+		GoogleIAB.test_pays = false;
+		GoogleIAB.purchase_answered = null;
 	}
 
 	// Saves the prefs and starts again, as a new launch reads them.
