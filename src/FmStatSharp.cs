@@ -11,4 +11,20 @@ public class FmStatSharp
 	public static string pre_scene_name = string.Empty;
 
 	public static string after_player_name_scene = string.Empty;
+
+	public static bool is_edit_mode;
+
+	public static bool is_custom_map;
+
+	public static bool is_custom_multi;
+
+	public static GameStage current_game_stage;
+
+	public static string current_stage_name = string.Empty;
+
+	public static int stage_background_index;
+
+	public static int zombie_preset;
+
+	public static string edit_base_map_path = string.Empty;
 }

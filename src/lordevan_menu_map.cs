@@ -20,8 +20,8 @@ public class lordevan_menu_map : MonoBehaviour
 		int[] disp_missions_array = LordevanDataManager.get_disp_missions_array(5);
 		for (int i = 0; i < disp_missions_array.Length; i++)
 		{
-			// Mission ids past the end of GAME_STAGES are skipped and get no icon.
-			if (disp_missions_array[i] < GameParams.GAME_STAGES.Length)
+			// Mission ranks (from 1) past the end of GAME_STAGES are skipped and get no icon.
+			if (disp_missions_array[i] <= GameParams.GAME_STAGES.Length)
 			{
 				GameObject icon_obj = (GameObject)UnityEngine.Object.Instantiate(this.prefab_mission_icon, new Vector3(0f, 0f, 0f), Quaternion.identity);
 				icon_obj.SendMessage("set_mission_icon_info", disp_missions_array[i]);

@@ -29,6 +29,8 @@ namespace UnityEngine
 			Debug.Log("LoadLevelAdditive: " + name);
 		}
 
+		public static void Quit() { EngineHost.Quit(); }
+
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 	}
 

@@ -31,6 +31,7 @@ namespace UnityEngine
 		public Component GetComponent(System.Type type) { return _game_object.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return _game_object.GetComponent<T>(); }
 		public Component GetComponent(string type) { return _game_object.GetComponent(type); }
+		public Component[] GetComponentsInChildren(System.Type type) { return _game_object.GetComponentsInChildren(type); }
 
 		public void SendMessage(string methodName) { _game_object.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _game_object.SendMessage(methodName, value); }

@@ -91,6 +91,11 @@ namespace UnityEngine
 			return null;
 		}
 
+		public Component[] GetComponentsInChildren(System.Type type)
+		{
+			return _transform.tree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
+		}
+
 		public Component[] GetComponents(System.Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }

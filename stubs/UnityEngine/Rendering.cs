@@ -63,7 +63,46 @@ namespace UnityEngine
 		public int width { get; private set; }
 		public int height { get; private set; }
 
+		public Texture2D(int width, int height) { Resize(width, height); }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
+
+		// Reads an 8-bit RGB or RGBA PNG, as EncodeToPNG writes them.
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 33 || data[1] != 'P') return false;
+			int w = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16)), h = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20));
+			int bpp = data[25] == 6 ? 4 : 3;
+			System.IO.MemoryStream idat = new System.IO.MemoryStream();
+			for (int pos = 8; pos + 8 <= data.Length;)
+			{
+				int len = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(pos));
+				if (System.Text.Encoding.ASCII.GetString(data, pos + 4, 4) == "IDAT") idat.Write(data, pos + 8, len);
+				pos += len + 12;
+			}
+			idat.Position = 0;
+			byte[] raw;
+			using (System.IO.MemoryStream outs = new System.IO.MemoryStream())
+			using (System.IO.Compression.ZLibStream zs = new System.IO.Compression.ZLibStream(idat, System.IO.Compression.CompressionMode.Decompress)) { zs.CopyTo(outs); raw = outs.ToArray(); }
+			Resize(w, h);
+			int stride = w * bpp;
+			byte[] prev = new byte[stride], row = new byte[stride];
+			for (int y = 0; y < h; y++)
+			{
+				int f = raw[y * (stride + 1)];
+				Array.Copy(raw, y * (stride + 1) + 1, row, 0, stride);
+				for (int i = 0; i < stride; i++)
+				{
+					int a = i >= bpp ? row[i - bpp] : 0, b = prev[i], c = i >= bpp ? prev[i - bpp] : 0;
+					int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
+					int add = f == 1 ? a : f == 2 ? b : f == 3 ? (a + b) / 2 : f == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+					row[i] = (byte)(row[i] + add);
+				}
+				for (int x = 0; x < w; x++)
+					pixels[(h - 1 - y) * w + x] = new Color(row[x * bpp] / 255f, row[x * bpp + 1] / 255f, row[x * bpp + 2] / 255f, bpp == 4 ? row[x * bpp + 3] / 255f : 1f);
+				byte[] t = prev; prev = row; row = t;
+			}
+			return true;
+		}
 
 		public bool Resize(int width, int height)
 		{
@@ -133,6 +172,25 @@ namespace UnityEngine
 	}
 
 	public class GUISkin : Object { }
+
+	public class Sprite : Object { }
+
+	// Art that is not in this repository: each asset asked for is a blank placeholder of its type.
+	public static class Resources
+	{
+		public static Object Load(string path, System.Type systemTypeInstance)
+		{
+			Object o = (Object)Activator.CreateInstance(systemTypeInstance);
+			o.name = path.Substring(path.LastIndexOf('/') + 1);
+			return o;
+		}
+
+		// A sheet of 16 x 16 cells, the size of the game's block atlas (ChunkMaker.TEXTURE_WI).
+		public static Object[] LoadAll(string path, System.Type systemTypeInstance)
+		{
+			return Enumerable.Range(0, 256).Select(i => Load(path + "/" + path + "_" + i, systemTypeInstance)).ToArray();
+		}
+	}
 
 	public class Material : Object
 	{

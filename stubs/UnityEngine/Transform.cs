@@ -33,6 +33,12 @@ namespace UnityEngine
 			}
 		}
 
+		public void SetParent(Transform parent, bool worldPositionStays)
+		{
+			if (worldPositionStays) this.parent = parent;
+			else reparent(parent);
+		}
+
 		internal void detach() { reparent(null); }
 
 		internal void reparent(Transform p) { _parent?.children.Remove(this); _parent = p; p?.children.Add(this); }

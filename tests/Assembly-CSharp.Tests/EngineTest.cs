@@ -12,6 +12,7 @@ public abstract class EngineTest
 
 	protected EngineTest()
 	{
+		Directory.CreateDirectory(data_dir);
 		EngineHost.Reset(data_dir);
 		Network.peerType = NetworkPeerType.Disconnected;
 		FmStatSharp.is_dedicated = false;
@@ -24,6 +25,12 @@ public abstract class EngineTest
 		cInput.showing_menu = false;
 		cInput.cSkin = null;
 		GoogleIAB.test_pays = false;
+		FmStatSharp.is_edit_mode = false;
+		FmStatSharp.is_custom_map = false;
+		FmStatSharp.is_custom_multi = false;
+		FmStatSharp.current_game_stage = null;
+		FmStatSharp.edit_base_map_path = string.Empty;
+		FmStatManager.current_fm_file_path = string.Empty;
 		GoogleIAB.purchase_answered = null;
 	}
 

@@ -21,5 +21,16 @@ namespace UnityEngine.UI
 	public class Toggle : MonoBehaviour
 	{
 		public ToggleGroup group;
+		public bool isOn;
+	}
+
+	public class Image : MonoBehaviour
+	{
+		public Sprite sprite;
+	}
+
+	public class RawImage : MonoBehaviour
+	{
+		public Texture texture;
 	}
 }
