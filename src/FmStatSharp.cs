@@ -27,4 +27,9 @@ public class FmStatSharp
 	public static int zombie_preset;
 
 	public static string edit_base_map_path = string.Empty;
+
+	// 1: a single-field .fm level, 2: a multi-field .fhd map (set by MyField's loads).
+	public static int world_type;
+
+	public static int block_mode;
 }

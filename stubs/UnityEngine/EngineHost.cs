@@ -61,7 +61,7 @@ namespace UnityEngine
 
 		public static void Frames(int count, float dt = 1f / 60f) { for (int i = 0; i < count; i++) Frame(dt); }
 
-		/// <summary>Clears the world: objects, coroutines, invokes, time, input, logs; PlayerPrefs are read again from the data folder.</summary>
+		/// <summary>Clears the world: objects, coroutines, invokes, time, input, logs; Random restarts from seed 0; PlayerPrefs are read again from the data folder.</summary>
 		public static void Reset(string data_path = null)
 		{
 			foreach (GameObject go in objects) foreach (Component c in go.components) c.destroyed = true;
@@ -70,7 +70,7 @@ namespace UnityEngine
 			pending_level = null; log.Clear(); levels.Clear(); exceptions.Clear();
 			if (data_path != null) Application.data_root = data_path;
 			Application.loadedLevelName = "";
-			Time.reset(); Input.reset(); PlayerPrefs.reset();
+			Time.reset(); Input.reset(); PlayerPrefs.reset(); Random.reset(0);
 			AudioListener.volume = 1f;
 		}
 

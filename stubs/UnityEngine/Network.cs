@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		public static NetworkPeerType peerType { get; internal set; }
 		public static bool isServer { get { return peerType == NetworkPeerType.Server; } }
+		public static bool isClient { get { return peerType == NetworkPeerType.Client; } }
 
 		public static void Disconnect() { peerType = NetworkPeerType.Disconnected; }
 	}

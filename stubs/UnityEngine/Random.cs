@@ -3,7 +3,10 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		static System.Random rng = new System.Random();
+
+		// The host starts a cleared world from a known sequence.
+		internal static void reset(int seed) { rng = new System.Random(seed); }
 
 		// Both ends included, as in Unity.
 		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }

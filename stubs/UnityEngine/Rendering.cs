@@ -175,6 +175,14 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 
+	public class LightProbes : Object { }
+
+	public static class RenderSettings
+	{
+		public static bool fog;
+		public static Color fogColor = Color.white;
+	}
+
 	// Art that is not in this repository: each asset asked for is a blank placeholder of its type.
 	public static class Resources
 	{
