@@ -115,25 +115,25 @@ public class Chunk
 					// and below with type 8; nothing spreads upward.
 					if (this.blocks[this.toBlockIndex(j, i, k)] == 8)
 					{
-						// getBlock wraps the world coordinate by size+2, so the neighbour looked
-						// up here is in this chunk's own array, not the neighbour chunk.
-						if (this.getBlock(j + origin_x - 1, i + origin_y, k + origin_z) == 0)
+						// The neighbour is looked up in the world by its world coordinates, as
+						// chunk_set_block writes it.
+						if (MyField.getBlock(j + origin_x - 1, i + origin_y, k + origin_z) == 0)
 						{
 							lordevan_mine_controller.chunk_set_block(8, j + origin_x - 1, i + origin_y, k + origin_z, false);
 						}
-						if (this.getBlock(j + origin_x, i + origin_y, k + origin_z - 1) == 0)
+						if (MyField.getBlock(j + origin_x, i + origin_y, k + origin_z - 1) == 0)
 						{
 							lordevan_mine_controller.chunk_set_block(8, j + origin_x, i + origin_y, k + origin_z - 1, false);
 						}
-						if (this.getBlock(j + origin_x + 1, i + origin_y, k + origin_z) == 0)
+						if (MyField.getBlock(j + origin_x + 1, i + origin_y, k + origin_z) == 0)
 						{
 							lordevan_mine_controller.chunk_set_block(8, j + origin_x + 1, i + origin_y, k + origin_z, false);
 						}
-						if (this.getBlock(j + origin_x, i + origin_y, k + origin_z + 1) == 0)
+						if (MyField.getBlock(j + origin_x, i + origin_y, k + origin_z + 1) == 0)
 						{
 							lordevan_mine_controller.chunk_set_block(8, j + origin_x, i + origin_y, k + origin_z + 1, false);
 						}
-						if (this.getBlock(j + origin_x, i + origin_y - 1, k + origin_z) == 0)
+						if (MyField.getBlock(j + origin_x, i + origin_y - 1, k + origin_z) == 0)
 						{
 							lordevan_mine_controller.chunk_set_block(8, j + origin_x, i + origin_y - 1, k + origin_z, false);
 						}

@@ -32,8 +32,8 @@ public class init_stage_background : MonoBehaviour
 	}
 	public virtual void set_background(int index)
 	{
-		// The fog always uses entry 0, whatever the index.
-		RenderSettings.fogColor = this.fog_colors[0];
+		// The fog takes the colour of the background's index.
+		RenderSettings.fogColor = this.fog_colors[index];
 		// Index must be within sky_materials_r. The material is loaded from
 		// Resources/materials/<name>.
 		if (this.sky_materials_r[index] != null)
