@@ -1338,7 +1338,7 @@ public class ChunkMaker : MonoBehaviour
 			// 데미지를 받는 지점이 속한 블록을 가져온다. 
 			byte dmg_cnt = chunk.inc_damage((int)b_pos.x, (int)b_pos.y, (int)b_pos.z, (int)p_damage);
 			// 데미지 테이블에 누적. 
-			if (p_damage > 0 && dmg_cnt >= lordevan_block_util.block_hps[block])
+			if (p_damage > 0 && dmg_cnt >= lordevan_block_util.block_hps[block % 10000])
 			{
 				// 해당 블록 파쇄. 
 				chunk.setBlock((int)b_pos.x, (int)b_pos.y, (int)b_pos.z, 0);

@@ -27,6 +27,7 @@ public class DataController
 		data_control = road_int("data_control", 1);
 		data_sound = road_int("data_sound", 1);
 		data_block_shadow = road_int("data_block_shadow", 1);
+		FmStatSharp.is_block_shadow = data_block_shadow == 1;
 		LordevanDataManager.data_total_gems = road_int("data_total_gems", 0);
 		MobileMove.data_control = data_control;
 		hf_setting_contoller.load_button_setting();

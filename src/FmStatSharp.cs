@@ -32,4 +32,6 @@ public class FmStatSharp
 	public static int world_type;
 
 	public static int block_mode;
+
+	public static bool is_block_shadow;
 }

@@ -7,6 +7,8 @@ public partial class lordevan_mine_controller : MonoBehaviour
 
 	public static GameObject player_obj;
 
+	public static Transform player_transform;
+
 	public static GameObject[] player_spawn_objs;
 
 	public Vector3 init_start_pos;
@@ -14,6 +16,83 @@ public partial class lordevan_mine_controller : MonoBehaviour
 	public virtual void Awake()
 	{
 		lordevan_mine_controller.SP = this;
+		lordevan_mine_controller.player_obj = GameObject.FindWithTag("Player");
+		lordevan_mine_controller.player_transform = lordevan_mine_controller.player_obj.transform;
+	}
+
+	public virtual void Update()
+	{
+		this.update_chunks();
+	}
+
+	// The chunks of the loaded fields that are flagged for it take their blocks and lights from the
+	// field and rebuild their block, item and water meshes; a chunk object left empty is destroyed
+	// by its ChunkMaker and made again when needed.
+	public virtual void update_chunks()
+	{
+		if (MyField.flds == null) return;
+		int sz = MyField.CHUNKSZ;
+		foreach (MyField fld in MyField.flds)
+		{
+			if (!fld.loaded) continue;
+			foreach (Chunk chunk in fld.chunks)
+			{
+				if (!chunk.loaded)
+				{
+					chunk.allocate_damages();
+					chunk.loaded = true;
+				}
+				if (!chunk.needBlockUpdate && !chunk.needItemUpdate && !chunk.needWaterUpdate) continue;
+				MyField.getBothBox(chunk, chunk.chx * sz, chunk.chy * sz, chunk.chz * sz, (chunk.chx + 1) * sz, (chunk.chy + 1) * sz, (chunk.chz + 1) * sz);
+				if (chunk.needBlockUpdate) this.rebuild_chunk_obj(ref chunk.block_obj, chunk, 0);
+				if (chunk.needItemUpdate) this.rebuild_chunk_obj(ref chunk.item_obj, chunk, 1);
+				if (chunk.needWaterUpdate) this.rebuild_chunk_obj(ref chunk.water_obj, chunk, 2);
+				chunk.needBlockUpdate = chunk.needItemUpdate = chunk.needWaterUpdate = false;
+			}
+		}
+	}
+
+	public virtual void rebuild_chunk_obj(ref GameObject p_obj, Chunk p_chunk, int p_objmode)
+	{
+		if (p_obj == null) p_obj = this.make_chunk_obj(p_chunk, p_objmode);
+		((ChunkMaker)p_obj.GetComponent(typeof(ChunkMaker))).SetField(p_chunk.blocks, p_chunk.lights, p_chunk.size);
+	}
+
+	public virtual GameObject make_chunk_obj(Chunk p_chunk, int p_objmode)
+	{
+		GameObject obj = new GameObject("chunk", typeof(MeshFilter), typeof(MeshRenderer));
+		obj.transform.position = new Vector3((p_chunk.f_x * MyField.CHUNKMAX + p_chunk.chx) * MyField.CHUNKSZ, p_chunk.chy * MyField.CHUNKSZ, (p_chunk.f_z * MyField.CHUNKMAX + p_chunk.chz) * MyField.CHUNKSZ);
+		ChunkMaker maker = (ChunkMaker)obj.AddComponent(typeof(ChunkMaker));
+		maker.objmode = p_objmode;
+		maker.chunk = p_chunk;
+		return obj;
+	}
+
+	public static void chunk_damage(float[] p_param)
+	{
+		lordevan_mine_controller.SP.chunk_damage(p_param[0], new Vector3(p_param[1], p_param[2], p_param[3]), false);
+	}
+
+	// The block hit at p_pos counts the damage and breaks at its hit points; a network game passes
+	// the hit on unless it came from there.
+	public virtual void chunk_damage(float p_damage, Vector3 p_pos, bool p_is_rpc)
+	{
+		Vector3 b = MyField.get_damage_block_pos(new float[] { p_damage, p_pos.x, p_pos.y, p_pos.z });
+		int x = (int)b.x, y = (int)b.y, z = (int)b.z;
+		int block = MyField.getBlock(x, y, z);
+		if (block > 0 && block != 8)
+		{
+			MyField fld = MyField.getField(x, y, z);
+			int index = MyField.toIndex(x - fld.x * MyField.CHUNKMAX * MyField.CHUNKSZ, y, z - fld.z * MyField.CHUNKMAX * MyField.CHUNKSZ, fld.hSize);
+			fld.damages[index] = (byte)Mathf.Min(255, fld.damages[index] + p_damage);
+			if (fld.damages[index] >= lordevan_block_util.block_hps[block % 10000])
+			{
+				fld.damages[index] = 0;
+				lordevan_mine_controller.chunk_set_block(0, x, y, z, true);
+			}
+		}
+		if (!p_is_rpc && Network.peerType != NetworkPeerType.Disconnected)
+			this.networkView.RPC("rpc_damage", RPCMode.Others, p_damage, p_pos);
 	}
 
 	// Seconds as minutes and seconds: 90 gives "1:30".
@@ -34,7 +113,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		chunk.needBlockUpdate = true;
 		chunk.needItemUpdate = true;
 		chunk.needWaterUpdate = true;
-		if (p_update_next) MyField.update_next_chunks(chunk_pos, new float[] { 0, x, y, z }, true, true, 1);
+		if (p_update_next) MyField.update_next_chunks(chunk_pos, new float[] { 0, x - 1, y - 1, z - 1 }, true, false, 8);
 	}
 
 	// Each block that stands for a real object becomes that object in the scene: the player spawn

@@ -27,6 +27,7 @@ namespace UnityEngine
 		public Camera camera { get { return _game_object.camera; } }
 		public Animation animation { get { return _game_object.animation; } }
 		public Rigidbody rigidbody { get { return _game_object.rigidbody; } }
+		public NetworkView networkView { get { return _game_object.networkView; } }
 
 		public Component GetComponent(System.Type type) { return _game_object.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return _game_object.GetComponent<T>(); }

@@ -40,6 +40,7 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
 
 		public void SetActive(bool value)
 		{

@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		Vector3[] _vertices = new Vector3[0], _normals = new Vector3[0];
 		Vector2[] _uv = new Vector2[0];
+		Color[] _colors = new Color[0];
 		int[] _triangles = new int[0];
 		BoneWeight[] _bone_weights = new BoneWeight[0];
 		Matrix4x4[] _bindposes = new Matrix4x4[0];
@@ -17,14 +18,17 @@ namespace UnityEngine
 		public Vector3[] normals { get { return (Vector3[])_normals.Clone(); } set { _normals = (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = (Vector2[])value.Clone(); } }
 		public int[] triangles { get { return (int[])_triangles.Clone(); } set { _triangles = (int[])value.Clone(); } }
+		public Color[] colors { get { return (Color[])_colors.Clone(); } set { _colors = (Color[])value.Clone(); } }
 		public BoneWeight[] boneWeights { get { return (BoneWeight[])_bone_weights.Clone(); } set { _bone_weights = (BoneWeight[])value.Clone(); } }
 		public Matrix4x4[] bindposes { get { return (Matrix4x4[])_bindposes.Clone(); } set { _bindposes = (Matrix4x4[])value.Clone(); } }
 
 		public void Clear()
 		{
-			_vertices = new Vector3[0]; _normals = new Vector3[0]; _uv = new Vector2[0]; _triangles = new int[0];
+			_vertices = new Vector3[0]; _normals = new Vector3[0]; _uv = new Vector2[0]; _triangles = new int[0]; _colors = new Color[0];
 			_bone_weights = new BoneWeight[0];
 		}
+
+		public void MarkDynamic() { }
 
 		// Each vertex normal is the normalized sum of the normals of the triangles that use it.
 		public void RecalculateNormals()
@@ -216,6 +220,8 @@ namespace UnityEngine
 
 		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
 	}
+
+	public class MeshRenderer : Renderer { }
 
 	public class SkinnedMeshRenderer : Renderer
 	{

@@ -6,15 +6,15 @@ using Xunit;
 public class WorldTests : EngineTest
 {
 	// The level scene's part that MyField needs: the controller with the terrain parameters, and the player.
-	static generate_terrain_params level(int fld_size, int chunk_h, int chunk_v)
+	internal static generate_terrain_params level(int fld_size, int chunk_h, int chunk_v)
 	{
+		new GameObject("Player").tag = "Player";
 		GameObject go = new GameObject("GameController");
 		generate_terrain_params p = go.AddComponent<generate_terrain_params>();
 		p.fld_size = fld_size;
 		p.chunk_h_size = chunk_h;
 		p.chunk_v_size = chunk_v;
 		go.AddComponent<lordevan_mine_controller>();
-		lordevan_mine_controller.player_obj = new GameObject("Player");
 		MyField.is_gene_terrain = true;
 		MyField.CHUNKSZ = 16;
 		return p;
@@ -88,7 +88,7 @@ public class WorldTests : EngineTest
 	}
 
 	// A blank 32 x 32 x 32 edit map, loaded.
-	static void blank_world(string map)
+	internal static void blank_world(string map)
 	{
 		level(1, 2, 2);
 		FmStatSharp.is_edit_mode = true;
