@@ -34,4 +34,30 @@ public class FmStatSharp
 	public static int block_mode;
 
 	public static bool is_block_shadow;
+
+	public static int[] player_skin_ind = new int[6];
+
+	public static float basic_fov = 60f;
+
+	public static bool isMobile = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+
+	public static bool is_player_no_move;
+
+	public static bool is_force_disconnect;
+
+	public static float game_play_time;
+
+	public static bool is_mission_success;
+
+	public static bool is_batch_mode;
+
+	public static int server_port;
+
+	public static string server_name = string.Empty;
+
+	public static string server_password = string.Empty;
+
+	public static int server_player_max;
+
+	public static string custom_map_name = string.Empty;
 }

@@ -48,6 +48,25 @@ public class GameParams
 
 	public static string[] WEAPON1_ITEMS = new string[] { "weapon_shotgun", "weapon_machine_gun", "weapon_sniper_rifle", "weapon_rocket_launcher", "weapon_flame_thrower" };
 
+	public static Color[] PLAYER_COLORS = new Color[] {
+		new Color(1f, 1f, 1f), new Color(1f, 0.3f, 0.3f), new Color(0.3f, 0.6f, 1f), new Color(0.3f, 1f, 0.3f),
+		new Color(1f, 1f, 0.3f), new Color(1f, 0.5f, 0f), new Color(0.8f, 0.3f, 1f), new Color(0.3f, 1f, 1f)
+	};
+
+	public static Color GetPlayerColor(int p_color_id)
+	{
+		return PLAYER_COLORS[p_color_id % PLAYER_COLORS.Length];
+	}
+
+	// The player's chosen skin for each of the six body parts.
+	public static int[] GetSkinInd()
+	{
+		int[] skins = new int[6];
+		for (int i = 0; i < skins.Length; i++)
+			skins[i] = DataController.road_int("data_skin_" + i.ToString(), 0);
+		return skins;
+	}
+
 	public static GameStage GetGameStage(string p_name)
 	{
 		foreach (GameStage stage in STAGES)

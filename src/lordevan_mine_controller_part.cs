@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public partial class lordevan_mine_controller : MonoBehaviour
 {
 	public static lordevan_mine_controller SP;
+
+	public static GameObject static_go;
 
 	public static GameObject player_obj;
 
@@ -11,18 +15,192 @@ public partial class lordevan_mine_controller : MonoBehaviour
 
 	public static GameObject[] player_spawn_objs;
 
+	public static GameObject[] other_player_objs;
+
+	public static vp_FPSController player_p_comp;
+
+	public static vp_FPSController player_cont_comp;
+
+	public static vp_FPSCamera player_camera_comp;
+
+	public static UserPlayer player_class_obj;
+
+	public static List<FPSPlayerNodeFm> playerList = new List<FPSPlayerNodeFm>();
+
+	public static Dictionary<int, int> weapon_kills_dic = new Dictionary<int, int>();
+
+	public static float ready_time;
+
+	public static float round_time;
+
+	public static int team_destroy_points;
+
+	public static int current_cursor_index;
+
+	public static bool is_admin;
+
+	public static byte[] blocks_3;
+
+	public static byte[] lights_3;
+
 	public Vector3 init_start_pos;
 
+	public bool is_game_over;
+
+	public int team_ticket = 100;
+
+	public float current_respawn_time;
+
+	public bool is_waiting_respawn_start;
+
+	public GameObject player_health_obj;
+
+	public GameObject respawn_label;
+
+	public UILabel respawn_label_comp;
+
+	public UILabel team_ticket_label_comp;
+
+	public GameObject score_root_obj;
+
+	public GameObject kill_log_win_obj;
+
+	public init_stage_background stage_background_comp;
+
+	// The HUD's slot buttons (slot_button_stat), each showing its item slot.
+	public GameObject[] slot_objs = new GameObject[0];
+
+	public GameObject i_prefabPlayerMesh;
+
+	public GameObject i_prefabRocket;
+
+	public GameObject i_prefabGrenade;
+
+	public GameObject i_prefabGrenadeLauncher;
+
+	public GameObject i_prefabTitanFire;
+
+	public GameObject i_prefabMine;
+
+	// The level starts: the player objects are found and the map named by the menu is loaded.
 	public virtual void Awake()
 	{
 		lordevan_mine_controller.SP = this;
+		lordevan_mine_controller.static_go = this.gameObject;
 		lordevan_mine_controller.player_obj = GameObject.FindWithTag("Player");
 		lordevan_mine_controller.player_transform = lordevan_mine_controller.player_obj.transform;
+		lordevan_mine_controller.player_p_comp = (vp_FPSController)lordevan_mine_controller.player_obj.GetComponent(typeof(vp_FPSController));
+		lordevan_mine_controller.player_cont_comp = lordevan_mine_controller.player_p_comp;
+		lordevan_mine_controller.player_camera_comp = (vp_FPSCamera)lordevan_mine_controller.player_obj.GetComponentInChildren(typeof(vp_FPSCamera));
+		lordevan_mine_controller.player_class_obj = new UserPlayer();
+		lordevan_mine_controller.player_class_obj.load_slots();
+		lordevan_mine_controller.playerList = new List<FPSPlayerNodeFm>();
+		lordevan_mine_controller.weapon_kills_dic = new Dictionary<int, int>();
+		lordevan_mine_controller.team_destroy_points = 0;
+		FmStatSharp.player_skin_ind = GameParams.GetSkinInd();
+		FmStatSharp.game_play_time = 0;
+		if (this.respawn_label) this.respawn_label_comp = (UILabel)this.respawn_label.GetComponent(typeof(UILabel));
+		if (Network.isClient) return;
+		if (FmStatManager.current_fm_file_path.EndsWith(".fhd")) MyField.load_fhd_file();
+		else MyField.load_fm_file();
+	}
+
+	// The round: a short wait, then the stage's round time (the multiplayer round time online);
+	// the local player joins the player list and is announced.
+	public virtual void Start()
+	{
+		lordevan_mine_controller.ready_time = 5f;
+		lordevan_mine_controller.round_time = Network.peerType != NetworkPeerType.Disconnected ? GameParams.MULTI_ROUND_TIME : (GameParams.ROUND_TIME_MODE ? FmStatSharp.current_game_stage.round_time : 0);
+		FPSPlayerNodeFm node = new FPSPlayerNodeFm();
+		node.playerName = DataController.road_string("PlayerName", "Player");
+		node.networkPlayer = Network.player;
+		node.player_obj = lordevan_mine_controller.player_obj;
+		node.health_obj_index = this.get_health_obj_index();
+		node.color_id = this.get_player_color();
+		node.connected_round_time = lordevan_mine_controller.round_time;
+		lordevan_mine_controller.playerList.Add(node);
+		this.player_health_obj.SendMessage("set_player_name", node.playerName, SendMessageOptions.DontRequireReceiver);
+		this.set_player_color(node.color_id, node.networkPlayer);
+		lordevan_mine_controller.refresh_slots();
+		this.SpawnLocalPlayer();
 	}
 
 	public virtual void Update()
 	{
 		this.update_chunks();
+		this.check_respawn();
+		if (this.is_game_over) return;
+		if (lordevan_mine_controller.ready_time > 0)
+		{
+			lordevan_mine_controller.ready_time -= Time.deltaTime;
+			return;
+		}
+		FmStatSharp.game_play_time += Time.deltaTime;
+		if (lordevan_mine_controller.round_time <= 0) return;
+		lordevan_mine_controller.round_time -= Time.deltaTime;
+		if (lordevan_mine_controller.round_time > 0 || Network.isClient) return;
+		if (Network.isServer) this.networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, lordevan_mine_controller.team_destroy_points);
+		this.rpc_game_over(lordevan_mine_controller.team_destroy_points);
+	}
+
+	// The round is over: the weapon kills are kept and the results are shown.
+	[RPC]
+	public virtual void rpc_game_over(int p_destroy_points)
+	{
+		this.is_game_over = true;
+		lordevan_mine_controller.team_destroy_points = p_destroy_points;
+		this.store_weapon_kills();
+		Application.LoadLevel("menu_result");
+	}
+
+	// Destroy points count for the team and the player; the local player's kills count per weapon.
+	[RPC]
+	public virtual void rpc_destroy_point(NetworkPlayer np, int p_point, int p_weapon_id, int p_zombie_type)
+	{
+		lordevan_mine_controller.team_destroy_points += p_point;
+		for (int i = 0; i < lordevan_mine_controller.playerList.Count; i++)
+		{
+			FPSPlayerNodeFm node = lordevan_mine_controller.playerList[i];
+			if (node.networkPlayer != np) continue;
+			node.score += p_point;
+			node.zombie_kills++;
+		}
+		if (np != Network.player) return;
+		int kills;
+		lordevan_mine_controller.weapon_kills_dic.TryGetValue(p_weapon_id, out kills);
+		lordevan_mine_controller.weapon_kills_dic[p_weapon_id] = kills + 1;
+	}
+
+	// Adds this round's kills of each weapon to the saved totals.
+	public virtual void store_weapon_kills()
+	{
+		foreach (KeyValuePair<int, int> entry in lordevan_mine_controller.weapon_kills_dic)
+		{
+			string key = "weapon_kills_" + entry.Key.ToString();
+			ZDatabase.instance.WriteEnc(key, DataController.road_int(key, 0) + entry.Value);
+		}
+	}
+
+	// The weapon of the chosen slot is the one in hand.
+	public virtual void set_current_weapon(int p_index)
+	{
+		lordevan_mine_controller.current_cursor_index = p_index;
+		int weapon_id = lordevan_mine_controller.player_class_obj.weapon_slots[p_index];
+		foreach (GameObject weapon in lordevan_mine_controller.player_camera_comp.m_Weapons)
+			weapon.SetActive(((vp_FPSShooter)weapon.GetComponent(typeof(vp_FPSShooter))).weapon_id == weapon_id);
+	}
+
+	// Each slot button shows the icon and count of its item slot.
+	public static void refresh_slots()
+	{
+		UserPlayer player = lordevan_mine_controller.player_class_obj;
+		foreach (GameObject slot_obj in lordevan_mine_controller.SP.slot_objs)
+		{
+			int slot = ((slot_button_stat)slot_obj.GetComponent(typeof(slot_button_stat))).slot_id;
+			ChunkMaker.select_uv2(player.item_slots[slot]);
+			((Image)slot_obj.GetComponent(typeof(Image))).sprite = lordevan_material_manager.SP.icon_sprites[ChunkMaker.uv_textures[2]];
+			((Text)slot_obj.GetComponentInChildren(typeof(Text))).text = player.item_slots[slot] == 0 ? string.Empty : player.item_slots_num[slot].ToString();
+		}
 	}
 
 	// The chunks of the loaded fields that are flagged for it take their blocks and lights from the

@@ -28,11 +28,13 @@ namespace UnityEngine
 		public Animation animation { get { return _game_object.animation; } }
 		public Rigidbody rigidbody { get { return _game_object.rigidbody; } }
 		public NetworkView networkView { get { return _game_object.networkView; } }
+		public Collider collider { get { return _game_object.collider; } }
 
 		public Component GetComponent(System.Type type) { return _game_object.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return _game_object.GetComponent<T>(); }
 		public Component GetComponent(string type) { return _game_object.GetComponent(type); }
 		public Component[] GetComponentsInChildren(System.Type type) { return _game_object.GetComponentsInChildren(type); }
+		public Component GetComponentInChildren(System.Type type) { return _game_object.GetComponentInChildren(type); }
 
 		public void SendMessage(string methodName) { _game_object.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _game_object.SendMessage(methodName, value); }

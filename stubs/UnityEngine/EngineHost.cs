@@ -71,6 +71,7 @@ namespace UnityEngine
 			if (data_path != null) Application.data_root = data_path;
 			Application.loadedLevelName = "";
 			Time.reset(); Input.reset(); PlayerPrefs.reset(); Random.reset(0);
+			Network.peerType = NetworkPeerType.Disconnected; Network.incomingPassword = ""; MasterServer.reset();
 			AudioListener.volume = 1f;
 		}
 
@@ -92,6 +93,12 @@ namespace UnityEngine
 
 		/// <summary>Sets what Input.GetAxis answers for an axis.</summary>
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+
+		// A message of the engine's own to every behaviour in the scene (the network messages).
+		internal static void broadcast(string name, object value)
+		{
+			foreach (MonoBehaviour mb in behaviours()) if (running(mb)) invoke(mb, name, value, out bool found);
+		}
 
 		static List<MonoBehaviour> behaviours()
 		{

@@ -41,6 +41,7 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public void SetActive(bool value)
 		{
@@ -91,6 +92,8 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
 			return null;
 		}
+
+		public Component GetComponentInChildren(System.Type type) { return GetComponentsInChildren(type).FirstOrDefault(); }
 
 		public Component[] GetComponentsInChildren(System.Type type)
 		{

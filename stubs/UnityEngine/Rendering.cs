@@ -219,6 +219,7 @@ namespace UnityEngine
 		Material _material;
 
 		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
+		public Material sharedMaterial { get { return _material; } set { _material = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -246,9 +247,28 @@ namespace UnityEngine
 		}
 	}
 
+	// A perspective camera: the projection math is real, nothing is drawn.
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
+
+		public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
+
+		float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 p = transform.InverseTransformPoint(position);
+			float h = (float)Math.Tan(fieldOfView * Math.PI / 360);
+			return new Vector3(0.5f + p.x / (p.z * h * aspect) * 0.5f, 0.5f + p.y / (p.z * h) * 0.5f, p.z);
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float h = (float)Math.Tan(fieldOfView * Math.PI / 360);
+			return transform.TransformPoint(new Vector3((position.x - 0.5f) * 2f * position.z * h * aspect, (position.y - 0.5f) * 2f * position.z * h, position.z));
+		}
 	}
 
 	public class GUIText : Behaviour
@@ -262,6 +282,8 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
+		public static GUISkin skin;
+		public static bool Button(Rect position, string text) { return false; }
 		public static void DrawTexture(Rect position, Texture image) { }
 	}
 

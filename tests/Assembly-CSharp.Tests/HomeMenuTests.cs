@@ -92,13 +92,15 @@ public class HomeMenuTests : EngineTest
 	[Fact]
 	public void going_home_leaves_the_network_game_first()
 	{
-		new GameObject("Multiplayer_persistent", typeof(MultiplayerFunctions));
-		Network.peerType = NetworkPeerType.Server;
+		MultiplayerFunctions kit = new GameObject("kit").AddComponent<MultiplayerFunctions>();
+		kit.StartServer("", 25000, 4, false);
+		kit.RegisterHost("Room", "lobby#OK");
 		MenuHome.make();
 		EngineHost.Frame();
 		press("goto_menu_home");
 		Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
-		Assert.Contains("UnregisterHost", EngineHost.log);
+		kit.FetchHostList();
+		Assert.Empty(kit.GetHostData());
 		Assert.Equal(new[] { "menu_home" }, EngineHost.levels);
 	}
 

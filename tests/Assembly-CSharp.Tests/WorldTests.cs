@@ -5,28 +5,9 @@ using Xunit;
 
 public class WorldTests : EngineTest
 {
-	// The level scene's part that MyField needs: the controller with the terrain parameters, and the player.
-	internal static generate_terrain_params level(int fld_size, int chunk_h, int chunk_v)
-	{
-		new GameObject("Player").tag = "Player";
-		GameObject go = new GameObject("GameController");
-		generate_terrain_params p = go.AddComponent<generate_terrain_params>();
-		p.fld_size = fld_size;
-		p.chunk_h_size = chunk_h;
-		p.chunk_v_size = chunk_v;
-		go.AddComponent<lordevan_mine_controller>();
-		MyField.is_gene_terrain = true;
-		MyField.CHUNKSZ = 16;
-		return p;
-	}
-
 	static short[] generate(int seed, string map)
 	{
-		generate_terrain_params p = level(1, 2, 2);
-		p.perlin_seed = seed;
-		p.is_generate_terrain = p.is_generate_sea = p.is_generate_cave = true;
-		FmStatManager.current_fm_file_path = map + ".fhd";
-		MyField.load_fhd_file();
+		LevelScene.make(map + ".fhd", setup: p => { p.perlin_seed = seed; p.is_generate_terrain = p.is_generate_sea = p.is_generate_cave = true; });
 		MyField.load_fld(MyField.flds[0, 0]);
 		return MyField.flds[0, 0].blocks;
 	}
@@ -50,11 +31,7 @@ public class WorldTests : EngineTest
 	[Fact]
 	public void the_feature_toggles_decide_what_is_generated()
 	{
-		generate_terrain_params p = level(1, 4, 2);
-		p.perlin_seed = 2;
-		p.is_generate_terrain = p.is_generate_kusa = p.is_put_plan_objs = p.is_generate_tree = p.is_generate_watch_tower = true;
-		FmStatManager.current_fm_file_path = "features.fhd";
-		MyField.load_fhd_file();
+		LevelScene.make("features.fhd", 1, 4, 2, p => { p.perlin_seed = 2; p.is_generate_terrain = p.is_generate_kusa = p.is_put_plan_objs = p.is_generate_tree = p.is_generate_watch_tower = true; });
 		MyField.load_fld(MyField.flds[0, 0]);
 		short[] blocks = MyField.flds[0, 0].blocks;
 		Assert.Equal(0, count(blocks, 8));
@@ -64,9 +41,7 @@ public class WorldTests : EngineTest
 		Assert.True(count(blocks, 20) > 0);
 		Assert.True(count(blocks, 4) > 0);
 
-		p = level(1, 4, 2);
-		FmStatManager.current_fm_file_path = "flat.fhd";
-		MyField.load_fhd_file();
+		LevelScene.make("flat.fhd", 1, 4, 2);
 		MyField.load_fld(MyField.flds[0, 0]);
 		blocks = MyField.flds[0, 0].blocks;
 		Assert.Equal(new[] { 0, 1, 7 }, blocks.Distinct().Select(b => (int)b).OrderBy(b => b));
@@ -75,12 +50,10 @@ public class WorldTests : EngineTest
 	[Fact]
 	public void a_blank_edit_map_has_the_floor_and_eight_spawn_markers()
 	{
-		level(1, 2, 2);
 		FmStatSharp.is_edit_mode = true;
 		FmStatManager.map_edit_chunk_wsize = 3;
 		FmStatManager.map_edit_chunk_vsize = 2;
-		FmStatManager.current_fm_file_path = "blank.fm";
-		MyField.load_fm_file();
+		LevelScene.make("blank.fm");
 		MyField.load_fld(MyField.flds[0, 0]);
 		Assert.Equal(48, MyField.CHUNKMAX * MyField.CHUNKSZ);
 		Assert.Equal(8, count(MyField.flds[0, 0].blocks, 199));
@@ -90,12 +63,10 @@ public class WorldTests : EngineTest
 	// A blank 32 x 32 x 32 edit map, loaded.
 	internal static void blank_world(string map)
 	{
-		level(1, 2, 2);
 		FmStatSharp.is_edit_mode = true;
 		FmStatManager.map_edit_chunk_wsize = 2;
 		FmStatManager.map_edit_chunk_vsize = 2;
-		FmStatManager.current_fm_file_path = map;
-		MyField.load_fm_file();
+		LevelScene.make(map);
 		MyField.load_fld(MyField.flds[0, 0]);
 	}
 
@@ -126,10 +97,7 @@ public class WorldTests : EngineTest
 		MyField.save_file_to_storage();
 		short[] saved = (short[])MyField.flds[0, 0].blocks.Clone();
 		EngineHost.Reset(data_dir);
-		level(1, 2, 2);
-		FmStatSharp.is_edit_mode = true;
-		FmStatManager.current_fm_file_path = "castle.fm";
-		MyField.load_fm_file();
+		LevelScene.make("castle.fm");
 		Assert.Equal(saved, MyField.flds[0, 0].blocks);
 		Assert.Equal(new Vector3(12, 6, 14), lordevan_mine_controller.player_obj.transform.position);
 		Assert.Equal(8, GameObject.FindGameObjectsWithTag("player_spawn").Length);
@@ -138,9 +106,7 @@ public class WorldTests : EngineTest
 	[Fact]
 	public void an_fhd_map_keeps_a_header_and_one_file_a_field()
 	{
-		generate_terrain_params p = level(2, 1, 2);
-		FmStatManager.current_fm_file_path = "wide.fhd";
-		MyField.load_fhd_file();
+		LevelScene.make("wide.fhd", 2, 1, 2);
 		MyField.load_fld(MyField.flds[1, 1]);
 		MyField.setBlock(20, 9, 30, 45);
 		MyField.save_all_fields();
@@ -150,9 +116,7 @@ public class WorldTests : EngineTest
 		Assert.Equal(4, Directory.GetFiles(Path.Combine(data_dir, "wide", "field")).Length);
 
 		EngineHost.Reset(data_dir);
-		level(1, 5, 1);
-		FmStatManager.current_fm_file_path = "wide.fhd";
-		MyField.load_fhd_file();
+		LevelScene.make("wide.fhd", 1, 5, 1);
 		Assert.Equal(new[] { 2, 1, 2 }, new[] { MyField.FLDMAX, MyField.CHUNKMAX, MyField.CHUNKVMAX });
 		MyField.load_fld(MyField.flds[1, 1]);
 		Assert.Equal(45, MyField.getBlock(20, 9, 30));

@@ -4,6 +4,7 @@ namespace UnityEngine.UI
 	public class Text : MonoBehaviour
 	{
 		public string text = "";
+		public Color color = Color.white;
 	}
 
 	public class InputField : MonoBehaviour
@@ -27,6 +28,7 @@ namespace UnityEngine.UI
 	public class Image : MonoBehaviour
 	{
 		public Sprite sprite;
+		public Color color = Color.white;
 	}
 
 	public class RawImage : MonoBehaviour

@@ -1,0 +1,6 @@
+using System;
+
+public interface IFpsNodeComparer
+{
+	int Invoke(FPSPlayerNodeFm x, FPSPlayerNodeFm y);
+}

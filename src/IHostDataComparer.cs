@@ -1,0 +1,6 @@
+using System;
+
+public interface IHostDataComparer
+{
+	int Invoke(MyHostData x, MyHostData y);
+}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class LordevanMoveUtil
+{
+	public static float move_min;
+
+	public static float move_max;
+
+	// The world's floor plan: x and z are kept between p_min and p_max.
+	public static void SetMoveRange(float p_min, float p_max)
+	{
+		LordevanMoveUtil.move_min = p_min;
+		LordevanMoveUtil.move_max = p_max;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class lordevan_bullet_controller : MonoBehaviour
+{
+	public NetworkPlayer owner;
+
+	public float Damage;
+}

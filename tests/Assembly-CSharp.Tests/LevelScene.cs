@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+
+// The in-game scene as its objects stand: the player (tagged "Player", with the kit's controller and
+// camera) and the GameController with the terrain parameters, the HUD objects and the mine controller.
+static class LevelScene
+{
+	internal static lordevan_mine_controller make(string map, int fld_size = 1, int chunk_h = 2, int chunk_v = 2, Action<generate_terrain_params> setup = null)
+	{
+		GameObject player = new GameObject("Player", typeof(vp_FPSController));
+		player.tag = "Player";
+		new GameObject("FPSCamera", typeof(Camera), typeof(vp_FPSCamera)).transform.parent = player.transform;
+		GameObject go = new GameObject("GameController");
+		go.SetActive(false);
+		go.AddComponent<NetworkView>();
+		generate_terrain_params p = go.AddComponent<generate_terrain_params>();
+		p.fld_size = fld_size;
+		p.chunk_h_size = chunk_h;
+		p.chunk_v_size = chunk_v;
+		setup?.Invoke(p);
+		lordevan_mine_controller mc = go.AddComponent<lordevan_mine_controller>();
+		GameObject health = new GameObject("player_health");
+		health.SetActive(false);
+		hf_player_health h = health.AddComponent<hf_player_health>();
+		h.player_name = new GameObject("name", typeof(UILabel));
+		h.health_gauge = new GameObject("gauge", typeof(UISprite));
+		health.SetActive(true);
+		mc.player_health_obj = health;
+		mc.respawn_label = new GameObject("respawn_label", typeof(UILabel));
+		mc.respawn_label.SetActive(false);
+		mc.team_ticket_label_comp = new GameObject("tickets").AddComponent<UILabel>();
+		mc.score_root_obj = new GameObject("score_root");
+		mc.score_root_obj.SetActive(false);
+		GameObject chat = new GameObject("kill_log");
+		chat.SetActive(false);
+		lordevan_chat_win win = chat.AddComponent<lordevan_chat_win>();
+		UITextList list = new GameObject("text_list").AddComponent<UITextList>();
+		list.textLabel = new GameObject("text_label").AddComponent<UILabel>();
+		win.text_list_obj = list.gameObject;
+		chat.SetActive(true);
+		mc.kill_log_win_obj = chat;
+		MyField.is_gene_terrain = true;
+		MyField.CHUNKSZ = 16;
+		FmStatManager.current_fm_file_path = map;
+		go.SetActive(true);
+		return mc;
+	}
+}
