@@ -203,12 +203,14 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		}
 	}
 
-	// The chunks of the loaded fields that are flagged for it take their blocks and lights from the
-	// field and rebuild their block, item and water meshes; a chunk object left empty is destroyed
-	// by its ChunkMaker and made again when needed.
+	// The fields around the player are loaded; the chunks of the loaded fields that are flagged take
+	// their blocks and lights from the field and rebuild their block, item and water meshes; a chunk
+	// object left empty is destroyed by its ChunkMaker and made again when needed.
 	public virtual void update_chunks()
 	{
 		if (MyField.flds == null) return;
+		MyField player_fld = MyField.getFieldWithPos(lordevan_mine_controller.player_transform.position);
+		if (player_fld != null && !player_fld.loaded && !Network.isClient) MyField.load_next_field(player_fld.x, player_fld.z);
 		int sz = MyField.CHUNKSZ;
 		foreach (MyField fld in MyField.flds)
 		{

@@ -31,6 +31,9 @@ public abstract class EngineTest
 		FmStatSharp.current_game_stage = null;
 		FmStatSharp.edit_base_map_path = string.Empty;
 		FmStatManager.current_fm_file_path = string.Empty;
+		GameParams.ROUND_TIME_MODE = false;
+		lordevan_mine_controller.is_admin = false;
+		DataController.load_all_data();
 		GoogleIAB.purchase_answered = null;
 	}
 
