@@ -14,4 +14,12 @@ public class LordevanMoveUtil
 		LordevanMoveUtil.move_min = p_min;
 		LordevanMoveUtil.move_max = p_max;
 	}
+
+	public static void CheckMoveRange(Transform p_transform)
+	{
+		Vector3 pos = p_transform.position;
+		pos.x = Mathf.Min(Mathf.Max(pos.x, LordevanMoveUtil.move_min), LordevanMoveUtil.move_max);
+		pos.z = Mathf.Min(Mathf.Max(pos.z, LordevanMoveUtil.move_min), LordevanMoveUtil.move_max);
+		p_transform.position = pos;
+	}
 }

@@ -17,6 +17,8 @@ public partial class lordevan_mine_controller : MonoBehaviour
 
 	public static GameObject[] other_player_objs;
 
+	public static GameObject[] satellite_objs = new GameObject[0];
+
 	public static vp_FPSController player_p_comp;
 
 	public static vp_FPSController player_cont_comp;
@@ -82,6 +84,12 @@ public partial class lordevan_mine_controller : MonoBehaviour
 
 	public GameObject i_prefabMine;
 
+	public GameObject i_prefabTitanCallItem;
+
+	public GameObject i_prefabItemShield;
+
+	public GameObject i_prefabItemSpeed;
+
 	// The level starts: the player objects are found and the map named by the menu is loaded.
 	public virtual void Awake()
 	{
@@ -99,6 +107,8 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		lordevan_mine_controller.team_destroy_points = 0;
 		FmStatSharp.player_skin_ind = GameParams.GetSkinInd();
 		FmStatSharp.game_play_time = 0;
+		lordevan_chara_controller.refresh_zombie_objs();
+		lordevan_mine_controller.satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
 		if (this.respawn_label) this.respawn_label_comp = (UILabel)this.respawn_label.GetComponent(typeof(UILabel));
 		if (Network.isClient) return;
 		if (FmStatManager.current_fm_file_path.EndsWith(".fhd")) MyField.load_fhd_file();
@@ -169,6 +179,33 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		int kills;
 		lordevan_mine_controller.weapon_kills_dic.TryGetValue(p_weapon_id, out kills);
 		lordevan_mine_controller.weapon_kills_dic[p_weapon_id] = kills + 1;
+	}
+
+	// The satellites to defend: the round is lost when none is left.
+	public static void check_satellite_alive()
+	{
+		foreach (GameObject obj in lordevan_mine_controller.satellite_objs)
+			if (obj) return;
+		if (Network.isClient || lordevan_mine_controller.SP.is_game_over) return;
+		if (Network.isServer) lordevan_mine_controller.SP.networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, lordevan_mine_controller.team_destroy_points);
+		lordevan_mine_controller.SP.rpc_game_over(lordevan_mine_controller.team_destroy_points);
+	}
+
+	// An item dropped on the server is put in the other players' worlds too.
+	public virtual void send_put_item(int p_item_type, Vector3 p_pos, NetworkViewID p_id)
+	{
+		this.networkView.RPC("rpc_put_item", RPCMode.OthersBuffered, p_item_type, p_pos, p_id);
+	}
+
+	[RPC]
+	public virtual void rpc_put_item(int p_item_type, Vector3 p_pos, NetworkViewID p_id)
+	{
+		foreach (GameObject prefab in new GameObject[] { this.i_prefabItemShield, this.i_prefabItemSpeed })
+		{
+			if (((hf_item)prefab.GetComponent(typeof(hf_item))).item_type != p_item_type) continue;
+			GameObject item = (GameObject)Instantiate(prefab, p_pos, Quaternion.identity);
+			item.networkView.viewID = p_id;
+		}
 	}
 
 	// Adds this round's kills of each weapon to the saved totals.
@@ -246,6 +283,11 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		maker.objmode = p_objmode;
 		maker.chunk = p_chunk;
 		return obj;
+	}
+
+	public static void chunk_damage(float p_damage, Vector3 p_pos)
+	{
+		lordevan_mine_controller.SP.chunk_damage(p_damage, p_pos, false);
 	}
 
 	public static void chunk_damage(float[] p_param)

@@ -4,5 +4,6 @@ using UnityEngine;
 public class UISprite : MonoBehaviour
 {
 	public float fillAmount = 1f;
+	public string spriteName = "";
 	public Color color = Color.white;
 }

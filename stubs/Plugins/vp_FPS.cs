@@ -28,3 +28,11 @@ public class vp_FPSController : MonoBehaviour
 	public bool is_riding_titan;
 	public bool is_dead;
 }
+
+public class vp_Bullet : MonoBehaviour
+{
+	public float damage;
+	public float damage2;
+	public NetworkPlayer owner;
+	public int weapon_id;
+}

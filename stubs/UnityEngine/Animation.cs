@@ -111,6 +111,10 @@ namespace UnityEngine
 		readonly Dictionary<int, float> layer_weights = new Dictionary<int, float>();
 
 		public int layerCount { get { return 1; } }
+		public float speed = 1f;
+		public Vector3 deltaPosition { get { return Vector3.zero; } }
+		public Quaternion deltaRotation { get { return Quaternion.identity; } }
+		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
 		public void SetLayerWeight(int layerIndex, float weight) { layer_weights[layerIndex] = weight; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }

@@ -42,6 +42,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
+		public static float fixedDeltaTime = 0.02f;
 
 		internal static void begin_frame(float dt)
 		{

@@ -18,6 +18,8 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<KeyValuePair<Object, float>> destroy_queue = new List<KeyValuePair<Object, float>>();
 		internal static string pending_level;
+		static float fixed_time;
+		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(System.Type, string), MethodInfo[]> method_cache = new Dictionary<(System.Type, string), MethodInfo[]>();
 
 		/// <summary>Every line printed through Debug, print, OpenURL and the level loads.</summary>
@@ -36,6 +38,12 @@ namespace UnityEngine
 			Input.begin_frame();
 			foreach (MonoBehaviour mb in behaviours())
 				if (!mb.started && mb.awoken && running(mb)) { mb.started = true; call(mb, "Start"); }
+			for (fixed_time += Time.deltaTime; fixed_time >= Time.fixedDeltaTime - 1e-6f; fixed_time -= Time.fixedDeltaTime)
+			{
+				foreach (MonoBehaviour mb in behaviours())
+					if (mb.started && running(mb)) call(mb, "FixedUpdate");
+				step_triggers();
+			}
 			foreach (MonoBehaviour mb in behaviours())
 				if (mb.started && running(mb)) call(mb, "Update");
 			foreach (Invocation inv in invokes.ToList())
@@ -67,7 +75,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects) foreach (Component c in go.components) c.destroyed = true;
 			foreach (GameObject go in objects) go.destroyed = true;
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroy_queue.Clear();
-			pending_level = null; log.Clear(); levels.Clear(); exceptions.Clear();
+			pending_level = null; log.Clear(); levels.Clear(); exceptions.Clear(); touching.Clear(); fixed_time = 0;
 			if (data_path != null) Application.data_root = data_path;
 			Application.loadedLevelName = "";
 			Time.reset(); Input.reset(); PlayerPrefs.reset(); Random.reset(0);
@@ -93,6 +101,31 @@ namespace UnityEngine
 
 		/// <summary>Sets what Input.GetAxis answers for an axis.</summary>
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+
+		// A physics step: a trigger collider and a collider whose object has a Rigidbody touch while the
+		// body's position lies within the trigger (a sphere of its radius, half a unit for other shapes);
+		// both objects get OnTriggerEnter, OnTriggerStay each step, and OnTriggerExit.
+		static void step_triggers()
+		{
+			List<Collider> colliders = objects.Where(g => g.live).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			foreach (Collider trigger in colliders.Where(c => c.isTrigger))
+				foreach (Collider body in colliders.Where(c => !c.isTrigger && c.gameObject != trigger.gameObject && c.GetComponent<Rigidbody>() != null))
+				{
+					float extent = trigger is SphereCollider sphere ? sphere.radius : trigger is CapsuleCollider capsule ? capsule.radius : 0.5f;
+					if ((body.transform.position - trigger.transform.position).magnitude <= extent) now.Add((trigger, body));
+				}
+			foreach ((Collider trigger, Collider body) in now)
+			{
+				string message = touching.Contains((trigger, body)) ? "OnTriggerStay" : "OnTriggerEnter";
+				send(trigger.gameObject, message, body);
+				if (body) send(body.gameObject, message, trigger);
+			}
+			foreach ((Collider trigger, Collider body) in touching)
+				if (!now.Contains((trigger, body)) && trigger && body) { send(trigger.gameObject, "OnTriggerExit", body); send(body.gameObject, "OnTriggerExit", trigger); }
+			touching.Clear();
+			touching.UnionWith(now);
+		}
 
 		// A message of the engine's own to every behaviour in the scene (the network messages).
 		internal static void broadcast(string name, object value)

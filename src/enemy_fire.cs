@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class enemy_fire : MonoBehaviour
+{
+	public float damage;
+}
