@@ -168,24 +168,19 @@ public partial class lordevan_mine_controller : MonoBehaviour
 	public virtual void rpc_destroy_point(NetworkPlayer np, int p_point, int p_weapon_id, int p_zombie_type)
 	{
 		lordevan_mine_controller.team_destroy_points += p_point;
-		for (int i = 0; i < lordevan_mine_controller.playerList.Count; i++)
-		{
-			FPSPlayerNodeFm node = lordevan_mine_controller.playerList[i];
-			if (node.networkPlayer != np) continue;
-			node.score += p_point;
-			node.zombie_kills++;
-		}
+		foreach (FPSPlayerNodeFm node in lordevan_mine_controller.playerList)
+			if (node.networkPlayer == np) node.score += p_point;
 		if (np != Network.player) return;
 		int kills;
 		lordevan_mine_controller.weapon_kills_dic.TryGetValue(p_weapon_id, out kills);
 		lordevan_mine_controller.weapon_kills_dic[p_weapon_id] = kills + 1;
 	}
 
-	// The satellites to defend: the round is lost when none is left.
+	// The satellites to defend: the round is lost when none is left with hp.
 	public static void check_satellite_alive()
 	{
 		foreach (GameObject obj in lordevan_mine_controller.satellite_objs)
-			if (obj) return;
+			if (obj && ((satellite)obj.GetComponent(typeof(satellite))).hp >= 0) return;
 		if (Network.isClient || lordevan_mine_controller.SP.is_game_over) return;
 		if (Network.isServer) lordevan_mine_controller.SP.networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, lordevan_mine_controller.team_destroy_points);
 		lordevan_mine_controller.SP.rpc_game_over(lordevan_mine_controller.team_destroy_points);
@@ -206,6 +201,13 @@ public partial class lordevan_mine_controller : MonoBehaviour
 			GameObject item = (GameObject)Instantiate(prefab, p_pos, Quaternion.identity);
 			item.networkView.viewID = p_id;
 		}
+	}
+
+	// A zombie killed by the local player.
+	public virtual void increment_zombie_kills()
+	{
+		foreach (FPSPlayerNodeFm node in lordevan_mine_controller.playerList)
+			if (node.networkPlayer == Network.player) node.zombie_kills++;
 	}
 
 	// Adds this round's kills of each weapon to the saved totals.

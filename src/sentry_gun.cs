@@ -158,8 +158,8 @@ public class sentry_gun : MonoBehaviour {
 
 			df = temp_obj.transform.position - my_pos;
 			sq = df.sqrMagnitude;
-			// sq is a squared distance, so the default 200 reaches only about 14 units.
-			if(sq > search_radius){
+			// sq is a squared distance, so it is compared with the squared radius.
+			if(sq > search_radius * search_radius){
 				continue;
 			}
 			

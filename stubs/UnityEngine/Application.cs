@@ -37,7 +37,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		static float frame_delta;
+		internal static bool in_fixed_step;
+		// Inside FixedUpdate, as in Unity, deltaTime is the fixed step.
+		public static float deltaTime { get { return in_fixed_step ? fixedDeltaTime : frame_delta; } private set { frame_delta = value; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }

@@ -40,9 +40,11 @@ namespace UnityEngine
 				if (!mb.started && mb.awoken && running(mb)) { mb.started = true; call(mb, "Start"); }
 			for (fixed_time += Time.deltaTime; fixed_time >= Time.fixedDeltaTime - 1e-6f; fixed_time -= Time.fixedDeltaTime)
 			{
+				Time.in_fixed_step = true;
 				foreach (MonoBehaviour mb in behaviours())
 					if (mb.started && running(mb)) call(mb, "FixedUpdate");
 				step_triggers();
+				Time.in_fixed_step = false;
 			}
 			foreach (MonoBehaviour mb in behaviours())
 				if (mb.started && running(mb)) call(mb, "Update");
@@ -104,7 +106,7 @@ namespace UnityEngine
 
 		// A physics step: a trigger collider and a collider whose object has a Rigidbody touch while the
 		// body's position lies within the trigger (a sphere of its radius, half a unit for other shapes);
-		// both objects get OnTriggerEnter, OnTriggerStay each step, and OnTriggerExit.
+		// both objects get OnTriggerEnter, then OnTriggerStay each step, and OnTriggerExit.
 		static void step_triggers()
 		{
 			List<Collider> colliders = objects.Where(g => g.live).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
@@ -116,11 +118,8 @@ namespace UnityEngine
 					if ((body.transform.position - trigger.transform.position).magnitude <= extent) now.Add((trigger, body));
 				}
 			foreach ((Collider trigger, Collider body) in now)
-			{
-				string message = touching.Contains((trigger, body)) ? "OnTriggerStay" : "OnTriggerEnter";
-				send(trigger.gameObject, message, body);
-				if (body) send(body.gameObject, message, trigger);
-			}
+				foreach (string message in touching.Contains((trigger, body)) ? new[] { "OnTriggerStay" } : new[] { "OnTriggerEnter", "OnTriggerStay" })
+					if (trigger && body) { send(trigger.gameObject, message, body); send(body.gameObject, message, trigger); }
 			foreach ((Collider trigger, Collider body) in touching)
 				if (!now.Contains((trigger, body)) && trigger && body) { send(trigger.gameObject, "OnTriggerExit", body); send(body.gameObject, "OnTriggerExit", trigger); }
 			touching.Clear();
