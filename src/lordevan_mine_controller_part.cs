@@ -107,6 +107,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		lordevan_mine_controller.team_destroy_points = 0;
 		FmStatSharp.player_skin_ind = GameParams.GetSkinInd();
 		FmStatSharp.game_play_time = 0;
+		FmStatSharp.is_mission_success = false;
 		lordevan_chara_controller.refresh_zombie_objs();
 		lordevan_mine_controller.satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
 		if (this.respawn_label) this.respawn_label_comp = (UILabel)this.respawn_label.GetComponent(typeof(UILabel));
@@ -157,6 +158,8 @@ public partial class lordevan_mine_controller : MonoBehaviour
 	[RPC]
 	public virtual void rpc_game_over(int p_destroy_points)
 	{
+		// A timed local round is won by lasting to its end.
+		if (lordevan_mine_controller.round_time <= 0 && GameParams.ROUND_TIME_MODE) FmStatSharp.is_mission_success = true;
 		this.is_game_over = true;
 		lordevan_mine_controller.team_destroy_points = p_destroy_points;
 		this.store_weapon_kills();
@@ -203,11 +206,32 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		}
 	}
 
-	// A zombie killed by the local player.
+	// A zombie killed by the local player; a hunt mission is won at its number of zombies.
 	public virtual void increment_zombie_kills()
 	{
 		foreach (FPSPlayerNodeFm node in lordevan_mine_controller.playerList)
-			if (node.networkPlayer == Network.player) node.zombie_kills++;
+		{
+			if (node.networkPlayer != Network.player) continue;
+			node.kills++;
+			node.zombie_kills++;
+			GameStage stage = FmStatSharp.current_game_stage;
+			if (FmStatSharp.is_local_game && stage != null && stage.game_mode == 2 && node.zombie_kills >= stage.kill_zombies && !this.is_game_over)
+			{
+				FmStatSharp.is_mission_success = true;
+				this.rpc_game_over(lordevan_mine_controller.team_destroy_points);
+			}
+		}
+	}
+
+	// The round's statics start again for the next round.
+	public static void clear_static_vals()
+	{
+		lordevan_mine_controller.playerList = new List<FPSPlayerNodeFm>();
+		lordevan_mine_controller.weapon_kills_dic = new Dictionary<int, int>();
+		lordevan_mine_controller.team_destroy_points = 0;
+		lordevan_mine_controller.satellite_objs = new GameObject[0];
+		lordevan_mine_controller.ready_time = 0;
+		lordevan_mine_controller.round_time = 0;
 	}
 
 	// Adds this round's kills of each weapon to the saved totals.

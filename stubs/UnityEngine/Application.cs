@@ -133,3 +133,16 @@ namespace UnityEngine
 		}
 	}
 }
+
+namespace UnityEngine
+{
+	// No leaderboard service: a score report says that nothing was sent.
+	public static class Social
+	{
+		public static void ReportScore(long score, string board, System.Action<bool> callback)
+		{
+			Debug.Log("ReportScore " + board + " " + score + ": no leaderboard service");
+			if (callback != null) callback(false);
+		}
+	}
+}

@@ -29,6 +29,7 @@ namespace UnityEngine.UI
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
+		public float fillAmount = 1f;
 	}
 
 	public class RawImage : MonoBehaviour
