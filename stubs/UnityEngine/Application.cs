@@ -15,7 +15,7 @@ namespace UnityEngine
 
 		public static int targetFrameRate = -1;
 		public static string loadedLevelName { get; internal set; } = "";
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.LinuxPlayer;
 		public static string persistentDataPath { get { Directory.CreateDirectory(data_root); return data_root; } }
 		// The game's shipped data: the Data folder beside the program, where the build copies it.
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }

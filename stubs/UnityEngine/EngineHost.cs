@@ -80,6 +80,7 @@ namespace UnityEngine
 			pending_level = null; log.Clear(); levels.Clear(); exceptions.Clear(); touching.Clear(); fixed_time = 0;
 			if (data_path != null) Application.data_root = data_path;
 			Application.loadedLevelName = "";
+			Application.platform = RuntimePlatform.LinuxPlayer;
 			Time.reset(); Input.reset(); PlayerPrefs.reset(); Random.reset(0);
 			Network.peerType = NetworkPeerType.Disconnected; Network.incomingPassword = ""; MasterServer.reset();
 			AudioListener.volume = 1f;

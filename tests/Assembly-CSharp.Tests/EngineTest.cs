@@ -34,6 +34,10 @@ public abstract class EngineTest
 		GameParams.ROUND_TIME_MODE = false;
 		lordevan_mine_controller.is_admin = false;
 		DataController.load_all_data();
+		lordevan_mine_controller.clear_static_vals();
+		FmStatSharp.is_mission_success = false;
+		FmStatSharp.is_force_disconnect = false;
+		FmStatSharp.game_play_time = 0;
 		GoogleIAB.purchase_answered = null;
 	}
 
