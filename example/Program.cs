@@ -1,7 +1,9 @@
 // The start. It does the engine's part and no more: makes the objects of the first scene,
 // menu_home, runs frames, and hands each line typed on standard input to that scene as a button
-// press (the line names a handler). Other scenes are not written: when the game loads one, this
-// says which and goes on with the objects that were kept.
+// press (the line names a handler). Given arguments (-nog -port N -name S -passwd P -maxp M), the
+// first scene is instead a dedicated build's boot scene: an object with hf_dedicated_server.
+// Other scenes are not written: when the game loads one, this says which and goes on with the
+// objects that were kept.
 using System;
 using UnityEngine;
 
@@ -46,14 +48,15 @@ public static class MenuHome
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		EngineHost.level_loaded += level =>
 		{
 			if (level == "menu_home") MenuHome.make();
 			else Console.WriteLine("scene " + level + " is not written; going on with the objects that were kept");
 		};
-		Application.LoadLevel("menu_home");
+		if (args.Length > 0) new GameObject("Boot", typeof(hf_dedicated_server));
+		else Application.LoadLevel("menu_home");
 		EngineHost.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null)

@@ -5,7 +5,7 @@ using UnityEngine;
 public class CharaMeshManager : MonoBehaviour
 {
 	// The character's six body parts, each drawn with the skin chosen for it.
-	public SkinnedMeshRenderer[] part_renderers;
+	public SkinnedMeshRenderer[] part_renderers = new SkinnedMeshRenderer[0];
 
 	public virtual void change_skin(int p_skin_0, int p_skin_1, int p_skin_2, int p_skin_3, int p_skin_4, int p_skin_5)
 	{

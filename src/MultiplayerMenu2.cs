@@ -834,7 +834,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 					randConnectNr++;
 					continue;
 				}
-				if (host_data.connectedPlayers == host_data.maxPlayers)
+				// The players count the server's own, so a full server has more than its limit.
+				if (host_data.connectedPlayers > host_data.maxPlayers)
 				{
 					randConnectNr++;
 					continue;

@@ -133,6 +133,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		this.player_health_obj.SendMessage("set_player_name", node.playerName, SendMessageOptions.DontRequireReceiver);
 		this.set_player_color(node.color_id, node.networkPlayer);
 		lordevan_mine_controller.refresh_slots();
+		if (Network.isServer) MultiplayerFunctions.SP.RegisterHost(MultiplayerMenu2.hostTitle, MultiplayerMenu2.get_server_comment());
 		this.SpawnLocalPlayer();
 	}
 

@@ -34,6 +34,12 @@ public class MultiplayerFunctions : MonoBehaviour
 		hasTestedNAT = true;
 	}
 
+	// The list is fetched once someone listens for it.
+	public virtual void Update()
+	{
+		if (!received_host_list && host_list_delegate != null) FetchHostList();
+	}
+
 	public virtual void SetHostListDelegate(VoidDelegate listener) { host_list_delegate = listener; }
 
 	public virtual void FetchHostList()

@@ -127,7 +127,7 @@ namespace UnityEngine
 			HostData host = MasterServer.hosts.Find(h => (h.ip[h.ip.Length - 1] == IP || IP == "localhost") && h.port == remotePort);
 			NetworkConnectionError error = host == null ? NetworkConnectionError.ConnectionFailed
 				: host.passwordProtected && MasterServer.passwords[host] != password ? NetworkConnectionError.InvalidPassword
-				: host.connectedPlayers >= host.playerLimit ? NetworkConnectionError.TooManyConnectedPlayers
+				: host.connectedPlayers > host.playerLimit ? NetworkConnectionError.TooManyConnectedPlayers
 				: NetworkConnectionError.NoError;
 			if (error != NetworkConnectionError.NoError)
 			{
@@ -156,7 +156,8 @@ namespace UnityEngine
 		public static void Destroy(GameObject gameObject) { Object.Destroy(gameObject); }
 	}
 
-	// The master server's list, kept in this process.
+	// The master server's list, kept in this process. A host's player limit is its number of
+	// connections, and its players count the server's own.
 	public static class MasterServer
 	{
 		internal static readonly List<HostData> hosts = new List<HostData>();
@@ -167,7 +168,7 @@ namespace UnityEngine
 		public static void RegisterHost(string gameTypeName, string gameName, string comment)
 		{
 			UnregisterHost();
-			registered = new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { "127.0.0.1" }, port = Network.port, playerLimit = Network.maxConnections + 1, connectedPlayers = 1, passwordProtected = Network.incomingPassword != "" };
+			registered = new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { "127.0.0.1" }, port = Network.port, playerLimit = Network.maxConnections, connectedPlayers = 1, passwordProtected = Network.incomingPassword != "" };
 			passwords[registered] = Network.incomingPassword;
 			hosts.Add(registered);
 		}

@@ -38,6 +38,9 @@ public abstract class EngineTest
 		FmStatSharp.is_mission_success = false;
 		FmStatSharp.is_force_disconnect = false;
 		FmStatSharp.game_play_time = 0;
+		FmStatSharp.is_batch_mode = false;
+		MultiplayerMenu2.playerList = new System.Collections.Generic.List<FPSPlayerNodeFm>();
+		MultiplayerMenu2.currentHostData = null;
 		GoogleIAB.purchase_answered = null;
 	}
 
