@@ -84,6 +84,7 @@ namespace UnityEngine
 			Time.reset(); Input.reset(); PlayerPrefs.reset(); Random.reset(0);
 			Network.peerType = NetworkPeerType.Disconnected; Network.incomingPassword = ""; MasterServer.reset();
 			AudioListener.volume = 1f;
+			Screen.width = 1280; Screen.height = 720;
 		}
 
 		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every behaviour.</summary>

@@ -32,6 +32,7 @@ public abstract class EngineTest
 		FmStatSharp.edit_base_map_path = string.Empty;
 		FmStatManager.current_fm_file_path = string.Empty;
 		GameParams.ROUND_TIME_MODE = false;
+		GameParams.MULTI_ROUND_TIME = 300f;
 		lordevan_mine_controller.is_admin = false;
 		DataController.load_all_data();
 		lordevan_mine_controller.clear_static_vals();
@@ -39,6 +40,9 @@ public abstract class EngineTest
 		FmStatSharp.is_force_disconnect = false;
 		FmStatSharp.game_play_time = 0;
 		FmStatSharp.is_batch_mode = false;
+		FmStatManager.map_edit_chunk_wsize = 3;
+		FmStatManager.map_edit_chunk_vsize = 2;
+		MultiplayerMenu2.is_rotate_map = true;
 		MultiplayerMenu2.playerList = new System.Collections.Generic.List<FPSPlayerNodeFm>();
 		MultiplayerMenu2.currentHostData = null;
 		GoogleIAB.purchase_answered = null;
