@@ -6,13 +6,6 @@ using Xunit;
 
 public class ChoosingTests : EngineTest
 {
-	static T child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
 	static T[] kids<T>(GameObject parent) where T : Component { return parent.GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
 
 	static string text(GameObject go) { return go.GetComponent<Text>().text; }

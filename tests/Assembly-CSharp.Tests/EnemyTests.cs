@@ -59,6 +59,23 @@ public class EnemyTests : EngineTest
 	}
 
 	[Fact]
+	public void a_walled_in_zombie_breaks_the_blocks_in_its_way_and_strikes_a_player_in_reach()
+	{
+		level();
+		MyField.fill(2, 3, 4, 9, 8, 11, 3);
+		MyField.fill(5, 3, 7, 6, 6, 8, 0);
+		System.Func<int> air = () => Enumerable.Range(2, 7).Sum(x => Enumerable.Range(3, 5).Sum(y => Enumerable.Range(4, 7).Count(zz => MyField.getBlock(x, y, zz) == 0)));
+		int before = air();
+		lordevan_chara_controller z = zombie(new Vector3(4.5f, 2, 6.5f));
+		EngineHost.Frames(1000, 0.02f);
+		Assert.True(air() > before);
+		message_probe player = lordevan_mine_controller.player_obj.AddComponent<message_probe>();
+		lordevan_mine_controller.player_obj.transform.position = z.transform.position + new Vector3(1, 0, 0);
+		EngineHost.Frames(300, 0.02f);
+		Assert.Contains("Damage 1", player.got);
+	}
+
+	[Fact]
 	public void a_zombie_gives_up_after_ninety_seconds_and_a_tnt_zombie_explodes()
 	{
 		level();

@@ -55,6 +55,13 @@ public abstract class EngineTest
 		EngineHost.Reset(data_dir);
 	}
 
+	protected static T child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
 	protected static void press(string handler)
 	{
 		MenuHome.press(handler);

@@ -12,6 +12,7 @@ public class message_probe : MonoBehaviour
 	public void Cure(int amount) { got.Add("Cure " + amount); }
 	public void play_item_sound() { got.Add("play_item_sound"); }
 	public void get_weapon_magazine() { got.Add("get_weapon_magazine"); }
+	public void Damage(float amount) { got.Add("Damage " + amount); }
 }
 
 public class LevelTests : EngineTest

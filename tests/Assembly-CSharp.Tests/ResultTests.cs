@@ -5,13 +5,6 @@ using Xunit;
 
 public class ResultTests : EngineTest
 {
-	static T child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
 	static GameObject overview_prefab()
 	{
 		GameObject row = EngineHost.Prefab("overview_row");
