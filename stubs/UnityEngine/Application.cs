@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Application, Time, Debug, Screen and PlayerPrefs.
+// Stands in for the Unity engine: Application, Time, Debug, Screen, PlayerPrefs and Social.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

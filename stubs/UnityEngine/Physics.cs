@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: physics bodies. Nothing is simulated; a body keeps the velocity that forces give it.
+// Stands in for the Unity engine: physics bodies, colliders, rays and the overlap query. Nothing is
+// simulated; a body keeps the velocity that forces give it.
 using System.Collections.Generic;
 
 namespace UnityEngine
