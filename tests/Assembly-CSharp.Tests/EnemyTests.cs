@@ -46,9 +46,10 @@ public class EnemyTests : EngineTest
 		Assert.False(z.path.error);
 		Assert.Equal(lordevan_mine_controller.player_obj.transform.position, z.path.vectorPath.Last());
 		Assert.Contains(z.gameObject, lordevan_chara_controller.exist_zombie_objs);
-		z.Damage(new float[] { 1, 4, 3.5f, 6 });
-		Assert.Equal(2f, z.hp);
-		Assert.Equal(2f / 3, z.GetComponent<Target>().target_health, 3);
+		z.Damage(new float[] { 1, 4, 4.5f, 6 });
+		Assert.Equal(1f, z.hp);
+		Assert.Equal(1f / 3, z.GetComponent<Target>().target_health, 3);
+		Assert.Equal("2", ((damage_ind)TargetService.Instance.damage_ind_parent.GetComponentInChildren(typeof(damage_ind))).damage_text.text);
 		z.Damage(new BulletMes(Network.player, 108, 5, z.transform.position + new Vector3(0, 0.5f, 0)));
 		Assert.Equal("dead_player", z.gameObject.tag);
 		Assert.Equal(1, lordevan_mine_controller.team_destroy_points);
