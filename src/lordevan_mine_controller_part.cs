@@ -102,9 +102,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		lordevan_mine_controller.player_camera_comp = (vp_FPSCamera)lordevan_mine_controller.player_obj.GetComponentInChildren(typeof(vp_FPSCamera));
 		lordevan_mine_controller.player_class_obj = new UserPlayer();
 		lordevan_mine_controller.player_class_obj.load_slots();
-		lordevan_mine_controller.playerList = new List<FPSPlayerNodeFm>();
-		lordevan_mine_controller.weapon_kills_dic = new Dictionary<int, int>();
-		lordevan_mine_controller.team_destroy_points = 0;
+		lordevan_mine_controller.clear_static_vals();
 		FmStatSharp.player_skin_ind = GameParams.GetSkinInd();
 		FmStatSharp.game_play_time = 0;
 		FmStatSharp.is_mission_success = false;
@@ -151,6 +149,12 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (lordevan_mine_controller.round_time <= 0) return;
 		lordevan_mine_controller.round_time -= Time.deltaTime;
 		if (lordevan_mine_controller.round_time > 0 || Network.isClient) return;
+		this.end_round();
+	}
+
+	// The server or an offline game ends the round, for the other players too.
+	public virtual void end_round()
+	{
 		if (Network.isServer) this.networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, lordevan_mine_controller.team_destroy_points);
 		this.rpc_game_over(lordevan_mine_controller.team_destroy_points);
 	}
@@ -186,8 +190,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		foreach (GameObject obj in lordevan_mine_controller.satellite_objs)
 			if (obj && ((satellite)obj.GetComponent(typeof(satellite))).hp >= 0) return;
 		if (Network.isClient || lordevan_mine_controller.SP.is_game_over) return;
-		if (Network.isServer) lordevan_mine_controller.SP.networkView.RPC("rpc_game_over", RPCMode.OthersBuffered, lordevan_mine_controller.team_destroy_points);
-		lordevan_mine_controller.SP.rpc_game_over(lordevan_mine_controller.team_destroy_points);
+		lordevan_mine_controller.SP.end_round();
 	}
 
 	// An item dropped on the server is put in the other players' worlds too.
@@ -377,7 +380,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 				int hs = MyField.CHUNKMAX * MyField.CHUNKSZ;
 				for (int i = 0; i < fld.blocks.Length; i++)
 				{
-					if (fld.blocks[i] % 10000 != 199) continue;
+					if (!lordevan_block_util.is_real_obj(fld.blocks[i])) continue;
 					GameObject spawn = new GameObject("player_spawn");
 					spawn.tag = "player_spawn";
 					spawn.transform.position = new Vector3(i % hs + fx * hs, i / (hs * hs), i / hs % hs + fz * hs);

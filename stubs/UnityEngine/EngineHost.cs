@@ -41,13 +41,11 @@ namespace UnityEngine
 			for (fixed_time += Time.deltaTime; fixed_time >= Time.fixedDeltaTime - 1e-6f; fixed_time -= Time.fixedDeltaTime)
 			{
 				Time.in_fixed_step = true;
-				foreach (MonoBehaviour mb in behaviours())
-					if (mb.started && running(mb)) call(mb, "FixedUpdate");
+				phase("FixedUpdate");
 				step_triggers();
 				Time.in_fixed_step = false;
 			}
-			foreach (MonoBehaviour mb in behaviours())
-				if (mb.started && running(mb)) call(mb, "Update");
+			phase("Update");
 			foreach (Invocation inv in invokes.ToList())
 			{
 				if (!invokes.Contains(inv) || Time.time < inv.due - 1e-5f) continue;
@@ -60,10 +58,8 @@ namespace UnityEngine
 				else if (c.ready) c.step();
 			}
 			coroutines.RemoveAll(c => c.done);
-			foreach (MonoBehaviour mb in behaviours())
-				if (mb.started && running(mb)) call(mb, "LateUpdate");
-			foreach (MonoBehaviour mb in behaviours())
-				if (mb.started && running(mb)) call(mb, "OnGUI");
+			phase("LateUpdate");
+			phase("OnGUI");
 			foreach (KeyValuePair<Object, float> d in destroy_queue.ToList())
 				if (Time.time >= d.Value - 1e-5f) { destroy_queue.Remove(d); destroy_now(d.Key); }
 			if (pending_level != null) load_level();
@@ -88,15 +84,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every behaviour.</summary>
-		public static void Pause(bool pause)
-		{
-			foreach (MonoBehaviour mb in behaviours()) if (running(mb)) invoke(mb, "OnApplicationPause", pause, out bool found);
-		}
+		public static void Pause(bool pause) { broadcast("OnApplicationPause", pause); }
 
 		/// <summary>The app quits: OnApplicationQuit to every behaviour, then PlayerPrefs are saved.</summary>
 		public static void Quit()
 		{
-			foreach (MonoBehaviour mb in behaviours()) if (running(mb)) call(mb, "OnApplicationQuit");
+			broadcast("OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
 
@@ -132,6 +125,12 @@ namespace UnityEngine
 		internal static void broadcast(string name, object value)
 		{
 			foreach (MonoBehaviour mb in behaviours()) if (running(mb)) invoke(mb, name, value, out bool found);
+		}
+
+		// One of the frame's calls to every started behaviour that runs.
+		static void phase(string name)
+		{
+			foreach (MonoBehaviour mb in behaviours()) if (mb.started && running(mb)) call(mb, name);
 		}
 
 		static List<MonoBehaviour> behaviours()
