@@ -1,10 +1,12 @@
 // The start. It does the engine's part and no more: makes the objects of the first scene,
 // menu_home, runs frames, and hands each line typed on standard input to that scene as a button
 // press (the line names a handler). Given arguments (-nog -port N -name S -passwd P -maxp M), the
-// first scene is instead a dedicated build's boot scene: an object with hf_dedicated_server.
-// Other scenes are not written: when the game loads one, this says which and goes on with the
-// objects that were kept.
+// first scene is instead a dedicated build's boot scene: an object with hf_dedicated_server, and
+// frames run in real time until the process is stopped. The scenes of Scenes.make are made when
+// the game loads them; for any other scene this says which and goes on with the objects that were kept.
 using System;
+using System.Diagnostics;
+using System.Threading;
 using UnityEngine;
 
 public static class MenuHome
@@ -52,11 +54,21 @@ public static class Program
 	{
 		EngineHost.level_loaded += level =>
 		{
-			if (level == "menu_home") MenuHome.make();
-			else Console.WriteLine("scene " + level + " is not written; going on with the objects that were kept");
+			if (!Scenes.make(level)) Console.WriteLine("scene " + level + " is not written; going on with the objects that were kept");
 		};
-		if (args.Length > 0) new GameObject("Boot", typeof(hf_dedicated_server));
-		else Application.LoadLevel("menu_home");
+		if (args.Length > 0)
+		{
+			// A dedicated server runs by itself, frame after frame in real time, until the process is stopped.
+			new GameObject("Boot", typeof(hf_dedicated_server));
+			Stopwatch clock = Stopwatch.StartNew();
+			while (true)
+			{
+				Thread.Sleep(16);
+				EngineHost.Frame((float)clock.Elapsed.TotalSeconds);
+				clock.Restart();
+			}
+		}
+		Application.LoadLevel("menu_home");
 		EngineHost.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null)

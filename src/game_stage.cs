@@ -43,6 +43,12 @@ public class game_stage : MonoBehaviour
 		{
 			if (!(transform.position.x >= (double)0.5f))
 			{
+				hf_menu_controller menu = (hf_menu_controller)FindObjectOfType(typeof(hf_menu_controller));
+				if (!menu.check_stamina())
+				{
+					menu.StartCoroutine(menu.goto_buy_stamina());
+					yield break;
+				}
 				LordevanGameMode.SetGemeMode(1, item);
 				yield return new WaitForSeconds(0.4f);
 				Application.LoadLevel("loading");

@@ -36,7 +36,7 @@ public class hf_dedicated_server : MonoBehaviour
 			}
 			else
 			{
-				if (m_args[i] == "-port")
+				if (m_args[i] == "-port" && i + 1 < m_args.Length)
 				{
 				  FmStatSharp.server_port = UnityBuiltins.parseInt(m_args[i + 1]);
 					Debug.Log("port : " + m_args[i + 1]);
@@ -44,7 +44,7 @@ public class hf_dedicated_server : MonoBehaviour
 				}
 				else
 				{
-					if (m_args[i] == "-name")
+					if (m_args[i] == "-name" && i + 1 < m_args.Length)
 					{
 						FmStatSharp.server_name = m_args[i + 1];
 						Debug.Log("name : " + m_args[i + 1]);
@@ -52,7 +52,7 @@ public class hf_dedicated_server : MonoBehaviour
 					}
 					else
 					{
-						if (m_args[i] == "-passwd")
+						if (m_args[i] == "-passwd" && i + 1 < m_args.Length)
 						{
 							FmStatSharp.server_password = m_args[i + 1];
 							Debug.Log("passwd : ****");
@@ -60,7 +60,7 @@ public class hf_dedicated_server : MonoBehaviour
 						}
 						else
 						{
-							if (m_args[i] == "-maxp")
+							if (m_args[i] == "-maxp" && i + 1 < m_args.Length)
 							{
 								FmStatSharp.server_player_max = UnityBuiltins.parseInt(m_args[i + 1]);
 								Debug.Log("max player : " + m_args[i + 1]);

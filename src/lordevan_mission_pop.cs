@@ -75,6 +75,11 @@ public class lordevan_mission_pop : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator goto_stage () {
 		Debug.Log ("goto_stage");
+		hf_menu_controller menu = (hf_menu_controller)FindObjectOfType(typeof(hf_menu_controller));
+		if ( !menu.check_stamina () ) {
+			menu.StartCoroutine ( menu.goto_buy_stamina () );
+			yield break;
+		}
 		LordevanGameMode.SetGemeMode ( 1 , mission_stage );
 		GameParams.ROUND_TIME_MODE = GameParams.GetRoundTimeMode ( mission_stage.game_mode );
 		GameParams.MULTI_ROUND_TIME = mission_stage.round_time;

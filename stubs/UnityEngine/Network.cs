@@ -171,6 +171,7 @@ namespace UnityEngine
 			registered = new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { "127.0.0.1" }, port = Network.port, playerLimit = Network.maxConnections, connectedPlayers = 1, passwordProtected = Network.incomingPassword != "" };
 			passwords[registered] = Network.incomingPassword;
 			hosts.Add(registered);
+			Debug.Log("RegisterHost: \"" + gameName + "\" port " + registered.port + ", password " + (registered.passwordProtected ? "on" : "off") + ", " + registered.playerLimit + " players");
 		}
 
 		public static void UnregisterHost()

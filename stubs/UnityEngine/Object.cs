@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -46,6 +47,16 @@ namespace UnityEngine
 		}
 
 		public static void DestroyImmediate(Object obj) { if (obj) EngineHost.destroy_now(obj); }
+
+		// The live objects of the scene of that type (GameObjects, or components).
+		public static Object[] FindObjectsOfType(System.Type type)
+		{
+			IEnumerable<GameObject> live = EngineHost.objects.Where(g => g.live);
+			if (type == typeof(GameObject)) return live.ToArray();
+			return live.SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+		}
+
+		public static Object FindObjectOfType(System.Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

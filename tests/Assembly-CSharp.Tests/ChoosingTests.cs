@@ -10,9 +10,10 @@ public class ChoosingTests : EngineTest
 
 	static string text(GameObject go) { return go.GetComponent<Text>().text; }
 
-	// menu_map: location points, the mission icon prefab, the pop-up and the status bar.
+	// menu_map: location points, the mission icon prefab, the pop-up, the status bar and the menu controller.
 	static lordevan_menu_map mission_map()
 	{
+		new GameObject("MenuController", typeof(hf_menu_controller));
 		for (int id = 1; id <= 8; id++)
 		{
 			GameObject point = new GameObject("location" + id);
@@ -88,6 +89,7 @@ public class ChoosingTests : EngineTest
 	[Fact]
 	public void a_stage_card_shows_its_stage_and_starts_it_only_when_centred()
 	{
+		new GameObject("MenuController", typeof(hf_menu_controller));
 		GameObject card = new GameObject("card");
 		game_stage stage = card.AddComponent<game_stage>();
 		stage.name_obj = child<UILabel>(card, "name").gameObject;

@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from a clear world, a fresh data folder and the game's statics as at launch.
-public abstract class EngineTest
+public abstract class EngineTest : IDisposable
 {
 	protected readonly string data_dir = Path.Combine(Path.GetTempPath(), "engine-tests", Guid.NewGuid().ToString("N"));
 
@@ -47,6 +47,13 @@ public abstract class EngineTest
 		MultiplayerMenu2.currentHostData = null;
 		GoogleIAB.purchase_answered = null;
 	}
+
+	// The scenes that the game loads are made as the start makes them, until the test ends.
+	protected static void play_scenes() { EngineHost.level_loaded += make_scene; }
+
+	static void make_scene(string level) { Scenes.make(level); }
+
+	public void Dispose() { EngineHost.level_loaded -= make_scene; }
 
 	// Saves the prefs and starts again, as a new launch reads them.
 	protected void relaunch()

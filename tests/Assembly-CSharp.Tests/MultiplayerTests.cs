@@ -16,64 +16,10 @@ public class MultiplayerTests : EngineTest
 		return h;
 	}
 
-	static T ui<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
-
-	// multiplayer_menu, the lobby or the results: the kit and the "MenuController" with the menu and its UI.
+	// multiplayer_menu, the lobby or the results, as the start makes it.
 	static MultiplayerMenu2 menu(bool lobby = false, bool result = false)
 	{
-		new GameObject("Multiplayer_persistent").AddComponent<MultiplayerFunctions>();
-		GameObject go = new GameObject("MenuController", typeof(NetworkView));
-		go.SetActive(false);
-		MultiplayerMenu2 m = go.AddComponent<MultiplayerMenu2>();
-		m.is_lobby = lobby;
-		m.is_result = result;
-		m.hide_old_gui = true;
-		m.title_input = ui<InputField>("title");
-		m.host_port_input = ui<InputField>("port");
-		m.password_input = ui<InputField>("password");
-		m.join_password_input = ui<InputField>("join_password");
-		m.toggle_map_rotation_text = ui<Text>("rotation");
-		m.toggle_online_server_filter_text = ui<Text>("filter");
-		m.toggle_password_text = ui<Text>("use_password");
-		m.input_password_obj = new GameObject("password_box");
-		m.max_players_text = ui<Text>("max_players");
-		m.game_mode_text = ui<Text>("mode");
-		m.map_name_text = ui<Text>("map_name");
-		m.custom_map_text = ui<Text>("custom_map");
-		m.total_servers_text = ui<Text>("total");
-		m.contents_map = new GameObject("contents", typeof(contents_adv_map));
-		m.entry_no_servers_prefab = EngineHost.Prefab("no_servers");
-		GameObject row = EngineHost.Prefab("server_row");
-		entry_multiplay_server e = row.AddComponent<entry_multiplay_server>();
-		foreach (string f in new[] { "title_obj", "map_text", "players_text", "dedicated_text", "ping_text" })
-		{
-			Text t = new GameObject(f).AddComponent<Text>();
-			t.transform.parent = row.transform;
-			typeof(entry_multiplay_server).GetField(f).SetValue(e, t);
-		}
-		e.bg_image = row.AddComponent<Image>();
-		e.highlight_obj = new GameObject("highlight");
-		e.highlight_obj.transform.parent = row.transform;
-		m.entry_map_prefab = row;
-		m.ugui_connecting_panel = new GameObject("connecting");
-		m.connecting_mes_text = ui<Text>("connecting_text");
-		m.ugui_error_panel = new GameObject("error_panel");
-		m.ugui_password_panel = new GameObject("password_panel");
-		m.ugui_password_panel.SetActive(false);
-		GameObject dialog = new GameObject("dialog");
-		dialog.AddComponent<lordevan_dialog_error>().text_mes = ui<Text>("dialog_text");
-		m.dialog_error_obj = dialog;
-		if (lobby || result) ui<Text>("text_next_time");
-		if (lobby)
-		{
-			for (int i = 0; i < 8; i++) { ui<UILabel>("label_name_0" + i); new GameObject("chara0" + i, typeof(CharaMeshManager)); }
-			m.vote_a_btn = new GameObject("vote_a");
-			m.vote_b_btn = new GameObject("vote_b");
-			m.vote_a_num_label = new GameObject("vote_a_num", typeof(UILabel));
-			m.vote_b_num_label = new GameObject("vote_b_num", typeof(UILabel));
-			m.vote_cursor_obj = new GameObject("vote_cursor");
-		}
-		go.SetActive(true);
+		MultiplayerMenu2 m = MultiplayerMenuScene.make(lobby, result);
 		EngineHost.Frames(2);
 		return m;
 	}
@@ -203,26 +149,34 @@ public class MultiplayerTests : EngineTest
 	}
 
 	[Fact]
-	public void a_dedicated_server_boots_from_its_arguments_and_hosts_with_them()
+	public void a_dedicated_server_boots_from_its_arguments_hosts_and_runs_round_after_round()
 	{
 		string dll = Path.Combine(System.AppContext.BaseDirectory, "example.dll");
-		Process p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" -nog -port 20700 -name Night -passwd pw -maxp 5") { RedirectStandardOutput = true, RedirectStandardInput = true, Environment = { ["UNITY_DATA_PATH"] = data_dir } });
-		p.StandardInput.Close();
-		string output = p.StandardOutput.ReadToEnd();
-		p.WaitForExit();
+		Process p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" -nog -port 20700 -name Night -passwd pw -maxp 5") { RedirectStandardOutput = true, Environment = { ["UNITY_DATA_PATH"] = data_dir } });
+		string line, output = "";
+		while ((line = p.StandardOutput.ReadLine()) != null && !line.StartsWith("RegisterHost")) output += line + "\n";
+		p.Kill(true);
 		Assert.Contains("port : 20700", output);
-		Assert.Contains("LoadLevel: multiplayer_menu", output);
+		Assert.Contains("LoadLevel: in_game", output);
+		Assert.StartsWith("RegisterHost: \"Night\" port 20700, password on", line);
 
 		FmStatSharp.is_dedicated = FmStatSharp.is_batch_mode = true;
-		FmStatSharp.server_port = 20700; FmStatSharp.server_name = "Night"; FmStatSharp.server_password = "pw"; FmStatSharp.server_player_max = 5;
+		FmStatSharp.server_port = 20700; FmStatSharp.server_name = ""; FmStatSharp.server_password = ""; FmStatSharp.server_player_max = 5;
 		GameObject owner = new GameObject("owner_label", typeof(UILabel));
 		owner.AddComponent<lordevan_change_label_dedicated>().change_text = "DEDICATED";
 		GameObject hidden = new GameObject("join_button", typeof(lordevan_destroy_dedicated));
 		EngineHost.Frame();
 		Assert.Equal("DEDICATED", owner.GetComponent<UILabel>().text);
 		Assert.False(hidden);
-		menu();
-		Assert.True(Network.isServer);
-		Assert.Equal(("Night", 20700, 4, "pw"), (GameSettings.serverTitle, GameSettings.port, Network.maxConnections, Network.incomingPassword));
+		play_scenes();
+		new GameObject("Boot", typeof(hf_dedicated_server));
+		EngineHost.Frames(5);
+		Assert.Equal(new[] { "multiplayer_menu", "loading", "in_game" }, EngineHost.levels);
+		Assert.True(Network.isServer && Network.isMessageQueueRunning);
+		MultiplayerFunctions.SP.FetchHostList();
+		Assert.Equal(20700, MultiplayerFunctions.SP.GetHostData().Single().port);
+		EngineHost.Frames(330, 1f);
+		Assert.Equal(new[] { "multiplayer_menu", "loading", "in_game", "menu_result", "loading", "in_game" }, EngineHost.levels);
+		Assert.Empty(EngineHost.exceptions);
 	}
 }

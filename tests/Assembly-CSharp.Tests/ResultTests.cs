@@ -5,58 +5,10 @@ using Xunit;
 
 public class ResultTests : EngineTest
 {
-	static GameObject overview_prefab()
-	{
-		GameObject row = EngineHost.Prefab("overview_row");
-		entry_result_overview e = row.AddComponent<entry_result_overview>();
-		e.bg_obj = row.AddComponent<Image>();
-		e.place_obj = child<Text>(row, "place"); e.name_obj = child<Text>(row, "name");
-		e.kills_obj = child<Text>(row, "kills"); e.death_obj = child<Text>(row, "deaths"); e.score_obj = child<Text>(row, "score");
-		e.bg_highlight_obj = child<Transform>(row, "highlight").gameObject;
-		e.bg_highlight_obj.SetActive(false);
-		return row;
-	}
-
-	static GameObject weapon_prefab()
-	{
-		GameObject row = EngineHost.Prefab("weapon_row");
-		entry_weapons w = row.AddComponent<entry_weapons>();
-		w.icon_obj = child<Image>(row, "icon"); w.name_obj = child<Text>(row, "name"); w.kills_obj = child<Text>(row, "kills");
-		return row;
-	}
-
-	static GameObject achievement_prefab()
-	{
-		GameObject row = EngineHost.Prefab("achievement_row");
-		entry_achievement a = row.AddComponent<entry_achievement>();
-		a.bg_obj = row.AddComponent<Image>();
-		a.achieve_color = Color.green;
-		a.title_obj = child<Text>(row, "title"); a.description_obj = child<Text>(row, "description");
-		a.reward_obj = child<Text>(row, "reward"); a.proggress_obj = child<Text>(row, "progress");
-		a.proggress_bar = child<Image>(row, "bar");
-		return row;
-	}
-
-	// menu_result: the result controller and the objects its fields point at.
+	// menu_result, as the start makes it.
 	static hf_result_controller result_scene()
 	{
-		GameObject go = new GameObject("ResultController");
-		go.SetActive(false);
-		hf_result_controller r = go.AddComponent<hf_result_controller>();
-		r.label_mission_obj = new GameObject("mission", typeof(Text));
-		r.got_gems_label = new GameObject("got_gems", typeof(Text));
-		r.total_gems_label = new GameObject("total_gems", typeof(Text));
-		r.score_line_prefab = EngineHost.Prefab("score_line");
-		r.retry_button_obj = new GameObject("retry");
-		r.next_game_label = new GameObject("next_game");
-		r.next_count_label = new GameObject("next_count");
-		r.contents_overview = new GameObject("overview");
-		r.contents_weapons = new GameObject("weapons");
-		r.contents_achivements = new GameObject("achievements");
-		r.entry_overview_prefab = overview_prefab();
-		r.entry_weapon_prefab = weapon_prefab();
-		r.entry_achivement_prefab = achievement_prefab();
-		go.SetActive(true);
+		hf_result_controller r = ResultScene.make();
 		EngineHost.Frame();
 		return r;
 	}
@@ -166,8 +118,8 @@ public class ResultTests : EngineTest
 		o.key_obj = child<Text>(pair, "key");
 		o.data_obj = child<Text>(pair, "data");
 		s.entry_overview_prefab = pair;
-		s.entry_weapon_prefab = weapon_prefab();
-		s.entry_achivement_prefab = achievement_prefab();
+		s.entry_weapon_prefab = ResultScene.weapon_prefab();
+		s.entry_achivement_prefab = ResultScene.achievement_prefab();
 		go.SetActive(true);
 		EngineHost.Frame();
 		Assert.Equal("40", rows<entry_overview>(s.contents_overview).Single(e => e.key_obj.text == "TOTAL ZOMBIE KILLS").data_obj.text);

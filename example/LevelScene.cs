@@ -3,9 +3,9 @@ using UnityEngine;
 
 // The in-game scene as its objects stand: the player (tagged "Player", with the kit's controller and
 // camera) and the GameController with the terrain parameters, the HUD objects and the mine controller.
-static class LevelScene
+public static class LevelScene
 {
-	internal static lordevan_mine_controller make(string map, int fld_size = 1, int chunk_h = 2, int chunk_v = 2, Action<generate_terrain_params> setup = null)
+	public static lordevan_mine_controller make(string map, int fld_size = 1, int chunk_h = 2, int chunk_v = 2, Action<generate_terrain_params> setup = null)
 	{
 		GameObject player = new GameObject("Player", typeof(vp_FPSController));
 		player.tag = "Player";
