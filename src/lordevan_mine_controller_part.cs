@@ -131,6 +131,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		this.player_health_obj.SendMessage("set_player_name", node.playerName, SendMessageOptions.DontRequireReceiver);
 		this.set_player_color(node.color_id, node.networkPlayer);
 		lordevan_mine_controller.refresh_slots();
+		this.set_current_weapon(0);
 		if (Network.isServer) MultiplayerFunctions.SP.RegisterHost(MultiplayerMenu2.hostTitle, MultiplayerMenu2.get_server_comment());
 		this.SpawnLocalPlayer();
 	}
@@ -139,6 +140,9 @@ public partial class lordevan_mine_controller : MonoBehaviour
 	{
 		this.update_chunks();
 		this.check_respawn();
+		int slots = lordevan_mine_controller.player_class_obj.weapon_slots.Length;
+		if (cInput.GetKeyDown("NextSlot")) this.set_current_weapon((lordevan_mine_controller.current_cursor_index + 1) % slots);
+		if (cInput.GetKeyDown("PreviousSlot")) this.set_current_weapon((lordevan_mine_controller.current_cursor_index + slots - 1) % slots);
 		if (this.is_game_over) return;
 		if (lordevan_mine_controller.ready_time > 0)
 		{

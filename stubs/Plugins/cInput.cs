@@ -42,8 +42,15 @@ public static class cInput
 	{
 		if (!bindings.TryGetValue(action, out string[] keys)) return false;
 		foreach (string key in keys)
-			if (Enum.TryParse(key, out KeyCode code) && code != KeyCode.None && test(code)) return true;
+			if (Enum.TryParse(key, out KeyCode code) && code != KeyCode.None && test(code) || wheel(key)) return true;
 		return false;
+	}
+
+	// The mouse wheel's key names answer while the wheel turns that way (the axis "Mouse ScrollWheel").
+	static bool wheel(string key)
+	{
+		float turn = Input.GetAxis("Mouse ScrollWheel");
+		return key == "Mouse Wheel Up" && turn > 0 || key == "Mouse Wheel Down" && turn < 0;
 	}
 }
 

@@ -27,6 +27,7 @@ public class vp_FPSController : MonoBehaviour
 	public Vector3 init_pos;
 	public bool is_riding_titan;
 	public bool is_dead;
+	public float MotorAcceleration = 0.18f;
 }
 
 public class vp_Bullet : MonoBehaviour

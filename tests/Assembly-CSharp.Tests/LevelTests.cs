@@ -170,7 +170,7 @@ public class LevelTests : EngineTest
 	}
 
 	// A pickup as the level holds it; the engine calls OnTriggerEnter when the player walks into it.
-	static uv_texture pickup(System.Action<uv_texture> kind)
+	internal static uv_texture pickup(System.Action<uv_texture> kind)
 	{
 		GameObject go = new GameObject("pickup", typeof(MeshFilter));
 		go.SetActive(false);
@@ -181,7 +181,7 @@ public class LevelTests : EngineTest
 		return item;
 	}
 
-	static lordevan_game_ui_js game_ui()
+	internal static lordevan_game_ui_js game_ui()
 	{
 		GameObject go = new GameObject("game_ui");
 		go.SetActive(false);
