@@ -33,6 +33,12 @@ public class LordevanGameMode
 		FmStatSharp.is_custom_multi = p_is_custom;
 		FmStatSharp.current_game_stage = new GameStage("multi", get_multi_gmode_text(p_mode_index), "test", multi_game_modes[p_mode_index], 0, 0, 0, (int)GameParams.MULTI_ROUND_TIME, 0, 0);
 		FmStatSharp.current_stage_name = FmStatSharp.current_game_stage.name;
+		// A host of the game's own maps plays the chosen classic stage (a lobby's stage index is none of them).
+		if (p_is_custom || MultiplayerMenu2.selected_map_index >= GameParams.CLLASIC_STAGES.Length) return;
+		GameStage stage = GameParams.GetGameStage(GameParams.CLLASIC_STAGES[MultiplayerMenu2.selected_map_index]);
+		FmStatManager.current_fm_file_path = stage.fm_file_name + ".fhd";
+		FmStatSharp.is_custom_map = false;
+		FmStatSharp.stage_background_index = stage.background_index;
 	}
 
 	public static string get_multi_gmode_text(int p_mode_index)

@@ -240,6 +240,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 			vote_a_btn.SetActive(false);
 			vote_b_btn.SetActive(false);
 		}
+		if (is_result) return;
 		init_ugui_values();
 		init_default_map_option();
 		init_password_setting();
@@ -834,8 +835,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 					randConnectNr++;
 					continue;
 				}
-				// The players count the server's own, so a full server has more than its limit.
-				if (host_data.connectedPlayers > host_data.maxPlayers)
+				if (host_data.connectedPlayers == host_data.maxPlayers)
 				{
 					randConnectNr++;
 					continue;

@@ -83,20 +83,6 @@ public class hf_result_controller : MonoBehaviour
 		sort_players();
 		int player_place = generate_score_lines();
 		generate_weapon_kills_lines();
-		got_gems_label_comp = (Text)got_gems_label.GetComponent(typeof(Text));
-		total_gems_label_comp = (Text)total_gems_label.GetComponent(typeof(Text));
-		got_gems_label_comp.text = string.Empty;
-		if (FmStatSharp.is_mission_success == true)
-		{
-			got_gems_label_comp.text = "+" + FmStatSharp.current_game_stage.reward.ToString() + "G";
-		}
-		got_gems_label_comp.text = got_gems_label_comp.text + "\n";
-		got_gems_label_comp.text = got_gems_label_comp.text + "+" + get_score_reward().ToString() + "G";
-		// The mission reward inside get_add_gems is checked before save_mission_cleared below, so
-		// only the first clear of a stage pays it.
-		LordevanDataManager.data_total_gems += get_add_gems();
-		ZDatabase.instance.WriteEnc("data_total_gems", LordevanDataManager.data_total_gems);
-		total_gems_label_comp.text = LordevanDataManager.data_total_gems.ToString() + "G";
 		// Custom maps and custom multi games change no saved totals, best scores or leaderboards.
 		if (!FmStatSharp.is_custom_map && !FmStatSharp.is_custom_multi)
 		{
@@ -166,6 +152,20 @@ public class hf_result_controller : MonoBehaviour
 				update_total_team_score(lordevan_mine_controller.team_destroy_points);
 			}
 		}
+		got_gems_label_comp = (Text)got_gems_label.GetComponent(typeof(Text));
+		total_gems_label_comp = (Text)total_gems_label.GetComponent(typeof(Text));
+		got_gems_label_comp.text = string.Empty;
+		if (FmStatSharp.is_mission_success == true)
+		{
+			got_gems_label_comp.text = "+" + FmStatSharp.current_game_stage.reward.ToString() + "G";
+		}
+		got_gems_label_comp.text = got_gems_label_comp.text + "\n";
+		got_gems_label_comp.text = got_gems_label_comp.text + "+" + get_score_reward().ToString() + "G";
+		// The mission reward inside get_add_gems is checked before save_mission_cleared below, so
+		// only the first clear of a stage pays it.
+		LordevanDataManager.data_total_gems += get_add_gems();
+		ZDatabase.instance.WriteEnc("data_total_gems", LordevanDataManager.data_total_gems);
+		total_gems_label_comp.text = LordevanDataManager.data_total_gems.ToString() + "G";
 		if (FmStatSharp.is_local_game == true && FmStatSharp.is_mission_success == true)
 		{
 			Debug.Log("Local game, so mission clear data saved.");

@@ -204,12 +204,14 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
     public virtual void reply_chunk3(int p_fx, int p_fz, int chunk_x, int chunk_y, int chunk_z, byte[] blocks, byte[] lights)
     {
         if (!lordevan_mine_controller.is_chunk_in_range(p_fx, p_fz, chunk_x, chunk_y, chunk_z)) return;
+        if (!global::MyField.flds[p_fx, p_fz].loaded) global::MyField.load_fld(global::MyField.flds[p_fx, p_fz]);
         global::Chunk chunk = global::MyField.getChunk(chunk_x + p_fx * global::MyField.CHUNKMAX, chunk_y, chunk_z + p_fz * global::MyField.CHUNKMAX);
         chunk.blocks = global::LordevanNbt.byte_to_short_array(CLZF2.Decompress(blocks));
         chunk.lights = CLZF2.Decompress(lights);
         global::MyField.copy_to_fld(chunk, chunk.chx * global::MyField.CHUNKSZ, chunk.chy * global::MyField.CHUNKSZ, chunk.chz * global::MyField.CHUNKSZ, (chunk.chx + 1) * global::MyField.CHUNKSZ, (chunk.chy + 1) * global::MyField.CHUNKSZ, (chunk.chz + 1) * global::MyField.CHUNKSZ);
         chunk.fld_copied = true;
         chunk.network_stats = 2;
+        chunk.needBlockUpdate = chunk.needItemUpdate = chunk.needWaterUpdate = true;
         global::MyField.update_edge_chunk(chunk);
         return;
     }

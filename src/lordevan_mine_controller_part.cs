@@ -131,7 +131,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		this.player_health_obj.SendMessage("set_player_name", node.playerName, SendMessageOptions.DontRequireReceiver);
 		this.set_player_color(node.color_id, node.networkPlayer);
 		lordevan_mine_controller.refresh_slots();
-		if (Network.isServer) MultiplayerFunctions.SP.RegisterHost(MultiplayerMenu2.hostTitle, MultiplayerMenu2.get_server_comment());
+		if (Network.isServer) MultiplayerFunctions.SP.RegisterHost(GameSettings.serverTitle, MultiplayerMenu2.get_server_comment());
 		this.SpawnLocalPlayer();
 	}
 
@@ -278,6 +278,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (MyField.flds == null) return;
 		MyField player_fld = MyField.getFieldWithPos(lordevan_mine_controller.player_transform.position);
 		if (player_fld != null && !player_fld.loaded && !Network.isClient) MyField.load_next_field(player_fld.x, player_fld.z);
+		if (player_fld != null && Network.isClient) this.request_chunks(player_fld);
 		int sz = MyField.CHUNKSZ;
 		foreach (MyField fld in MyField.flds)
 		{
@@ -290,6 +291,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 					chunk.loaded = true;
 				}
 				if (!chunk.needBlockUpdate && !chunk.needItemUpdate && !chunk.needWaterUpdate) continue;
+				if (Network.isClient && chunk.network_stats != 2) continue;
 				MyField.getBothBox(chunk, chunk.chx * sz, chunk.chy * sz, chunk.chz * sz, (chunk.chx + 1) * sz, (chunk.chy + 1) * sz, (chunk.chz + 1) * sz);
 				if (chunk.needBlockUpdate) this.rebuild_chunk_obj(ref chunk.block_obj, chunk, 0);
 				if (chunk.needItemUpdate) this.rebuild_chunk_obj(ref chunk.item_obj, chunk, 1);
@@ -297,6 +299,29 @@ public partial class lordevan_mine_controller : MonoBehaviour
 				chunk.needBlockUpdate = chunk.needItemUpdate = chunk.needWaterUpdate = false;
 			}
 		}
+	}
+
+	// A client asks the server once for each chunk of the fields around the player (marked 1 until
+	// it is received), setting each field up as it is reached.
+	public virtual void request_chunks(MyField p_fld)
+	{
+		for (int fx = Mathf.Max(p_fld.x - 1, 0); fx <= Mathf.Min(p_fld.x + 1, MyField.FLDMAX - 1); fx++)
+			for (int fz = Mathf.Max(p_fld.z - 1, 0); fz <= Mathf.Min(p_fld.z + 1, MyField.FLDMAX - 1); fz++)
+			{
+				if (!MyField.flds[fx, fz].loaded) MyField.load_fld(MyField.flds[fx, fz]);
+				foreach (Chunk chunk in MyField.flds[fx, fz].chunks)
+				{
+					if (chunk.network_stats != 0) continue;
+					chunk.network_stats = 1;
+					this.networkView.RPC("request_chunk", RPCMode.Server, Network.player, fx, fz, chunk.chx, chunk.chy, chunk.chz);
+				}
+			}
+	}
+
+	// A player who connects is given the map's sizes, start, range and background, to ask for its chunks.
+	public virtual void OnPlayerConnected(NetworkPlayer p_player)
+	{
+		this.networkView.RPC("set_map_basic_info", p_player, MyField.FLDMAX, MyField.CHUNKMAX, MyField.CHUNKVMAX, MyField.CHUNKSZ, this.init_start_pos, FmStatSharp.is_custom_multi, LordevanMoveUtil.move_min, FmStatSharp.stage_background_index);
 	}
 
 	public virtual void rebuild_chunk_obj(ref GameObject p_obj, Chunk p_chunk, int p_objmode)

@@ -40,7 +40,12 @@ public class MultiplayerFunctions : MonoBehaviour
 		if (!received_host_list && host_list_delegate != null) FetchHostList();
 	}
 
-	public virtual void SetHostListDelegate(VoidDelegate listener) { host_list_delegate = listener; }
+	// Each new listener (a browser opened again) gets the list fetched anew.
+	public virtual void SetHostListDelegate(VoidDelegate listener)
+	{
+		host_list_delegate = listener;
+		received_host_list = false;
+	}
 
 	public virtual void FetchHostList()
 	{

@@ -62,22 +62,30 @@ namespace UnityEngine
 	}
 
 	// Sends a call to the [RPC] method of that name on the object's behaviours; with no other peer,
-	// only the modes that take in this process run it here. Each call sent is logged.
+	// only the modes that take in this process run it here. Each call sent is logged; while someone
+	// plays the other peers (sent is set), each call for them is kept there to hand over (receive).
 	public class NetworkView : Behaviour
 	{
 		public NetworkViewID viewID;
+
+		internal static List<KeyValuePair<string, object[]>> sent;
 
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
 			Debug.Log("RPC " + name + " " + mode);
 			if (mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer)) run(name, args);
+			if (sent != null && (mode != RPCMode.Server || !Network.isServer)) sent.Add(new KeyValuePair<string, object[]>(name, args));
 		}
 
 		public void RPC(string name, NetworkPlayer target, params object[] args)
 		{
 			Debug.Log("RPC " + name + " to " + target);
 			if (target == Network.player) run(name, args);
+			else if (sent != null) sent.Add(new KeyValuePair<string, object[]>(name, args));
 		}
+
+		// A call from another peer arrives.
+		internal void receive(KeyValuePair<string, object[]> call) { run(call.Key, call.Value); }
 
 		void run(string name, object[] args)
 		{
@@ -127,7 +135,7 @@ namespace UnityEngine
 			HostData host = MasterServer.hosts.Find(h => (h.ip[h.ip.Length - 1] == IP || IP == "localhost") && h.port == remotePort);
 			NetworkConnectionError error = host == null ? NetworkConnectionError.ConnectionFailed
 				: host.passwordProtected && MasterServer.passwords[host] != password ? NetworkConnectionError.InvalidPassword
-				: host.connectedPlayers > host.playerLimit ? NetworkConnectionError.TooManyConnectedPlayers
+				: host.connectedPlayers >= host.playerLimit ? NetworkConnectionError.TooManyConnectedPlayers
 				: NetworkConnectionError.NoError;
 			if (error != NetworkConnectionError.NoError)
 			{
@@ -156,8 +164,8 @@ namespace UnityEngine
 		public static void Destroy(GameObject gameObject) { Object.Destroy(gameObject); }
 	}
 
-	// The master server's list, kept in this process. A host's player limit is its number of
-	// connections, and its players count the server's own.
+	// The master server's list, kept in this process. A host's players and its player limit both
+	// count the server's own (its connections and the server).
 	public static class MasterServer
 	{
 		internal static readonly List<HostData> hosts = new List<HostData>();
@@ -168,7 +176,7 @@ namespace UnityEngine
 		public static void RegisterHost(string gameTypeName, string gameName, string comment)
 		{
 			UnregisterHost();
-			registered = new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { "127.0.0.1" }, port = Network.port, playerLimit = Network.maxConnections, connectedPlayers = 1, passwordProtected = Network.incomingPassword != "" };
+			registered = new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { "127.0.0.1" }, port = Network.port, playerLimit = Network.maxConnections + 1, connectedPlayers = 1, passwordProtected = Network.incomingPassword != "" };
 			passwords[registered] = Network.incomingPassword;
 			hosts.Add(registered);
 		}

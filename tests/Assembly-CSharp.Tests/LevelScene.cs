@@ -7,7 +7,7 @@ static class LevelScene
 {
 	internal static lordevan_mine_controller make(string map, int fld_size = 1, int chunk_h = 2, int chunk_v = 2, Action<generate_terrain_params> setup = null)
 	{
-		GameObject player = new GameObject("Player", typeof(vp_FPSController));
+		GameObject player = new GameObject("Player", typeof(vp_FPSController), typeof(NetworkView));
 		player.tag = "Player";
 		new GameObject("FPSCamera", typeof(Camera), typeof(vp_FPSCamera)).transform.parent = player.transform;
 		GameObject go = new GameObject("GameController");

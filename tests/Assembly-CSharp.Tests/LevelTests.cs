@@ -288,29 +288,37 @@ public class LevelTests : EngineTest
 	}
 
 	[Fact]
-	public void a_requested_chunk_reaches_the_client_block_for_block()
+	public void a_joining_player_gets_the_map_asks_for_its_chunks_and_draws_those_it_gets()
 	{
+		var sent = NetworkView.sent = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object[]>>();
 		FmStatSharp.is_edit_mode = true;
 		lordevan_mine_controller server = LevelScene.make("stream.fm");
 		MyField.fill(3, 3, 3, 12, 9, 12, 5);
-		Chunk sent = MyField.getChunk(0, 0, 0);
-		MyField.getBothBox(sent, 0, 0, 0, 16, 16, 16);
-		short[] blocks = (short[])sent.blocks.Clone();
+		Chunk sent_chunk = MyField.getChunk(0, 0, 0);
+		MyField.getBothBox(sent_chunk, 0, 0, 0, 16, 16, 16);
+		short[] blocks = (short[])sent_chunk.blocks.Clone();
+		server.SendMessage("OnPlayerConnected", new NetworkPlayer { index = 1 });
 		server.request_chunk(new NetworkPlayer { index = 1 }, 0, 0, 0, 0, 0);
-		byte[] b3 = lordevan_mine_controller.blocks_3, l3 = lordevan_mine_controller.lights_3;
-		Assert.True(b3.Length < blocks.Length * 2);
-		Assert.Contains("RPC reply_chunk3 to 1", EngineHost.log);
+		Assert.Equal(new[] { "set_map_basic_info", "reply_chunk3" }, sent.Select(c => c.Key));
+		var from_server = sent.ToArray();
 
 		EngineHost.Reset(data_dir);
+		sent.Clear();
 		Network.peerType = NetworkPeerType.Client;
 		lordevan_mine_controller client = LevelScene.make("stream.fm");
 		client.stage_background_comp = new GameObject("bg").AddComponent<init_stage_background>();
 		client.stage_background_comp.fog_colors = new[] { Color.white };
 		client.stage_background_comp.sky_materials_r = new string[1];
-		client.set_map_basic_info(1, 2, 2, 16, new Vector3(16, 20, 16), false, 0, 0);
-		MyField.load_fld(MyField.flds[0, 0]);
-		client.reply_chunk3(0, 0, 0, 0, 0, b3, l3);
+		foreach (var call in from_server) client.networkView.receive(call);
+		EngineHost.Frame();
+		object[][] asked = sent.Where(c => c.Key == "request_chunk").Select(c => c.Value).ToArray();
+		Assert.Equal(17, asked.Length);
+		Assert.DoesNotContain(asked, a => (int)a[3] + (int)a[4] + (int)a[5] == 0);
+		Assert.Equal(1, MyField.getChunk(1, 0, 0).network_stats);
+		Assert.Null(MyField.getChunk(1, 0, 0).block_obj);
+		Assert.NotNull(MyField.getChunk(0, 0, 0).block_obj);
 		Assert.Equal(blocks, MyField.getChunk(0, 0, 0).blocks);
 		Assert.Equal(5, MyField.getBlock(7, 5, 7));
+		Assert.Empty(EngineHost.exceptions);
 	}
 }

@@ -21,7 +21,7 @@ public class MultiplayerTests : EngineTest
 	// multiplayer_menu, the lobby or the results: the kit and the "MenuController" with the menu and its UI.
 	static MultiplayerMenu2 menu(bool lobby = false, bool result = false)
 	{
-		new GameObject("Multiplayer_persistent").AddComponent<MultiplayerFunctions>();
+		if (!MultiplayerFunctions.SP) new GameObject("Multiplayer_persistent").AddComponent<MultiplayerFunctions>();
 		GameObject go = new GameObject("MenuController", typeof(NetworkView));
 		go.SetActive(false);
 		MultiplayerMenu2 m = go.AddComponent<MultiplayerMenu2>();
@@ -104,15 +104,18 @@ public class MultiplayerTests : EngineTest
 	}
 
 	[Fact]
-	public void a_hosted_game_starts_its_server_loads_and_registers_its_round()
+	public void a_hosted_game_starts_its_server_loads_its_classic_stage_and_registers_its_round()
 	{
+		FmStatSharp.is_custom_map = true;
+		FmStatManager.current_fm_file_path = "mine.fm";
 		MultiplayerMenu2 m = menu();
-		m.title_input.text = "My room";
+		m.title_input.text = "";
 		m.host_port_input.text = "20500";
 		m.max_players_up();
 		m.toggle_use_password();
 		m.password_input.text = "pw";
 		m.game_mode_next();
+		m.default_map_next();
 		m.default_map_next();
 		m.button_start_server();
 		EngineHost.Frame();
@@ -120,12 +123,23 @@ public class MultiplayerTests : EngineTest
 		Assert.Equal(4, Network.maxConnections);
 		Assert.Equal(new[] { "loading" }, EngineHost.levels);
 		Assert.Equal(5, FmStatSharp.current_game_stage.game_mode);
-		LordevanGameMode.SetMultiplayerGameMode(false, 1);
-		FmStatSharp.is_edit_mode = true;
-		LevelScene.make("room.fm");
+		Assert.Equal(("classic_desert.fhd", false, 3), (FmStatManager.current_fm_file_path, FmStatSharp.is_custom_map, FmStatSharp.stage_background_index));
+		LevelScene.make(FmStatManager.current_fm_file_path);
 		EngineHost.Frame();
+		Assert.Equal("classic_desert", MyField.map_folder_name);
 		HostData listed = MasterServer.hosts.Single();
-		Assert.Equal(("My room", "ingame#OK#0#1#2#5", 20500, true), (listed.gameName, listed.comment, listed.port, listed.passwordProtected));
+		Assert.Equal(("NoTitle", "ingame#OK#0#2#2#5", 20500, true), (listed.gameName, listed.comment, listed.port, listed.passwordProtected));
+		Assert.Equal((1, 5), (listed.connectedPlayers, listed.playerLimit));
+	}
+
+	[Fact]
+	public void a_browser_opened_again_lists_the_servers_at_once()
+	{
+		other_host("Night", "ingame#OK#1#0#2#3", 2, 8, 20003);
+		Object.Destroy(menu().gameObject);
+		MultiplayerMenu2 m = menu();
+		EngineHost.Frames(40);
+		Assert.Equal("Night", rows(m).Single().title_obj.text);
 	}
 
 	[Fact]
@@ -134,7 +148,7 @@ public class MultiplayerTests : EngineTest
 		other_host("Open", "ingame#OK#0#0#2#3", 1, 4, 20011);
 		other_host("Locked", "ingame#OK#0#0#2#3", 1, 4, 20012, "pw");
 		other_host("Old", "ingame#OK#0#0#1#3", 1, 4, 20013);
-		other_host("Full", "ingame#OK#0#0#2#3", 5, 4, 20014);
+		other_host("Full", "ingame#OK#0#0#2#3", 4, 4, 20014);
 		MultiplayerMenu2 m = menu();
 		refresh(m);
 		entry_multiplay_server[] r = rows(m);
@@ -181,7 +195,7 @@ public class MultiplayerTests : EngineTest
 	[Fact]
 	public void a_quick_match_joins_a_server_with_room_rather_than_a_full_one()
 	{
-		other_host("Full", "lobby#OK", 5, 4, 20021);
+		other_host("Full", "lobby#OK", 4, 4, 20021);
 		other_host("Room", "lobby#OK", 2, 4, 20022);
 		MultiplayerMenu2 m = menu(lobby: true);
 		EngineHost.Frames(10, 0.5f);
@@ -200,6 +214,7 @@ public class MultiplayerTests : EngineTest
 		EngineHost.Frames(11, 1f);
 		Assert.Equal(new[] { "loading" }, EngineHost.levels);
 		Assert.True(Network.isServer);
+		Assert.Equal("classic_town.fhd", FmStatManager.current_fm_file_path);
 	}
 
 	[Fact]

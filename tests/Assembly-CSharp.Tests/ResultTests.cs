@@ -88,19 +88,19 @@ public class ResultTests : EngineTest
 		string[] shown = rows<entry_achievement>(r.contents_achivements).Select(a => a.title_obj.text).ToArray();
 		Assert.Equal(new[] { "ZOMBIE HUNTER I", "ZOMBIE HUNTER II", "MACHINE GUN MASTER" }, shown);
 		Assert.Equal("MISSION\nSUCCESS", text(r.label_mission_obj));
-		Assert.Equal(1500 + 4 * 8, LordevanDataManager.data_total_gems);
+		Assert.Equal(1500 + 4 * 8 + 500, LordevanDataManager.data_total_gems);
 		Assert.True(r.retry_button_obj.activeSelf);
 		Assert.Empty(lordevan_mine_controller.playerList);
 		relaunch();
 		Assert.Equal(13, DataController.road_int("data_total_zombies", 0));
 		Assert.Equal(4, DataController.road_int("data_best_score", 0));
 		Assert.True(LordevanDataManager.is_mission_cleared("2"));
-		Assert.Equal(1532, DataController.road_int("data_total_gems", 0));
+		Assert.Equal(2032, DataController.road_int("data_total_gems", 0));
 
 		DataController.load_all_data();
 		round(true, 1, 0);
 		r = result_scene();
-		Assert.Equal(1532 + 8, LordevanDataManager.data_total_gems);
+		Assert.Equal(2032 + 8, LordevanDataManager.data_total_gems);
 		r.gameObject.AddComponent<hf_menu_controller>();
 		r.SendMessage("push_retry_button");
 		EngineHost.Frames(30);
