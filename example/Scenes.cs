@@ -29,13 +29,13 @@ public static class Scenes
 	}
 }
 
-// multiplayer_menu, the lobby or the results: the networking kit's object (kept across scenes) and
-// the "MenuController" with the menu and the UI its fields point at.
+// multiplayer_menu, the lobby or the results: the networking kit's object (kept across scenes, so
+// made once) and the "MenuController" with the menu and the UI its fields point at.
 public static class MultiplayerMenuScene
 {
 	public static MultiplayerMenu2 make(bool lobby = false, bool result = false)
 	{
-		if (!result) new GameObject("Multiplayer_persistent", typeof(lordevan_dont_destroy_on_load)).AddComponent<MultiplayerFunctions>();
+		if (!MultiplayerFunctions.SP) new GameObject("Multiplayer_persistent", typeof(lordevan_dont_destroy_on_load)).AddComponent<MultiplayerFunctions>();
 		GameObject go = new GameObject("MenuController", typeof(NetworkView));
 		go.SetActive(false);
 		MultiplayerMenu2 m = go.AddComponent<MultiplayerMenu2>();
