@@ -282,8 +282,8 @@ public class ChunkMaker : MonoBehaviour
 					vec2 = new Vector3(sz, h, 0);
 					vec3 = new Vector3(sz / 2, h / 2, 0);
 					vec4 = new Vector3(0, 0, sz);
-					vec5 = new Vector3(sm, 0, sz);
-					vec6 = new Vector3(sm, h, sz);
+					vec5 = new Vector3(sz, 0, sz);
+					vec6 = new Vector3(sz, h, sz);
 					vec7 = new Vector3(sz / 2, h / 2, sz);
 				}
 				else if (dig == 2)
@@ -853,8 +853,7 @@ public class ChunkMaker : MonoBehaviour
 		uv = new Vector2[sz * sz * sz * 24];
 		triangles = new int[sz * sz * sz * 36];
 		normals = new Vector3[sz * sz * sz * 24];
-		if (FmStatSharp.is_block_shadow)
-			colors = new Color[sz * sz * sz * 24];
+		colors = new Color[sz * sz * sz * 24];
 		is_initialized = true;
 	}
 

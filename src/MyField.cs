@@ -1069,7 +1069,7 @@ public class MyField
 	
 	/// <summary>
 	/// Looks at fields from p-2 to p+1 on each axis and skips the 3x3 neighbourhood. Of the rest,
-	/// only fields whose loaded flag is false are passed to unload_fld.
+	/// the loaded fields are saved and unloaded by unload_fld.
 	/// </summary>
 	public static void unload_dis2_field (int p_fx, int p_fz) {
 		
@@ -1080,7 +1080,7 @@ public class MyField
 				    (Mathf.Abs(x - p_fx) == 1 && Mathf.Abs (z - p_fz) == 1))
 					continue;
 				target_flds = flds[x,z];
-				if(!target_flds.loaded)
+				if(target_flds.loaded)
 					unload_fld(target_flds);
 			}
 		}
@@ -1457,12 +1457,10 @@ public class MyField
 
 			var read_file = new StreamReader(fileName); 
 		
-			// The first line is read before this loop and so never counts toward the bounds.
 			temp_row = read_file.ReadLine();
 			//행열하나 하나 읽으면서 블럭을 배치
 			while(temp_row != null) 
 			{ 
-				temp_row = read_file.ReadLine();
 				if (temp_row != null) { 
 					// Strips <, >, quotes, = and lowercase letters. A line like <id="3"
 					// pos="1,2,0" rot="0,0,0"> becomes "3 1,2,0 0,0,0", giving the id, position
@@ -1484,6 +1482,7 @@ public class MyField
 					if(max_z < int.Parse(pos[2]))
 						max_z = int.Parse(pos[2]);
 				}
+				temp_row = read_file.ReadLine();
 			}
 			read_file.Close();
 		
@@ -1527,7 +1526,6 @@ public class MyField
 				}
 			}
 		
-			// The placement pass starts from the first line, which the bounds pass skipped.
 			read_file = new StreamReader(fileName);
 			temp_row = read_file.ReadLine();
 			int temp_index = 0;

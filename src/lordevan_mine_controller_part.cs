@@ -90,6 +90,9 @@ public partial class lordevan_mine_controller : MonoBehaviour
 
 	public GameObject i_prefabItemSpeed;
 
+	// The field the player stood in at the last frame.
+	private MyField current_fld;
+
 	// The level starts: the player objects are found and the map named by the menu is loaded.
 	public virtual void Awake()
 	{
@@ -112,6 +115,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (Network.isClient) return;
 		if (FmStatManager.current_fm_file_path.EndsWith(".fhd")) MyField.load_fhd_file();
 		else MyField.load_fm_file();
+		if (this.is_own_map()) MyField.init_save_file();
 	}
 
 	// The round: a short wait, then the stage's round time (the multiplayer round time online);
@@ -278,6 +282,8 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (MyField.flds == null) return;
 		MyField player_fld = MyField.getFieldWithPos(lordevan_mine_controller.player_transform.position);
 		if (player_fld != null && !player_fld.loaded && !Network.isClient) MyField.load_next_field(player_fld.x, player_fld.z);
+		if (player_fld != null && player_fld != this.current_fld && !Network.isClient) MyField.unload_dis2_field(player_fld.x, player_fld.z);
+		this.current_fld = player_fld;
 		int sz = MyField.CHUNKSZ;
 		foreach (MyField fld in MyField.flds)
 		{
@@ -289,6 +295,8 @@ public partial class lordevan_mine_controller : MonoBehaviour
 					chunk.allocate_damages();
 					chunk.loaded = true;
 				}
+				foreach (GameObject obj in new GameObject[] { chunk.block_obj, chunk.item_obj, chunk.water_obj })
+					if (obj) ((ChunkMaker)obj.GetComponent(typeof(ChunkMaker))).check_dis_base_prop();
 				if (!chunk.needBlockUpdate && !chunk.needItemUpdate && !chunk.needWaterUpdate) continue;
 				MyField.getBothBox(chunk, chunk.chx * sz, chunk.chy * sz, chunk.chz * sz, (chunk.chx + 1) * sz, (chunk.chy + 1) * sz, (chunk.chz + 1) * sz);
 				if (chunk.needBlockUpdate) this.rebuild_chunk_obj(ref chunk.block_obj, chunk, 0);
@@ -296,7 +304,25 @@ public partial class lordevan_mine_controller : MonoBehaviour
 				if (chunk.needWaterUpdate) this.rebuild_chunk_obj(ref chunk.water_obj, chunk, 2);
 				chunk.needBlockUpdate = chunk.needItemUpdate = chunk.needWaterUpdate = false;
 			}
+			if (!Network.isClient) fld.scan_chunks();
 		}
+	}
+
+	// A map of the player's own played offline: edit mode, a custom map or an adventure map (.fhd).
+	public virtual bool is_own_map()
+	{
+		return Network.peerType == NetworkPeerType.Disconnected && (FmStatSharp.is_edit_mode || FmStatSharp.is_custom_map || FmStatManager.current_fm_file_path.EndsWith(".fhd"));
+	}
+
+	// The player's own map is saved when the level is left (the next scene's load destroys it) or the app quits.
+	public virtual void OnDestroy()
+	{
+		if (MyField.flds != null && this.is_own_map()) MyField.save_file_to_storage();
+	}
+
+	public virtual void OnApplicationQuit()
+	{
+		this.OnDestroy();
 	}
 
 	public virtual void rebuild_chunk_obj(ref GameObject p_obj, Chunk p_chunk, int p_objmode)
