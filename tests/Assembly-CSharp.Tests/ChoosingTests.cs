@@ -6,7 +6,7 @@ using Xunit;
 
 public class ChoosingTests : EngineTest
 {
-	static T[] kids<T>(GameObject parent) where T : Component { return parent.GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
+	internal static T[] kids<T>(GameObject parent) where T : Component { return parent.GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
 
 	static string text(GameObject go) { return go.GetComponent<Text>().text; }
 
@@ -122,7 +122,7 @@ public class ChoosingTests : EngineTest
 	}
 
 	// ugui_adventure: the "_controller" with its list, prefabs and dialogs.
-	static ugui_adventure_ui adventure_scene()
+	internal static ugui_adventure_ui adventure_scene()
 	{
 		GameObject entry = entry_prefab<entry_adv_map>("entry_map");
 		entry_adv_map e = entry.GetComponent<entry_adv_map>();
@@ -220,7 +220,7 @@ public class ChoosingTests : EngineTest
 	}
 
 	// fm_file_menu: the "MenuController" with map_edit and its controls.
-	static map_edit editor_scene()
+	internal static map_edit editor_scene()
 	{
 		GameObject entry = entry_prefab<entry_mapedit>("entry_map");
 		entry_mapedit e = entry.GetComponent<entry_mapedit>();
