@@ -35,7 +35,7 @@ public static class MultiplayerMenuScene
 {
 	public static MultiplayerMenu2 make(bool lobby = false, bool result = false)
 	{
-		if (!MultiplayerFunctions.SP) new GameObject("Multiplayer_persistent", typeof(lordevan_dont_destroy_on_load)).AddComponent<MultiplayerFunctions>();
+		if (!result && !MultiplayerFunctions.SP) new GameObject("Multiplayer_persistent", typeof(lordevan_dont_destroy_on_load)).AddComponent<MultiplayerFunctions>();
 		GameObject go = new GameObject("MenuController", typeof(NetworkView));
 		go.SetActive(false);
 		MultiplayerMenu2 m = go.AddComponent<MultiplayerMenu2>();

@@ -79,6 +79,30 @@ public class ChoosingTests : EngineTest
 	}
 
 	[Fact]
+	public void a_mission_reaches_the_level_through_loading_and_spends_a_stamina_and_none_left_sends_to_buy_more()
+	{
+		ZDatabase.instance.WriteEnc("data_stamina", 1);
+		DataController.load_all_data();
+		play_scenes();
+		lordevan_menu_map map = mission_map();
+		map.open_mission_pop(1);
+		map.mission_pop_obj.SendMessage("goto_stage");
+		EngineHost.Frames(30);
+		Assert.Equal(new[] { "loading", "in_game" }, EngineHost.levels);
+		Assert.Contains("OnNetworkLoadedLevel yobareta", EngineHost.log);
+		lordevan_mine_controller.SP.end_round();
+		EngineHost.Frames(2);
+		Assert.Equal(0, DataController.road_int("data_stamina", 10));
+
+		map = mission_map();
+		map.open_mission_pop(1);
+		map.mission_pop_obj.SendMessage("goto_stage");
+		EngineHost.Frames(30);
+		Assert.Equal(new[] { "loading", "in_game", "menu_result", "menu_buy_stamina" }, EngineHost.levels);
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	[Fact]
 	public void the_last_mission_is_on_the_map_once_the_rank_reaches_it()
 	{
 		foreach (string stage in GameParams.GAME_STAGES.Take(7)) LordevanDataManager.save_mission_cleared(stage);
