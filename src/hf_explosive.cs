@@ -103,7 +103,7 @@ public class hf_explosive : MonoBehaviour
     is_destroyed = true;
     UnityEngine.Object.Instantiate(this.exp_prefab, my_transform.position, my_transform.rotation);
     
-    if (this.gameObject.tag != "other_shot")
+    if (this.gameObject.tag != "other_shot" && !Network.isClient)
     {
       Collider[] hitColliders1 = Physics.OverlapSphere(my_transform.position, this.Radius);
       float multi1 = 0;

@@ -438,7 +438,7 @@ public class lordevan_chara_controller : MonoBehaviour
 				GameObject _return_obj = Instantiate (prefab_fire, my_transform.position + new Vector3 (0, 1.5f, 0), my_transform.rotation) as GameObject;
 				enemy_fire _enemy_fire = _return_obj.GetComponent (typeof(enemy_fire)) as enemy_fire;
 				_enemy_fire.damage = attack_damage;
-				if (_return_obj.tag == "satellite") {
+				if (final_target_obj.tag == "satellite") {
 					_return_obj.transform.LookAt (final_target_obj.transform.position + new Vector3 (0, 0.5f, 0));
 				} else {
 					_return_obj.transform.LookAt (final_target_obj.transform.position + new Vector3 (0, 1f, 0));

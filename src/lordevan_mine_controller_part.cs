@@ -112,6 +112,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (Network.isClient) return;
 		if (FmStatManager.current_fm_file_path.EndsWith(".fhd")) MyField.load_fhd_file();
 		else MyField.load_fm_file();
+		LordevanMoveUtil.SetMoveRange(0, MyField.CHUNKMAX * MyField.CHUNKSZ * MyField.FLDMAX - 1);
 	}
 
 	// The round: a short wait, then the stage's round time (the multiplayer round time online);
@@ -143,6 +144,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (lordevan_mine_controller.ready_time > 0)
 		{
 			lordevan_mine_controller.ready_time -= Time.deltaTime;
+			if (lordevan_mine_controller.ready_time <= 0 && !Network.isClient) this.spawn_wave();
 			return;
 		}
 		FmStatSharp.game_play_time += Time.deltaTime;
@@ -236,6 +238,7 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		lordevan_mine_controller.satellite_objs = new GameObject[0];
 		lordevan_mine_controller.ready_time = 0;
 		lordevan_mine_controller.round_time = 0;
+		lordevan_chara_controller.exist_zombies_num = 0;
 	}
 
 	// Adds this round's kills of each weapon to the saved totals.
@@ -394,5 +397,38 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		if (player_spawn_objs == null || player_spawn_objs.Length == 0) return this.init_start_pos;
 		GameObject spawn = player_spawn_objs[UnityEngine.Random.Range(0, player_spawn_objs.Length)];
 		return spawn.transform.position + new Vector3(0, 1, 0);
+	}
+
+	// The zombie kinds a level can bring; the stage's zombie preset chooses among them.
+	public GameObject[] i_prefabZombies = new GameObject[0];
+
+	// A wave at the level's zombie spawn points: the stage's zombie preset gives the kinds (the first
+	// preset + 1 prefabs) and the number; online the clients get each zombie with its view id.
+	public virtual void spawn_wave()
+	{
+		GameObject[] spawns = GameObject.FindGameObjectsWithTag("enemy_spawn");
+		if (spawns.Length == 0 || this.i_prefabZombies.Length == 0) return;
+		for (int i = 0; i < 3 + FmStatSharp.zombie_preset * 2; i++)
+		{
+			int kind = UnityEngine.Random.Range(0, Mathf.Min(FmStatSharp.zombie_preset + 1, this.i_prefabZombies.Length));
+			Vector3 pos = spawns[i % spawns.Length].transform.position;
+			GameObject zombie = (GameObject)Instantiate(this.i_prefabZombies[kind], pos, Quaternion.identity);
+			if (Network.peerType == NetworkPeerType.Disconnected) continue;
+			zombie.networkView.viewID = Network.AllocateViewID();
+			this.networkView.RPC("rpc_zombie", RPCMode.Others, kind, pos, zombie.networkView.viewID);
+		}
+	}
+
+	[RPC]
+	public virtual void rpc_zombie(int p_kind, Vector3 p_pos, NetworkViewID p_id)
+	{
+		GameObject zombie = (GameObject)Instantiate(this.i_prefabZombies[p_kind], p_pos, Quaternion.identity);
+		zombie.networkView.viewID = p_id;
+	}
+
+	// The last zombie of a wave is down: the next wave comes.
+	public virtual void all_zombies_cleared()
+	{
+		if (!Network.isClient) this.spawn_wave();
 	}
 }

@@ -21,6 +21,8 @@ public class satellite : MonoBehaviour {
 	private float damage_effect_time;
 	private Color original_color;
 
+	private bool is_destroyed;
+
 	// Use this for initialization
 	public virtual void Start () {
 	
@@ -98,6 +100,8 @@ public class satellite : MonoBehaviour {
 
 	public virtual void satellite_destroyed(){
 
+		if(is_destroyed)return;
+		is_destroyed = true;
 		Debug.Log("Satellite Destroyed");
 
         Instantiate(exp_prefab, transform.position, transform.rotation);

@@ -235,12 +235,12 @@ namespace UnityEngine
 		Mesh _mesh;
 		public Mesh sharedMesh;
 
-		// As in Unity, the first read gives this object its own copy of the shared mesh.
+		// As in Unity, the first read gives this object its own copy of the shared mesh, which is then its shared mesh.
 		public Mesh mesh
 		{
 			get
 			{
-				if (_mesh == null) _mesh = sharedMesh != null ? (Mesh)Instantiate(sharedMesh) : new Mesh();
+				if (_mesh == null) sharedMesh = _mesh = sharedMesh != null ? (Mesh)Instantiate(sharedMesh) : new Mesh();
 				return _mesh;
 			}
 			set { _mesh = value; sharedMesh = value; }

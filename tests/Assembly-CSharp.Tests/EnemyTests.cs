@@ -105,7 +105,7 @@ public class EnemyTests : EngineTest
 		sentry_gun s = go.AddComponent<sentry_gun>();
 		s.head_obj = new GameObject("head");
 		s.head_obj.transform.parent = go.transform;
-		s.mflash_obj = new GameObject("mflash");
+		s.mflash_obj = new GameObject("mflash", typeof(vp_MuzzleFlash));
 		s.exp_prefab = EngineHost.Prefab("explosion");
 		s.ProjectilePrefab = EngineHost.Prefab("bullet");
 		s.ProjectilePrefab.AddComponent<vp_Bullet>();
@@ -115,17 +115,17 @@ public class EnemyTests : EngineTest
 	}
 
 	[Fact]
-	public void a_sentry_fires_at_the_nearest_zombie_in_range_until_its_rounds_run_out()
+	public void a_sentry_kills_the_nearest_zombie_in_range_and_fires_until_its_rounds_run_out()
 	{
 		level();
 		MyField.setBlock(11, 4, 11, 4);
 		sentry_gun gun = sentry(new Vector3(10.5f, 3, 10.5f));
-		zombie(new Vector3(10.5f, 3, 30.5f));
-		EngineHost.Frames(40, 0.1f);
-		Assert.True(gun.stock_ammo < 50);
-		vp_Bullet shot = EngineHost.objects.Where(o => o.name == "bullet(Clone)").Select(o => o.GetComponent<vp_Bullet>()).First();
-		Assert.Equal(110, shot.weapon_id);
-		Assert.Equal(Network.player, shot.owner);
+		lordevan_chara_controller z = zombie(new Vector3(10.5f, 3, 30.5f));
+		EngineHost.Frames(6, 0.1f);
+		Assert.Equal("dead_player", z.gameObject.tag);
+		Assert.Equal(1, lordevan_mine_controller.weapon_kills_dic[110]);
+		Assert.DoesNotContain(EngineHost.log, l => l.Contains("no receiver"));
+		zombie(new Vector3(10.5f, 3, 30.5f), c => c.hp = 1000);
 		gun.Damage(5);
 		Assert.Equal(2f, gun.hp);
 		EngineHost.Frames(200, 0.1f);
@@ -247,6 +247,156 @@ public class EnemyTests : EngineTest
 		EngineHost.Frame();
 		graph.GetComponent<AstarPath>().Scan();
 		Assert.Equal(1, graph.GetComponent<AstarPath>().scans);
+	}
+
+	static lordevan_chara_controller[] live_zombies()
+	{
+		return EngineHost.objects.Where(o => o.live && o.tag == "enemy").Select(o => o.GetComponent<lordevan_chara_controller>()).ToArray();
+	}
+
+	[Fact]
+	public void after_the_ready_time_a_wave_of_the_stage_preset_stands_at_the_spawn_points_and_clearing_it_brings_the_next()
+	{
+		FmStatSharp.zombie_preset = 1;
+		level();
+		lordevan_mine_controller.ready_time = 0.1f;
+		EngineHost.Frames(10);
+		lordevan_chara_controller[] wave = live_zombies();
+		Assert.Equal(5, wave.Length);
+		Assert.All(wave, z => Assert.Contains(new Vector3(z.transform.position.x, 0, z.transform.position.z), new[] { new Vector3(4, 0, 4), new Vector3(27, 0, 27) }));
+		Assert.Contains(wave, z => z.is_strong);
+		Assert.Contains(wave, z => !z.is_strong);
+		foreach (lordevan_chara_controller z in wave) z.Damage(new float[] { 100 });
+		EngineHost.Frames(3);
+		Assert.Equal(5, live_zombies().Length);
+		Assert.DoesNotContain(EngineHost.log, l => l.Contains("no receiver"));
+	}
+
+	[Fact]
+	public void a_boss_keeps_its_place_within_the_map()
+	{
+		level();
+		lordevan_chara_controller boss = zombie(new Vector3(20, 3, 22), c => c.is_boss = true);
+		EngineHost.Frames(2);
+		Assert.Equal(new Vector2(20, 22), new Vector2(boss.transform.position.x, boss.transform.position.z));
+	}
+
+	// A gunner at (16, 3, 6) facing the player at (16, 3, 16), with shot prefabs of the kinds given.
+	static lordevan_chara_controller gunner(params System.Type[] shot)
+	{
+		lordevan_prefab_manager pm = new GameObject("prefab_manager").AddComponent<lordevan_prefab_manager>();
+		pm.enemy_bullets = new[] { EngineHost.Prefab("shot") };
+		pm.enemy_bullets[0].AddComponent<SphereCollider>().isTrigger = true;
+		foreach (System.Type t in shot) pm.enemy_bullets[0].AddComponent(t);
+		return zombie(new Vector3(16, 3, 6), c =>
+		{
+			c.is_gunner = true;
+			c.is_rocket_mode = shot[0] == typeof(RocketJs);
+			c.rib_obj = new GameObject("rib");
+			c.shoot_point = new GameObject("shoot_point").transform;
+			c.shoot_point.parent = c.transform;
+			c.shoot_point.localPosition = new Vector3(0, 1.2f, 0.6f);
+			c.gameObject.layer = 16;
+		});
+	}
+
+	[Fact]
+	public void a_gunner_shoots_the_player_in_a_clear_line_and_not_through_a_wall_and_its_bullets_die_out()
+	{
+		level();
+		message_probe player = lordevan_mine_controller.player_obj.AddComponent<message_probe>();
+		for (int x = 14; x <= 18; x++) for (int y = 3; y <= 6; y++) lordevan_mine_controller.chunk_set_block(3, x, y, 11, true);
+		gunner(typeof(lordevan_bullet_controller));
+		EngineHost.Frames(120);
+		Assert.Empty(player.got);
+		for (int x = 14; x <= 18; x++) for (int y = 3; y <= 6; y++) lordevan_mine_controller.chunk_set_block(0, x, y, 11, true);
+		EngineHost.Frames(120);
+		Assert.Contains("Damage 0.7", player.got);
+		lordevan_mine_controller.player_obj.transform.position = new Vector3(40, 3, 40);
+		EngineHost.Frames(300);
+		Assert.DoesNotContain(EngineHost.objects, o => o.live && o.name == "shot(Clone)");
+	}
+
+	[Fact]
+	public void a_gunners_rocket_explodes_at_the_player_shaking_and_hurting_and_another_peers_copy_only_flies()
+	{
+		level();
+		message_probe player = lordevan_mine_controller.player_obj.AddComponent<message_probe>();
+		lordevan_chara_controller z = gunner(typeof(RocketJs));
+		lordevan_mine_controller.chunk_set_block(3, 16, 4, 17, true);
+		EngineHost.Frames(60);
+		Assert.True(lordevan_mine_controller.player_camera_comp.shake > 0);
+		Assert.Contains(player.got, g => g.StartsWith("Damage "));
+		Assert.Equal(0, MyField.getBlock(16, 4, 17));
+
+		player.got.Clear();
+		z.is_gunner = false;
+		z.rpc_shoot_rocket(0, new Vector3(16, 4, 8), Quaternion.identity, 40);
+		GameObject copy = EngineHost.objects.Last(o => o.name == "shot(Clone)");
+		EngineHost.Frames(3);
+		Assert.True(copy.transform.position.z > 9);
+		EngineHost.Frames(30);
+		Assert.Empty(player.got);
+	}
+
+	[Fact]
+	public void a_fire_at_a_satellite_is_aimed_at_it_and_hits()
+	{
+		GameObject sat = new GameObject("satellite", typeof(Renderer), typeof(NetworkView), typeof(SphereCollider));
+		sat.tag = "satellite";
+		sat.transform.position = new Vector3(16, 3, 10);
+		sat.GetComponent<SphereCollider>().radius = 0.75f;
+		satellite s = sat.AddComponent<satellite>();
+		level();
+		zombie(new Vector3(16, 3, 4), c =>
+		{
+			c.is_fire = true;
+			c.prefab_fire = EngineHost.Prefab("fire");
+			c.prefab_fire.AddComponent<enemy_fire>();
+		});
+		EngineHost.Frames(300);
+		Assert.Equal(44f, s.hp);
+	}
+
+	[Fact]
+	public void satellites_with_bodies_destroyed_side_by_side_each_explode_once()
+	{
+		satellite[] sats = new[] { 20, 22 }.Select(x =>
+		{
+			GameObject sat = new GameObject("satellite", typeof(Renderer), typeof(NetworkView), typeof(Rigidbody), typeof(SphereCollider));
+			sat.tag = "satellite";
+			sat.transform.position = new Vector3(x, 3, 20);
+			satellite s = sat.AddComponent<satellite>();
+			s.exp_prefab = EngineHost.Prefab("explosion");
+			s.hp = 0;
+			return s;
+		}).ToArray();
+		level();
+		sats[0].Damage(3);
+		EngineHost.Frame();
+		Assert.False(sats[0]);
+		Assert.False(sats[1]);
+		Assert.Equal(2, EngineHost.log.Count(l => l == "Satellite Destroyed"));
+		Assert.Equal(new[] { "menu_result" }, EngineHost.levels);
+	}
+
+	[Fact]
+	public void a_client_that_receives_a_barrels_explosion_shows_it_and_damages_nothing_again()
+	{
+		level();
+		MyField.setBlock(11, 4, 11, 4);
+		GameObject barrel = new GameObject("barrel", typeof(NetworkView));
+		barrel.transform.position = new Vector3(10.5f, 3.5f, 10.5f);
+		hf_explosive exp = barrel.AddComponent<hf_explosive>();
+		exp.exp_prefab = EngineHost.Prefab("explosion");
+		lordevan_chara_controller z = zombie(new Vector3(12, 3, 12));
+		EngineHost.Frame();
+		Network.peerType = NetworkPeerType.Client;
+		exp.exp_effect(Network.player);
+		Assert.Single(EngineHost.objects, o => o.name == "explosion(Clone)");
+		Assert.Equal(0, lordevan_mine_controller.team_destroy_points);
+		Assert.Equal("enemy", z.gameObject.tag);
+		Assert.Equal(4, MyField.getBlock(11, 4, 11));
 	}
 }
 

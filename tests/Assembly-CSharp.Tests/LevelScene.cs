@@ -7,8 +7,9 @@ static class LevelScene
 {
 	internal static lordevan_mine_controller make(string map, int fld_size = 1, int chunk_h = 2, int chunk_v = 2, Action<generate_terrain_params> setup = null)
 	{
-		GameObject player = new GameObject("Player", typeof(vp_FPSController));
+		GameObject player = new GameObject("Player", typeof(vp_FPSController), typeof(CapsuleCollider));
 		player.tag = "Player";
+		player.GetComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
 		new GameObject("FPSCamera", typeof(Camera), typeof(vp_FPSCamera)).transform.parent = player.transform;
 		GameObject go = new GameObject("GameController");
 		go.SetActive(false);
@@ -39,10 +40,30 @@ static class LevelScene
 		win.text_list_obj = list.gameObject;
 		chat.SetActive(true);
 		mc.kill_log_win_obj = chat;
+		mc.i_prefabZombies = new[] { zombie("zombie", 1), zombie("strong_zombie", 2) };
+		foreach (Vector3 pos in new[] { new Vector3(4, 3, 4), new Vector3(27, 3, 27) })
+		{
+			GameObject spawn = new GameObject("enemy_spawn");
+			spawn.tag = "enemy_spawn";
+			spawn.transform.position = pos;
+		}
 		MyField.is_gene_terrain = true;
 		MyField.CHUNKSZ = 16;
 		FmStatManager.current_fm_file_path = map;
 		go.SetActive(true);
 		return mc;
+	}
+
+	// A zombie kind as the scene's prefab holds it: a plain one, or a strong one with that many times the hp.
+	static GameObject zombie(string name, float strong)
+	{
+		GameObject z = EngineHost.Prefab(name);
+		z.tag = "enemy";
+		foreach (System.Type t in new[] { typeof(Animator), typeof(Seeker), typeof(Target), typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(NetworkView) }) z.AddComponent(t);
+		lordevan_chara_controller c = z.AddComponent<lordevan_chara_controller>();
+		c.blood_prefab = c.exp_prefab = c.prefab_ammo = c.prefab_health = EngineHost.Prefab("effect");
+		c.is_strong = strong > 1;
+		c.strong_amount = strong;
+		return z;
 	}
 }
