@@ -273,6 +273,22 @@ public class EnemyTests : EngineTest
 	}
 
 	[Fact]
+	public void the_server_sends_each_zombie_of_a_wave_with_its_view_id_and_a_client_makes_only_those()
+	{
+		lordevan_mine_controller mc = level();
+		Network.peerType = NetworkPeerType.Server;
+		mc.all_zombies_cleared();
+		lordevan_chara_controller[] wave = live_zombies();
+		Assert.Equal(3, EngineHost.log.Count(l => l == "RPC rpc_zombie Others"));
+		Assert.Equal(3, wave.Select(z => z.networkView.viewID).Distinct().Count());
+		Network.peerType = NetworkPeerType.Client;
+		mc.all_zombies_cleared();
+		mc.rpc_zombie(1, new Vector3(4, 3, 4), wave[0].networkView.viewID);
+		Assert.Equal(4, live_zombies().Length);
+		Assert.Equal(wave[0].networkView.viewID, live_zombies().Last().networkView.viewID);
+	}
+
+	[Fact]
 	public void a_boss_keeps_its_place_within_the_map()
 	{
 		level();

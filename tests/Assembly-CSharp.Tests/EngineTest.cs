@@ -29,6 +29,7 @@ public abstract class EngineTest
 		FmStatSharp.is_custom_map = false;
 		FmStatSharp.is_custom_multi = false;
 		FmStatSharp.current_game_stage = null;
+		FmStatSharp.zombie_preset = 0;
 		FmStatSharp.edit_base_map_path = string.Empty;
 		FmStatManager.current_fm_file_path = string.Empty;
 		GameParams.ROUND_TIME_MODE = false;
