@@ -52,7 +52,7 @@ public class PlayerTests : EngineTest
 	{
 		lordevan_mine_controller mc = LevelScene.make("cure.fm");
 		LevelTests.game_ui();
-		Collider body = player.AddComponent<CapsuleCollider>();
+		Collider body = player.GetComponent<CapsuleCollider>();
 		player.AddComponent<Rigidbody>();
 		EngineHost.Frame();
 		player.SendMessage("Damage", 30f);
@@ -75,7 +75,7 @@ public class PlayerTests : EngineTest
 		float normal = lordevan_mine_controller.player_cont_comp.MotorAcceleration;
 		GameObject item = new GameObject("speed_item");
 		item.AddComponent<hf_item>().item_type = 1;
-		item.GetComponent<hf_item>().OnTriggerEnter(player.AddComponent<CapsuleCollider>());
+		item.GetComponent<hf_item>().OnTriggerEnter(player.GetComponent<CapsuleCollider>());
 		Assert.Equal(normal * 2, lordevan_mine_controller.player_cont_comp.MotorAcceleration);
 		EngineHost.Frames(5, 1f);
 		player.SendMessage("boost_speed");
