@@ -90,6 +90,9 @@ public partial class lordevan_mine_controller : MonoBehaviour
 
 	public GameObject i_prefabItemSpeed;
 
+	// The zombie kinds a level can bring; the stage's zombie preset chooses among them.
+	public GameObject[] i_prefabZombies = new GameObject[0];
+
 	// The field the player stood in at the last frame.
 	private MyField current_fld;
 
@@ -453,9 +456,6 @@ public partial class lordevan_mine_controller : MonoBehaviour
 		GameObject spawn = player_spawn_objs[UnityEngine.Random.Range(0, player_spawn_objs.Length)];
 		return spawn.transform.position + new Vector3(0, 1, 0);
 	}
-
-	// The zombie kinds a level can bring; the stage's zombie preset chooses among them.
-	public GameObject[] i_prefabZombies = new GameObject[0];
 
 	// A wave at the level's zombie spawn points: the stage's zombie preset gives the kinds (the first
 	// preset + 1 prefabs) and the number; online the clients get each zombie with its view id.
