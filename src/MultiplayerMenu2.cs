@@ -943,6 +943,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 		GameSettings.IP = "localhost";
 		GameSettings.players = hostPlayers;
 		GameSettings.password = password;
+		PlayerPrefs.SetString("hostPassword", password);
 
 		// Start the sever. - this will send a Player to do the act
 		hostPlayers--;

@@ -176,7 +176,7 @@ public class MultiplayerTests : EngineTest
 		Assert.StartsWith("RegisterHost: \"Night\" port 20700, password on", line);
 
 		FmStatSharp.is_dedicated = FmStatSharp.is_batch_mode = true;
-		FmStatSharp.server_port = 20700; FmStatSharp.server_name = ""; FmStatSharp.server_password = ""; FmStatSharp.server_player_max = 5;
+		FmStatSharp.server_port = 20700; FmStatSharp.server_name = ""; FmStatSharp.server_password = "pw"; FmStatSharp.server_player_max = 5;
 		GameObject owner = new GameObject("owner_label", typeof(UILabel));
 		owner.AddComponent<lordevan_change_label_dedicated>().change_text = "DEDICATED";
 		GameObject hidden = new GameObject("join_button", typeof(lordevan_destroy_dedicated));
@@ -189,9 +189,10 @@ public class MultiplayerTests : EngineTest
 		Assert.Equal(new[] { "multiplayer_menu", "loading", "in_game" }, EngineHost.levels);
 		Assert.True(Network.isServer && Network.isMessageQueueRunning);
 		MultiplayerFunctions.SP.FetchHostList();
-		Assert.Equal(20700, MultiplayerFunctions.SP.GetHostData().Single().port);
+		Assert.Equal(("NoTitle", 20700), (MultiplayerFunctions.SP.GetHostData().Single().gameName, MultiplayerFunctions.SP.GetHostData().Single().port));
 		EngineHost.Frames(330, 1f);
 		Assert.Equal(new[] { "multiplayer_menu", "loading", "in_game", "menu_result", "loading", "in_game" }, EngineHost.levels);
+		Assert.True(MasterServer.hosts.Single().passwordProtected);
 		Assert.Empty(EngineHost.exceptions);
 	}
 }
