@@ -16,16 +16,23 @@ public class enemy_fire : MonoBehaviour
 		Destroy(this.gameObject, this.life);
 	}
 
-	// It flies the way it was aimed; what it meets puts it out, and the player or a satellite takes its damage.
 	public virtual void Update()
 	{
+		enemy_fire.fly(this.gameObject, this.speed, this.damage);
+	}
+
+	// A shot flies the way it was aimed; what it meets stops it, and the player or a satellite takes
+	// its damage. Another peer's copy (tagged "other_shot") only flies.
+	public static void fly(GameObject p_shot, float p_speed, float p_damage)
+	{
 		RaycastHit hit;
-		float step = this.speed * Time.deltaTime;
-		if (this.tag != "other_shot" && Physics.Raycast(new Ray(this.transform.position, this.transform.forward), out hit, step))
+		Transform t = p_shot.transform;
+		float step = p_speed * Time.deltaTime;
+		if (p_shot.tag != "other_shot" && Physics.Raycast(new Ray(t.position, t.forward), out hit, step))
 		{
-			if (hit.transform.tag == "Player" || hit.transform.tag == "satellite") hit.transform.SendMessage("Damage", this.damage);
-			Destroy(this.gameObject);
+			if (hit.transform.tag == "Player" || hit.transform.tag == "satellite") hit.transform.SendMessage("Damage", p_damage);
+			Destroy(p_shot);
 		}
-		else this.transform.position += this.transform.forward * step;
+		else t.position += t.forward * step;
 	}
 }
