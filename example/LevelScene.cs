@@ -2,7 +2,9 @@ using System;
 using UnityEngine;
 
 // The in-game scene as its objects stand: the player (tagged "Player", with the kit's controller and
-// camera) and the GameController with the terrain parameters, the HUD objects and the mine controller.
+// camera, its collider and its receiver), the GameController with the terrain parameters, the HUD
+// objects, the damage numbers' service and the mine controller with its zombie prefabs, and the
+// zombie spawn points.
 public static class LevelScene
 {
 	public static lordevan_mine_controller make(string map, int fld_size = 1, int chunk_h = 2, int chunk_v = 2, Action<generate_terrain_params> setup = null)
@@ -40,6 +42,12 @@ public static class LevelScene
 		win.text_list_obj = list.gameObject;
 		chat.SetActive(true);
 		mc.kill_log_win_obj = chat;
+		TargetService ts = new GameObject("TargetService").AddComponent<TargetService>();
+		ts.main_camera = ts.hud_camera = new GameObject("cam", typeof(Camera)).GetComponent<Camera>();
+		ts.damage_ind_parent = new GameObject("damage_parent");
+		ts.prefab_damage_ind = EngineHost.Prefab("damage_ind");
+		ts.prefab_damage_ind.AddComponent<damage_ind>().damage_text = new GameObject("text").AddComponent<UnityEngine.UI.Text>();
+		ts.prefab_damage_ind.GetComponent<damage_ind>().damage_text.transform.parent = ts.prefab_damage_ind.transform;
 		mc.i_prefabZombies = new[] { zombie("zombie", 1), zombie("strong_zombie", 2) };
 		foreach (Vector3 pos in new[] { new Vector3(4, 3, 4), new Vector3(27, 3, 27) })
 		{

@@ -4,18 +4,11 @@ using Xunit;
 
 public class EnemyTests : EngineTest
 {
-	// A level with the damage numbers' service, so hits can show.
 	static lordevan_mine_controller level()
 	{
 		FmStatSharp.is_edit_mode = true;
 		lordevan_mine_controller mc = LevelScene.make("fight.fm");
 		FmStatSharp.is_edit_mode = false;
-		TargetService ts = new GameObject("TargetService").AddComponent<TargetService>();
-		ts.main_camera = ts.hud_camera = new GameObject("cam", typeof(Camera)).GetComponent<Camera>();
-		ts.damage_ind_parent = new GameObject("damage_parent");
-		ts.prefab_damage_ind = EngineHost.Prefab("damage_ind");
-		ts.prefab_damage_ind.AddComponent<damage_ind>().damage_text = new GameObject("text").AddComponent<UnityEngine.UI.Text>();
-		ts.prefab_damage_ind.GetComponent<damage_ind>().damage_text.transform.parent = ts.prefab_damage_ind.transform;
 		lordevan_mine_controller.player_obj.transform.position = new Vector3(16, 3, 16);
 		EngineHost.Frame();
 		lordevan_mine_controller.ready_time = 0;
