@@ -312,14 +312,15 @@ public class EnemyTests : EngineTest
 	public void a_gunner_shoots_the_player_in_a_clear_line_and_not_through_a_wall_and_its_bullets_die_out()
 	{
 		level();
-		message_probe player = lordevan_mine_controller.player_obj.AddComponent<message_probe>();
+		lordevan_player_status player = lordevan_mine_controller.player_obj.GetComponent<lordevan_player_status>();
 		for (int x = 14; x <= 18; x++) for (int y = 3; y <= 6; y++) lordevan_mine_controller.chunk_set_block(3, x, y, 11, true);
 		gunner(typeof(lordevan_bullet_controller));
 		EngineHost.Frames(120);
-		Assert.Empty(player.got);
+		Assert.Equal(100f, player.health);
 		for (int x = 14; x <= 18; x++) for (int y = 3; y <= 6; y++) lordevan_mine_controller.chunk_set_block(0, x, y, 11, true);
 		EngineHost.Frames(120);
-		Assert.Contains("Damage 0.7", player.got);
+		Assert.True(player.health < 100f);
+		Assert.Equal(player.health / 100f, lordevan_mine_controller.playerList[0].health);
 		lordevan_mine_controller.player_obj.transform.position = new Vector3(40, 3, 40);
 		EngineHost.Frames(300);
 		Assert.DoesNotContain(EngineHost.objects, o => o.live && o.name == "shot(Clone)");
