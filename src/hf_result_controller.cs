@@ -241,8 +241,8 @@ public class hf_result_controller : MonoBehaviour
 		// Runs after the gem sums, which count only achievements not yet stored, so this round's
 		// achievement gems are already added before they are stored here.
 		generate_achievement_lines();
-		// A mission played on the game's own map spends one stamina.
-		if (FmStatSharp.is_local_game && !FmStatSharp.is_custom_map) decrease_stamina();
+		// A mission played on the game's own map spends one stamina; an adventure map (.fhd) needs none.
+		if (FmStatSharp.is_local_game && !FmStatSharp.is_custom_map && !FmStatManager.current_fm_file_path.EndsWith(".fhd")) decrease_stamina();
 		PlayerPrefs.Save();
 		// Kept last: every step above reads lordevan_mine_controller's static state.
 		lordevan_mine_controller.clear_static_vals();

@@ -7,12 +7,18 @@ public class lordevan_player_status : MonoBehaviour
 {
 	public float health = 100f;
 
-	// A hit lowers the health; at 0 the player dies, once. A dead player takes no hits.
+	// A hit lowers the health; at 0 the player dies, once (in edit mode, respawns at once). A dead player takes no hits.
 	public virtual void Damage(float p_damage)
 	{
 		if (lordevan_mine_controller.player_cont_comp.is_dead) return;
 		this.set_health(this.health - p_damage);
 		if (this.health > 0) return;
+		// In edit mode the player is back at the start at once, with no ticket lost.
+		if (FmStatSharp.is_edit_mode)
+		{
+			lordevan_mine_controller.SP.self_player_dead_in_edit_mode();
+			return;
+		}
 		lordevan_mine_controller.player_cont_comp.is_dead = true;
 		lordevan_mine_controller.SP.self_player_dead(true);
 		lordevan_mine_controller.SP.killed_by(Network.player);

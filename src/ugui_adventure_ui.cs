@@ -99,6 +99,7 @@ public class ugui_adventure_ui : MonoBehaviour {
 		GameStage stage = GameParams.GetGameStage("test");
 		FmStatSharp.current_game_stage = stage;
 		FmStatManager.current_fm_file_path = current_file_name;
+		FmStatSharp.is_local_game = true;
 		FmStatSharp.is_edit_mode = false;
 		FmStatSharp.is_custom_map = false;
 		FmStatSharp.is_custom_multi = false;
@@ -117,6 +118,7 @@ public class ugui_adventure_ui : MonoBehaviour {
 		// The name has passed check_map_input, so it holds only letters, digits and underscores
 		// before ".fhd" is appended.
 		FmStatManager.current_fm_file_path = input_field_new_map.text + ".fhd";
+		FmStatSharp.is_local_game = true;
 		FmStatSharp.is_edit_mode = false;
 		FmStatSharp.is_custom_map = false;
 		FmStatSharp.is_custom_multi = false;

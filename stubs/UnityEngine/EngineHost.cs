@@ -36,6 +36,7 @@ namespace UnityEngine
 		{
 			Time.begin_frame(dt);
 			Input.begin_frame();
+			Network.answer_connect();
 			foreach (MonoBehaviour mb in behaviours())
 				if (!mb.started && mb.awoken && running(mb)) { mb.started = true; call(mb, "Start"); }
 			for (fixed_time += Time.deltaTime; fixed_time >= Time.fixedDeltaTime - 1e-6f; fixed_time -= Time.fixedDeltaTime)
@@ -78,7 +79,7 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			Time.reset(); Input.reset(); PlayerPrefs.reset(); Random.reset(0);
-			Network.peerType = NetworkPeerType.Disconnected; Network.incomingPassword = ""; MasterServer.reset();
+			Network.peerType = NetworkPeerType.Disconnected; Network.incomingPassword = ""; Network.answer = null; MasterServer.reset();
 			AudioListener.volume = 1f;
 			Screen.width = 1280; Screen.height = 720;
 		}

@@ -128,29 +128,41 @@ namespace UnityEngine
 
 		public static NetworkConnectionError Connect(string[] IPs, int remotePort, string password) { return Connect(IPs[IPs.Length - 1], remotePort, password); }
 
-		// Only a host of the master list is there to connect to; its answer comes as a message.
+		// Only a host of the master list is there to connect to; its answer comes as a message in the
+		// next frame, as the engine's does, and until then the peer is connecting.
 		public static NetworkConnectionError Connect(string IP, int remotePort, string password)
 		{
 			if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
-			HostData host = MasterServer.hosts.Find(h => (h.ip[h.ip.Length - 1] == IP || IP == "localhost") && h.port == remotePort);
-			NetworkConnectionError error = host == null ? NetworkConnectionError.ConnectionFailed
-				: host.passwordProtected && MasterServer.passwords[host] != password ? NetworkConnectionError.InvalidPassword
-				: host.connectedPlayers >= host.playerLimit ? NetworkConnectionError.TooManyConnectedPlayers
-				: NetworkConnectionError.NoError;
-			if (error != NetworkConnectionError.NoError)
+			peerType = NetworkPeerType.Connecting;
+			answer = () =>
 			{
-				EngineHost.broadcast("OnFailedToConnect", error);
-				return NetworkConnectionError.NoError;
-			}
-			peerType = NetworkPeerType.Client;
-			EngineHost.broadcast("OnConnectedToServer", null);
+				HostData host = MasterServer.hosts.Find(h => (h.ip[h.ip.Length - 1] == IP || IP == "localhost") && h.port == remotePort);
+				NetworkConnectionError error = host == null ? NetworkConnectionError.ConnectionFailed
+					: host.passwordProtected && MasterServer.passwords[host] != password ? NetworkConnectionError.InvalidPassword
+					: host.connectedPlayers >= host.playerLimit ? NetworkConnectionError.TooManyConnectedPlayers
+					: NetworkConnectionError.NoError;
+				peerType = error == NetworkConnectionError.NoError ? NetworkPeerType.Client : NetworkPeerType.Disconnected;
+				if (error != NetworkConnectionError.NoError) EngineHost.broadcast("OnFailedToConnect", error);
+				else EngineHost.broadcast("OnConnectedToServer", null);
+			};
 			return NetworkConnectionError.NoError;
+		}
+
+		// The connect waiting for its answer, given at the start of a frame.
+		internal static System.Action answer;
+
+		internal static void answer_connect()
+		{
+			System.Action a = answer;
+			answer = null;
+			if (a != null) a();
 		}
 
 		public static void Disconnect()
 		{
 			if (peerType == NetworkPeerType.Disconnected) return;
 			if (isServer) MasterServer.UnregisterHost();
+			answer = null;
 			peerType = NetworkPeerType.Disconnected;
 			EngineHost.broadcast("OnDisconnectedFromServer", null);
 		}
@@ -175,6 +187,7 @@ namespace UnityEngine
 
 		public static void RegisterHost(string gameTypeName, string gameName, string comment)
 		{
+			if (!Network.isServer) { Debug.LogError("It's not possible to register a host until it is running."); return; }
 			UnregisterHost();
 			registered = new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { "127.0.0.1" }, port = Network.port, playerLimit = Network.maxConnections + 1, connectedPlayers = 1, passwordProtected = Network.incomingPassword != "" };
 			passwords[registered] = Network.incomingPassword;

@@ -212,6 +212,24 @@ public class ChoosingTests : EngineTest
 		Assert.Equal("test", FmStatSharp.current_stage_name);
 	}
 
+	[Fact]
+	public void an_adventure_map_played_from_a_fresh_launch_is_a_local_round_that_spends_no_stamina()
+	{
+		ZDatabase.instance.WriteEnc("data_stamina", 4);
+		DataController.load_all_data();
+		play_scenes();
+		ugui_adventure_ui ui = adventure_scene();
+		ui.input_field_new_map.text = "gamma";
+		ui.create_new_map_and_play();
+		EngineHost.Frames(30);
+		lordevan_mine_controller.SP.end_round();
+		EngineHost.Frames(10);
+		Assert.Equal(new[] { "loading", "in_game", "menu_result" }, EngineHost.levels);
+		Assert.True(FmStatSharp.is_local_game);
+		Assert.Equal(4, DataController.road_int("data_stamina", 0));
+		Assert.Empty(EngineHost.exceptions);
+	}
+
 	[Theory]
 	[InlineData("", "Map name cannot be empty.")]
 	[InlineData("my map", "Invalid map name.")]

@@ -142,12 +142,17 @@ public class MultiplayerTests : EngineTest
 	public void a_quick_match_joins_a_server_with_room_rather_than_a_full_one()
 	{
 		other_host("Full", "lobby#OK", 4, 4, 20021);
+		HostData filling = other_host("Filling", "lobby#OK", 3, 4, 20023);
 		other_host("Room", "lobby#OK", 2, 4, 20022);
-		MultiplayerMenu2 m = menu(lobby: true);
+		MultiplayerMenu2 m = MultiplayerMenuScene.make(lobby: true);
+		while (!EngineHost.log.Any(l => l.StartsWith("Now host list received"))) EngineHost.Frame();
+		filling.connectedPlayers = 4;
 		EngineHost.Frames(10, 0.5f);
 		Assert.True(Network.isClient);
 		Assert.Equal(20022, MultiplayerMenu2.currentHostData.port);
-		Assert.DoesNotContain(EngineHost.log, l => l.StartsWith("OnFinalFailedToConnect"));
+		Assert.Contains(EngineHost.log, l => l.StartsWith("OnFinalFailedToConnect=Attempting to connect to [127.0.0.1:20023]: TooManyConnectedPlayers"));
+		Assert.DoesNotContain(EngineHost.log, l => l.Contains(":20021]"));
+		Assert.Empty(EngineHost.exceptions);
 	}
 
 	[Fact]

@@ -48,6 +48,21 @@ public class PlayerTests : EngineTest
 	}
 
 	[Fact]
+	public void in_edit_mode_a_player_who_dies_is_back_at_the_start_at_once()
+	{
+		FmStatSharp.is_edit_mode = true;
+		lordevan_mine_controller mc = LevelScene.make("edit.fm");
+		EngineHost.Frame();
+		player.transform.position = new Vector3(20, 5, 20);
+		player.SendMessage("Damage", 150f);
+		Assert.Equal(mc.init_start_pos, player.transform.position);
+		Assert.False(lordevan_mine_controller.player_cont_comp.is_dead);
+		Assert.False(mc.respawn_label.activeSelf);
+		Assert.Equal(1f, gauge(mc));
+		Assert.Equal(0, lordevan_mine_controller.playerList[0].deaths);
+	}
+
+	[Fact]
 	public void a_health_pickup_and_a_cure_zone_heal_up_to_full()
 	{
 		lordevan_mine_controller mc = LevelScene.make("cure.fm");
