@@ -7,7 +7,7 @@ public class LordevanGameMode
 	// The game modes a multiplayer host can choose.
 	public static int[] multi_game_modes = new int[] { 3, 5 };
 
-	// p_mode 1 plays a stage on the game's own map, 2 edits the player's map file, 3 plays it.
+	// p_mode 1 plays a stage on the game's own map or an adventure map, 2 edits the player's map file, 3 plays it.
 	public static void SetGemeMode(int p_mode, GameStage p_stage)
 	{
 		SetGemeMode(p_mode, p_stage, p_stage.fm_file_name + ".fm");

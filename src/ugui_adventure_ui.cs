@@ -96,16 +96,7 @@ public class ugui_adventure_ui : MonoBehaviour {
 			show_dialog_error ( "No map selected." );
 			return;
 		}
-		GameStage stage = GameParams.GetGameStage("test");
-		FmStatSharp.current_game_stage = stage;
-		FmStatManager.current_fm_file_path = current_file_name;
-		FmStatSharp.is_local_game = true;
-		FmStatSharp.is_edit_mode = false;
-		FmStatSharp.is_custom_map = false;
-		FmStatSharp.is_custom_multi = false;
-		FmStatSharp.current_stage_name = stage.name;
-		FmStatSharp.stage_background_index = stage.background_index;
-		FmStatSharp.zombie_preset = stage.zombie_preset;
+		LordevanGameMode.SetGemeMode(1, GameParams.GetGameStage("test"), current_file_name);
 		Application.LoadLevel ("loading");
 	}
 
@@ -113,18 +104,9 @@ public class ugui_adventure_ui : MonoBehaviour {
 		Debug.Log ("play_current_map");
 
 		if ( ! check_map_input() ) return;
-		GameStage stage = GameParams.GetGameStage("test");
-		FmStatSharp.current_game_stage = stage;
 		// The name has passed check_map_input, so it holds only letters, digits and underscores
 		// before ".fhd" is appended.
-		FmStatManager.current_fm_file_path = input_field_new_map.text + ".fhd";
-		FmStatSharp.is_local_game = true;
-		FmStatSharp.is_edit_mode = false;
-		FmStatSharp.is_custom_map = false;
-		FmStatSharp.is_custom_multi = false;
-		FmStatSharp.current_stage_name = stage.name;
-		FmStatSharp.stage_background_index = stage.background_index;
-		FmStatSharp.zombie_preset = stage.zombie_preset;
+		LordevanGameMode.SetGemeMode(1, GameParams.GetGameStage("test"), input_field_new_map.text + ".fhd");
 		Application.LoadLevel ("loading");
 	}
 
