@@ -762,7 +762,7 @@ public class ChunkMaker : MonoBehaviour
 		Vector3 p_h_pos = transform.position - lordevan_mine_controller.player_transform.position;
 		float chunk_deg = Mathf.Atan2(p_h_pos.x, p_h_pos.z) * Mathf.Rad2Deg;
 
-		if (Mathf.Abs(p_deg - chunk_deg) > 20)
+		if (Mathf.Abs(Mathf.DeltaAngle(p_deg, chunk_deg)) > 20)
 		 	is_visible = false;
 		else
 		 	is_visible = true;
@@ -1266,7 +1266,7 @@ public class ChunkMaker : MonoBehaviour
 			Color[] cols = null;
 			if (do_block_shadow())
 				cols = new Color[vi];
-			short iii = 0;
+			int iii = 0;
 			for (; iii < vi; iii++)
 			{
 				vert[iii] = vertices[iii];

@@ -330,7 +330,7 @@ public class MyField
 
 		var fld = getField (x, y, z);
 		// The limit is one below getSunlight's, so the top layer is never written here.
-		if(fld == null || y < 0 || y > CHUNKVMAX*CHUNKSZ -2)
+		if(fld == null || fld.sunlight == null || y < 0 || y > CHUNKVMAX*CHUNKSZ -2)
 			return;
 		fld.sunlight[toIndex((x - fld.x * CHUNKMAX * CHUNKSZ), y, (z - fld.z * CHUNKMAX * CHUNKSZ), fld.hSize)] = t;
 	}
@@ -738,7 +738,7 @@ public class MyField
 									for( var y = 0 ; y< (CHUNKVMAX*CHUNKSZ) -1; y++)
 									{
 										temp_perlin_density = perlin4.FractalNoise3D((float)x, (float)y, (float)z, terrain_params_comp.p_octave1, 20, 1);
-										param_block = (short)getBlock(x, y, z);
+										param_block = flds[fld_x, fld_z].blocks[toIndex(x - f_max * fld_x, y, z - f_max * fld_z, f_max)];
 										if(temp_perlin_density > 0.4f && param_block != 8)
 											setBlock (x, y, z, (short)0);
 									}
@@ -1128,7 +1128,7 @@ public class MyField
 	}
 	
 	/// <summary>
-	/// Flags every chunk of every loaded field, then resets all sunlight to 7.
+	/// Flags every chunk of every loaded field, then resets the sunlight of the loaded fields to 7.
 	/// </summary>
 	public static void update_all_chunks() {
 		
@@ -1267,11 +1267,11 @@ public class MyField
 		
 		if( rot_num == 0 && (!is_include_in_area(put_area, (int)(set_pos.x - max_x), (int)(set_pos.x - min_x), (int)(set_pos.z - max_z), (int)(set_pos.z - min_z))))
 			return false;
-		if( rot_num == 1 && (!is_include_in_area(put_area, (int)(set_pos.x - max_z), (int)(set_pos.x - min_z), (int)(set_pos.z + min_x), (int)(set_pos.z + max_z))))
+		if( rot_num == 1 && (!is_include_in_area(put_area, (int)(set_pos.x - max_z), (int)(set_pos.x - min_z), (int)(set_pos.z + min_x), (int)(set_pos.z + max_x))))
 			return false;
 		if( rot_num == 2 && (!is_include_in_area(put_area, (int)(set_pos.x + min_x), (int)(set_pos.x + max_x), (int)(set_pos.z + min_z), (int)(set_pos.z + max_z))))
 			return false;
-		if( rot_num == 3 && (!is_include_in_area(put_area, (int)(set_pos.x + min_z), (int)(set_pos.x + max_z), (int)(set_pos.z - max_x), (int)(set_pos.z - min_z))))
+		if( rot_num == 3 && (!is_include_in_area(put_area, (int)(set_pos.x + min_z), (int)(set_pos.x + max_z), (int)(set_pos.z - max_x), (int)(set_pos.z - min_x))))
 			return false;
 		
 		// Two boxes overlap unless one lies fully past the other on x or z.
@@ -1794,9 +1794,9 @@ public class MyField
 		if(Mathf.Floor(param[2] + 1) + c_dis <= CHUNKSZ * CHUNKVMAX)	{ 
 			update_next_chunk (chunk_pos, param[1]+1, param[2]+1, param[3]+1, 0, c_dis, 0, is_water_update, is_item_update);
 			if(Mathf.Floor(param[3] + 1) - c_dis >= 0)	
-				update_next_chunk (chunk_pos, param[1]+1, param[2]+1, param[3]+1, 0, -c_dis, -c_dis, is_water_update, is_item_update);
+				update_next_chunk (chunk_pos, param[1]+1, param[2]+1, param[3]+1, 0, c_dis, -c_dis, is_water_update, is_item_update);
 			if(Mathf.Floor(param[3] + 1) + c_dis <= CHUNKSZ * CHUNKMAX * FLDMAX)
-				update_next_chunk (chunk_pos, param[1]+1, param[2]+1, param[3]+1, 0, -c_dis, c_dis, is_water_update, is_item_update);
+				update_next_chunk (chunk_pos, param[1]+1, param[2]+1, param[3]+1, 0, c_dis, c_dis, is_water_update, is_item_update);
 		}
 		if(Mathf.Floor(param[3] + 1) - c_dis >= 0)	
 			update_next_chunk (chunk_pos, param[1]+1, param[2]+1, param[3]+1, 0, 0, -c_dis, is_water_update, is_item_update);

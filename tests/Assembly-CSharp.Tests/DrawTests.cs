@@ -22,7 +22,12 @@ public class DrawTests : EngineTest
 		MyField.setBlock(6, 20, 5, 3);
 		MyField.setBlock(8, 20, 8, 37);
 		MyField.setBlock(10, 20, 10, 8);
+		for (int x = 17; x < 32; x++)
+			for (int y = 16; y < 32; y++)
+				for (int z = 0; z < 16; z++)
+					if ((x + y + z) % 2 == 0) MyField.setBlock(x, y, z, 3);
 		EngineHost.Frame();
+		Assert.True(verts(upper(1).block_obj).Length > short.MaxValue);
 		Chunk c = upper(0);
 		Assert.Equal(10, faces(c.block_obj));
 		Assert.Equal(36 * 10 / 6, mesh(c.block_obj).triangles.Length);

@@ -49,6 +49,7 @@ public class LevelWorldTests : EngineTest
 		lordevan_mine_controller.chunk_set_block(45, 3, 9, 3, false);
 		for (int x = 8; x < 80; x += 8) { player = new Vector3(x, 20, 8); EngineHost.Frame(); }
 		Assert.False(MyField.flds[0, 0].loaded);
+		MyField.update_all_chunks();
 		Assert.Equal(-1, MyField.getBlock(3, 9, 3));
 		Assert.Contains((short)45, LordevanNbt.load_field(Path.Combine(data_dir, "trail", "field", "0_0.fld")).blocks);
 		for (int x = 72; x > 0; x -= 8) { player = new Vector3(x, 20, 8); EngineHost.Frame(); }

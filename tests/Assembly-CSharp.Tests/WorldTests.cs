@@ -45,6 +45,10 @@ public class WorldTests : EngineTest
 		MyField.load_fld(MyField.flds[0, 0]);
 		blocks = MyField.flds[0, 0].blocks;
 		Assert.Equal(new[] { 0, 1, 7 }, blocks.Distinct().Select(b => (int)b).OrderBy(b => b));
+
+		LevelScene.make("sea_caves.fhd", 1, 4, 2, p => { p.perlin_seed = 2; p.is_generate_sea = p.is_generate_cave = true; });
+		MyField.load_fld(MyField.flds[0, 0]);
+		Assert.Equal(64 * 64 * 4, count(MyField.flds[0, 0].blocks, 8));
 	}
 
 	[Fact]
