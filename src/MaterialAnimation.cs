@@ -11,8 +11,8 @@ public class MaterialAnimation : MonoBehaviour {
     public virtual void  Start ()
 	{
 		AnimationClip animationClip = new AnimationClip ();
-		// Alpha eases from 0 to 2 over one second.
-		animationClip.SetCurve (string.Empty, typeof(Material), "_Color.a", AnimationCurve.EaseInOut (0.0f, 0.0f, 1.0f, 2.0f));
+		// Alpha eases from 0 to 1 over one second.
+		animationClip.SetCurve (string.Empty, typeof(Material), "_Color.a", AnimationCurve.EaseInOut (0.0f, 0.0f, 1.0f, 1.0f));
 		AnimationCurve curve = AnimationCurve.Linear (0.0f, 0.0f, 1.8f, 360.0f);
 		// Loop wrap keeps the texture turning: 360 degrees every 1.8 seconds.
 		curve.postWrapMode = WrapMode.Loop;

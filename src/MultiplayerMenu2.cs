@@ -929,9 +929,9 @@ public class MultiplayerMenu2 : MonoBehaviour
 		if (hostSettingTitle == string.Empty)
 			hostSettingTitle = "NoTitle";
 
-		// We will not allow a port number out of the range 10000 - 100000
+		// We will not allow a port number out of the range 10000 - 65535
 		hostPlayers = Mathf.Clamp(hostPlayers, 0, 64);
-		hostPort = Mathf.Clamp(hostPort, 10000, 100000);
+		hostPort = Mathf.Clamp(hostPort, 10000, 65535);
 		
 		// Setting up the GameSettings so our levels created in the editor can be
 		// used in Lordevan FPS when starting a server.
@@ -1046,14 +1046,14 @@ public class MultiplayerMenu2 : MonoBehaviour
 		return true;
 	}
 	public virtual bool is_local_ip(string[] check_ip) {
-		if ((check_ip[0].Substring(0, 4) == "192.")
-		    || (check_ip[0].Substring(0, 4) == "172.")
+		if ((check_ip[0].StartsWith("192.168."))
+		    || (System.Text.RegularExpressions.Regex.IsMatch(check_ip[0], "^172\\.(1[6-9]|2[0-9]|3[01])\\."))
 		    || (check_ip[0].Substring(0, 3) == "10.")) {
 			return true;
 		}
 		else if (check_ip.Length > 1) {
-			if ((check_ip[1].Substring(0, 4) == "192.")
-			    || (check_ip[1].Substring(0, 4) == "172.")
+			if ((check_ip[1].StartsWith("192.168."))
+			    || (System.Text.RegularExpressions.Regex.IsMatch(check_ip[1], "^172\\.(1[6-9]|2[0-9]|3[01])\\."))
 			    || (check_ip[1].Substring(0, 3) == "10.")) {
 				return true;
 			}
@@ -1100,12 +1100,12 @@ public class MultiplayerMenu2 : MonoBehaviour
 		else {
 			hostTitle = title_input.text;
 			hostMaxPlayers = int.Parse(max_players_text.text);
-			hostPort = int.Parse(host_port_input.text);
+			int.TryParse(host_port_input.text, out hostPort);
 			hostMOTD = string.Empty;
 			hostDescription = string.Empty;
 			hostPW = password_input.text;
 			is_from_browser = true;
-			hostPort = Mathf.Clamp(hostPort, 10000, 100000);
+			hostPort = Mathf.Clamp(hostPort, 10000, 65535);
 			StartHostingGame(hostTitle, hostMaxPlayers, hostPort, hostMOTD, hostDescription, hostPW);
 		}
 	}

@@ -55,15 +55,16 @@ public class hf_stamina_time_manager : MonoBehaviour
 		this.save_stamina_time();
 	}
 	/// <summary>
-	/// Stores local DateTime ticks as a string, because PlayerPrefs has no long type.
+	/// Stores local DateTime ticks as a string, because PlayerPrefs has no long type. A time already
+	/// stored is kept, so the time toward the next point is not lost.
 	/// </summary>
 	public virtual void save_stamina_time()
 	{
 		long now_ticks;
 		now_ticks = DateTime.Now.Ticks;
-		PlayerPrefs.SetString("data_stamina_time", now_ticks.ToString());
+		PlayerPrefs.SetString("data_stamina_time", PlayerPrefs.GetString("data_stamina_time", now_ticks.ToString()));
 		PlayerPrefs.Save();
-		Debug.Log("Save stamina time : " + now_ticks.ToString());
+		Debug.Log("Save stamina time : " + PlayerPrefs.GetString("data_stamina_time"));
 	}
 	public virtual void check_stamina_time()
 	{
@@ -102,9 +103,9 @@ public class hf_stamina_time_manager : MonoBehaviour
 			DataController.data_stamina = Mathf.Min(10, DataController.data_stamina + add_stamina);
 			MonoSingleton<ZDatabase>.instance.WriteEnc("data_stamina", DataController.data_stamina);
 			long updated_ticks;
-			// The timestamp is reset to now, so the remainder is lost: 800 s gives 1 stamina and
-			// the leftover 350 s is dropped.
-			updated_ticks = DateTime.Now.Ticks;
+			// The timestamp moves on by the points given, so the remainder is kept: 800 s gives 1
+			// stamina and the leftover 350 s counts toward the next.
+			updated_ticks = saved_ticks + add_stamina * 450 * 10000000L;
 			PlayerPrefs.SetString("data_stamina_time", updated_ticks.ToString());
 			PlayerPrefs.Save();
 			// The buy screen's UI takes priority; the gauge is refreshed only when that object is

@@ -129,7 +129,7 @@ public class map_edit : MonoBehaviour {
 
 	/// <summary>
 	/// The label text doubles as the on/off state, so any other text makes this toggle do nothing.
-	/// Turning it on does not set a path itself; it relies on the index already shown.
+	/// Turning it on sets the path of the base stage shown.
 	/// </summary>
 	public virtual void toggle_base_map(){
 		if(base_map_toggle_text.text == "ON"){
@@ -139,6 +139,7 @@ public class map_edit : MonoBehaviour {
 		}else if(base_map_toggle_text.text == "OFF"){
 			base_map_toggle_text.text = "ON";
 			base_map_select.SetActive(true);
+			update_base_map_name(current_base_stage_index);
 		}
 	}
 

@@ -33,8 +33,8 @@ public class test_take_screenshot : MonoBehaviour {
 			
 			// At 2208 by 1242 two more sizes are also saved from the same frame.
 			if (sc_width == 2208 && sc_height == 1242){
-				Capture2("sc" + "1136" + "x" + "640" + DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss"), 1136, 640);
-				Capture2("sc" + "1334" + "x" + "750" + DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss"), 1334, 750);
+				StartCoroutine(Capture2("sc" + "1136" + "x" + "640" + DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss"), 1136, 640));
+				StartCoroutine(Capture2("sc" + "1334" + "x" + "750" + DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss"), 1334, 750));
 			}
 		}
 	}
@@ -68,14 +68,16 @@ public class test_take_screenshot : MonoBehaviour {
 	public virtual  void  Capture2 ( string  filePath  )
 	{
 		//size screenshot
-		Capture2 (filePath, sc_width, sc_height);
+		StartCoroutine(Capture2 (filePath, sc_width, sc_height));
 	}
 
 	/// <summary>
-	/// Grabs the full screen, scales it to p_width by p_height, and writes filePath plus ".png".
+	/// Grabs the full screen at the end of the frame, scales it to p_width by p_height, and writes
+	/// filePath plus ".png".
 	/// </summary>
-	public virtual  void  Capture2 ( string  filePath , int p_width , int  p_height  )
+	public virtual  IEnumerator  Capture2 ( string  filePath , int p_width , int  p_height  )
 	{
+		yield return new WaitForEndOfFrame();
 		//take screenshot on normal image
 		Texture2D tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
@@ -84,6 +86,7 @@ public class test_take_screenshot : MonoBehaviour {
 		//convert texture to png
 		tex.Apply ();
 		byte[] bytes = tex.EncodeToPNG();
+		Destroy(tex);
 		//save file in png
 		FileStream fs = File.Open(LordevanDataManager.get_file_name(filePath+".png"), FileMode.Create);
 		BinaryWriter writer = new BinaryWriter(fs);

@@ -39,9 +39,9 @@ public class ugui_test_cont : MonoBehaviour {
 	public virtual void lordevan_click (string p_str){
 		Debug.Log ("button clicked" + p_str );
 		text_obj.text = p_str;
-		// Increments before indexing, so the first click shows sprite 1, not 0; there is no wrap
-		// at the end of the array.
-		sprite_num ++;
+		// Increments before indexing, so the first click shows sprite 1, not 0; it wraps to 0 at
+		// the end of the array.
+		sprite_num = (sprite_num + 1) % _sprite.length;
 		image_1_obj.sprite = (Sprite) (_sprite [sprite_num] );
 	}
 

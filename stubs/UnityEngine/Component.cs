@@ -138,6 +138,7 @@ namespace UnityEngine
 		internal string method_name;
 		internal bool done;
 		internal int frame = -1;
+		internal bool end_of_frame;
 		float wait_until;
 		Coroutine wait_for;
 		readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
@@ -148,7 +149,7 @@ namespace UnityEngine
 			stack.Push(routine);
 		}
 
-		internal bool ready { get { return !done && frame != Time.frameCount && Time.time >= wait_until - 1e-5f && (wait_for == null || wait_for.done); } }
+		internal bool ready { get { return !done && !end_of_frame && frame != Time.frameCount && Time.time >= wait_until - 1e-5f && (wait_for == null || wait_for.done); } }
 
 		internal void step()
 		{
@@ -169,6 +170,7 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				if (y is WaitForSeconds w) wait_until = Time.time + w.seconds;
+				else if (y is WaitForEndOfFrame) end_of_frame = true;
 				else if (y is Coroutine other) wait_for = other;
 				return;
 			}

@@ -18,6 +18,8 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<KeyValuePair<Object, float>> destroy_queue = new List<KeyValuePair<Object, float>>();
 		internal static string pending_level;
+		// The frame is drawn: the coroutines that wait for its end run.
+		internal static bool drawn;
 		static float fixed_time;
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(System.Type, string), MethodInfo[]> method_cache = new Dictionary<(System.Type, string), MethodInfo[]>();
@@ -61,6 +63,11 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			phase("LateUpdate");
 			phase("OnGUI");
+			drawn = true;
+			foreach (Coroutine c in coroutines.Where(c => c.end_of_frame).ToList())
+				if (c.owner && c.owner.gameObject.live) { c.end_of_frame = false; c.step(); } else c.done = true;
+			drawn = false;
+			coroutines.RemoveAll(c => c.done);
 			foreach (KeyValuePair<Object, float> d in destroy_queue.ToList())
 				if (Time.time >= d.Value - 1e-5f) { destroy_queue.Remove(d); destroy_now(d.Key); }
 			if (pending_level != null) load_level();

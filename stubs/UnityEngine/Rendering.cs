@@ -60,7 +60,8 @@ namespace UnityEngine
 
 	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
 
-	// Keeps its pixels (row 0 at the bottom, as in Unity); ReadPixels of the screen, where nothing is rendered, gives blank pixels.
+	// Keeps its pixels (row 0 at the bottom, as in Unity); ReadPixels of the screen, where nothing is rendered, gives blank pixels,
+	// and logs Unity's error when the frame is not drawn yet.
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
@@ -122,6 +123,7 @@ namespace UnityEngine
 
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
 		{
+			if (!EngineHost.drawn) Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
 			for (int y = 0; y < (int)source.height && destY + y < height; y++)
 				for (int x = 0; x < (int)source.width && destX + x < width; x++)
 					pixels[(destY + y) * width + destX + x] = Color.black;

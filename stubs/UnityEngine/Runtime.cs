@@ -15,6 +15,7 @@ namespace UnityScript.Lang
 		public static implicit operator Array(UnityEngine.Object[] values) { return new Array(values); }
 
 		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
+		public int length { get { return items.Count; } }
 		public void Add(object value) { items.Add(value); }
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}

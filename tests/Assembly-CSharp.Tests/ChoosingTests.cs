@@ -332,6 +332,7 @@ public class ChoosingTests : EngineTest
 		Assert.Equal(new[] { 4, 1 }, new[] { FmStatManager.map_edit_chunk_wsize, FmStatManager.map_edit_chunk_vsize });
 		Assert.Equal("", FmStatSharp.edit_base_map_path);
 		m.toggle_base_map();
+		Assert.Equal("base_flat.fm", FmStatSharp.edit_base_map_path);
 		m.base_map_previous();
 		Assert.Equal("TOWN", m.base_map_name_text.text);
 		m.base_map_next();

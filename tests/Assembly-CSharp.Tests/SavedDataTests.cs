@@ -207,6 +207,7 @@ public class SavedDataTests : EngineTest
 		EngineHost.Frames(2);
 		string[] files = Directory.GetFiles(data_dir, "sc*.png").Select(Path.GetFileName).OrderBy(f => f).ToArray();
 		Assert.Equal(3, files.Length);
+		Assert.DoesNotContain(EngineHost.log, l => l.Contains("ReadPixels"));
 		Assert.StartsWith("sc1136x640-", files[0]);
 		Assert.StartsWith("sc2208x1242-", files[2]);
 		byte[] png = File.ReadAllBytes(Path.Combine(data_dir, files[2]));

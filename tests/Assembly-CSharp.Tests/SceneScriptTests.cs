@@ -169,4 +169,22 @@ public class SceneScriptTests : EngineTest
 		Assert.False(button.off_sprite_obj.activeSelf);
 		Assert.Equal(new Color(1, 1, 0, 1), button.label_obj.GetComponent<UILabel>().color);
 	}
+
+	[Fact]
+	public void the_ui_test_button_shows_the_next_sprite_and_wraps_after_the_last()
+	{
+		GameObject go = new GameObject("ugui_test");
+		go.SetActive(false);
+		ugui_test_cont t = go.AddComponent<ugui_test_cont>();
+		t.text_obj = new GameObject("text").AddComponent<UnityEngine.UI.Text>();
+		t.image_1_obj = new GameObject("image").AddComponent<UnityEngine.UI.Image>();
+		t.contents_map = new GameObject("contents");
+		t.entry_map_prefab = EngineHost.Prefab("entry");
+		go.SetActive(true);
+		EngineHost.Frame();
+		Assert.Equal(5, t.contents_map.transform.childCount);
+		for (int i = 0; i < 256; i++) t.lordevan_click("b" + i);
+		Assert.Equal("b255", t.text_obj.text);
+		Assert.Same(t._sprite[0], t.image_1_obj.sprite);
+	}
 }

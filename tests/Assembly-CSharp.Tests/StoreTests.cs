@@ -58,6 +58,11 @@ public class StoreTests : EngineTest
 		Assert.Equal(6, DataController.data_stamina);
 		EngineHost.Frames(2, 1f);
 		Assert.Equal(7, DataController.data_stamina);
+		save_stamina_time(800);
+		EngineHost.Pause(true);
+		EngineHost.Pause(false);
+		Assert.Equal(8, DataController.data_stamina);
+		Assert.InRange(DateTime.Now.Ticks - long.Parse(PlayerPrefs.GetString("data_stamina_time")), 340 * TimeSpan.TicksPerSecond, 360 * TimeSpan.TicksPerSecond);
 		save_stamina_time(5000);
 		EngineHost.Pause(false);
 		Assert.Equal(10, DataController.data_stamina);
