@@ -39,7 +39,7 @@ public class hf_item : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		if (this.item_type == 1) {
-			lordevan_mine_controller.player_obj.SendMessage("boost_speed", SendMessageOptions.DontRequireReceiver);
+			other.gameObject.SendMessage("boost_speed", SendMessageOptions.DontRequireReceiver);
 		}
 		else if (this.item_type == 2) {
 			Debug.Log("SHIELD!!!!");

@@ -334,14 +334,14 @@ public class lordevan_chara_controller : MonoBehaviour
 			_attack_target = _NO_ATTACK;
 		} else if (final_obj_distance <= 1.8f) {
 			_attack_target = _NORMAL_MELEE;
-		} else if (final_obj_distance <= 7 && passed_time - last_hit_floor_time >= hit_floor_charge_time) {
+		} else if (final_obj_distance <= 7 && passed_time - last_hit_floor_time >= hit_floor_charge_time && passed_time - last_attack_time > attack_inteval) {
 			last_hit_floor_time = passed_time;
 			_attack_target = _HIT_FLOOR;
 		} else if (forward_up_bk != -1 && forward_up_bk != 0) {
 			_attack_target = _WALL_UP;
 		} else if (forward_bk != -1 && forward_bk != 0 && forward_up2_bk != 0) {
 			_attack_target = _WALL_FRONT;
-		} else if (final_obj_distance <= 25 && passed_time - last_roaring_time >= roaring_charge_time) {
+		} else if (final_obj_distance <= 25 && passed_time - last_roaring_time >= roaring_charge_time && passed_time - last_attack_time > attack_inteval) {
 			last_roaring_time = passed_time;
 			_attack_target = _ROARING;
 		} else {
@@ -699,7 +699,7 @@ public class lordevan_chara_controller : MonoBehaviour
 
 	public virtual bool can_shoot_target ()
 	{
-		if (final_obj_distance <= shoot_range) {
+		if (final_target_obj && final_obj_distance <= shoot_range) {
 			Vector3 _ray_start = my_transform.position + new Vector3 (0, 1, 0);
 			Ray _ray = new Ray (_ray_start, final_target_obj.transform.position + new Vector3 (0, 1, 0) - _ray_start);
 			RaycastHit _hit = new RaycastHit ();
@@ -754,6 +754,7 @@ public class lordevan_chara_controller : MonoBehaviour
 				for (int i = 0; i < destroy_point - 1; i++)
 					game_controller_obj.SendMessage ("increment_zombie_kills");
 			}
+			lordevan_mine_controller.SP.increment_destroy_point (destroy_point, p_death_weapon_id, zombie_type);
 		}
 		
 		rpc_death (p_death_weapon_id);
@@ -1324,12 +1325,13 @@ public class lordevan_chara_controller : MonoBehaviour
 		float _damage_multi;
 		float _dist;
 		foreach (Collider _col in _colliders) {
+			float _up_force = UpForce;
 			Ray _ray = new Ray (_col.transform.position, my_transform.position - _col.transform.position);
 			RaycastHit _ray_hit = new RaycastHit ();
 
 			_dist = Vector3.Distance (my_transform.position, _col.transform.position);
 			if (Physics.Raycast (_ray, out _ray_hit, _dist)) {
-				UpForce = 0;
+				_up_force = 0;
 				
 				if (_ray_hit.collider == null || _ray_hit.collider.gameObject.layer == 0)
 					continue;
@@ -1344,7 +1346,7 @@ public class lordevan_chara_controller : MonoBehaviour
 					_col.gameObject.SendMessage ("Damage", p, SendMessageOptions.DontRequireReceiver);
 				}
 
-				_col.rigidbody.AddExplosionForce (Force, my_transform.position, Radius, UpForce);
+				_col.rigidbody.AddExplosionForce (Force, my_transform.position, Radius, _up_force);
 				
 			} else {
 				var damageable = _col.GetComponent (typeof(vp_FPSController)) as vp_FPSController;

@@ -48,6 +48,10 @@ public class EnemyTests : EngineTest
 		Assert.Equal(1, lordevan_mine_controller.team_destroy_points);
 		Assert.Equal(1, lordevan_mine_controller.playerList[0].zombie_kills);
 		Assert.Equal(1, lordevan_mine_controller.weapon_kills_dic[108]);
+		lordevan_chara_controller shot_by_a_client = zombie(new Vector3(8, 3, 8));
+		EngineHost.Frame();
+		shot_by_a_client.rpc_death_owner(Network.player, 1, 108);
+		Assert.Equal((2, 2), (lordevan_mine_controller.team_destroy_points, lordevan_mine_controller.weapon_kills_dic[108]));
 		EngineHost.Frames(520, 0.02f);
 		Assert.False(z);
 	}
@@ -321,6 +325,10 @@ public class EnemyTests : EngineTest
 		EngineHost.Frames(120);
 		Assert.True(player.health < 100f);
 		Assert.Equal(player.health / 100f, lordevan_mine_controller.playerList[0].health);
+		lordevan_mine_controller.player_obj.layer = 18;
+		EngineHost.Frames(10);
+		Assert.Empty(EngineHost.exceptions);
+		lordevan_mine_controller.player_obj.layer = 0;
 		lordevan_mine_controller.player_obj.transform.position = new Vector3(40, 3, 40);
 		EngineHost.Frames(300);
 		Assert.DoesNotContain(EngineHost.objects, o => o.live && o.name == "shot(Clone)");

@@ -90,6 +90,10 @@ public class PlayerTests : EngineTest
 		float normal = lordevan_mine_controller.player_cont_comp.MotorAcceleration;
 		GameObject item = new GameObject("speed_item");
 		item.AddComponent<hf_item>().item_type = 1;
+		item.GetComponent<hf_item>().OnTriggerEnter(new GameObject("zombie", typeof(CapsuleCollider)).GetComponent<CapsuleCollider>());
+		Assert.Equal(normal, lordevan_mine_controller.player_cont_comp.MotorAcceleration);
+		item = new GameObject("speed_item");
+		item.AddComponent<hf_item>().item_type = 1;
 		item.GetComponent<hf_item>().OnTriggerEnter(player.GetComponent<CapsuleCollider>());
 		Assert.Equal(normal * 2, lordevan_mine_controller.player_cont_comp.MotorAcceleration);
 		EngineHost.Frames(5, 1f);
