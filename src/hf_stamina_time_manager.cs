@@ -62,9 +62,11 @@ public class hf_stamina_time_manager : MonoBehaviour
 	{
 		long now_ticks;
 		now_ticks = DateTime.Now.Ticks;
-		PlayerPrefs.SetString("data_stamina_time", PlayerPrefs.GetString("data_stamina_time", now_ticks.ToString()));
+		string stored_ticks;
+		stored_ticks = PlayerPrefs.GetString("data_stamina_time", now_ticks.ToString());
+		PlayerPrefs.SetString("data_stamina_time", stored_ticks);
 		PlayerPrefs.Save();
-		Debug.Log("Save stamina time : " + PlayerPrefs.GetString("data_stamina_time"));
+		Debug.Log("Save stamina time : " + stored_ticks);
 	}
 	public virtual void check_stamina_time()
 	{
