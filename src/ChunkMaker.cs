@@ -89,7 +89,7 @@ public class ChunkMaker : MonoBehaviour
 	public virtual float lightIndexToNormal(int i)
 	{
 		if (i > 0)
-			return (float.Parse(i.ToString()) - 1) / 8;
+			return (i - 1) / 8f;
 		else
 			return 0;
 	}
@@ -98,7 +98,7 @@ public class ChunkMaker : MonoBehaviour
 	{
 		if (i > 0)
 		{
-			float f = float.Parse(i.ToString()) / 8;
+			float f = i / 8f;
 			return new Color(f, f, f);
 		}
 		else
@@ -881,19 +881,13 @@ public class ChunkMaker : MonoBehaviour
 				for (short x = 0; x < sz; x++)
 				{
 					short t = blocks[x + 1 + (z + 1) * (sz + 2) + (y + 1) * (sz + 2) * (sz + 2)];
-					short xx ;
-					short zz ;
-					short yy ;
-
-					xx = (short)(x + 1);
-					zz = (short)(y + 1);				
-					yy = (short)(z + 1);	
+					short xx = (short)(x + 1);
+					short yy = (short)(y + 1);
+					short zz = (short)(z + 1);
 
 					if (objmode != 4)
 						if (lordevan_block_util.is_real_obj(t))
 							continue;
-
-					bool tt =lordevan_block_util.is_rotatable(t);
 
 					if (t > 0 && objmode != 1)
 					{
@@ -921,33 +915,33 @@ public class ChunkMaker : MonoBehaviour
 						}
 
 
-						if (lights[toLightIndex(xx - 1, zz, yy, sz + 2)] == 0 &&
-						    lights[toLightIndex(xx, zz - 1, yy, sz + 2)] == 0 &&
-						    lights[toLightIndex(xx, zz, yy - 1, sz + 2)] == 0 &&
-						     lights[toLightIndex(xx + 1, zz, yy, sz + 2)] == 0 &&
-						    lights[toLightIndex(xx, zz + 1, yy, sz + 2)] == 0 &&
-						    lights[toLightIndex(xx, zz, yy + 1, sz + 2)] == 0) 
+						if (lights[toLightIndex(xx - 1, yy, zz, sz + 2)] == 0 &&
+						    lights[toLightIndex(xx, yy - 1, zz, sz + 2)] == 0 &&
+						    lights[toLightIndex(xx, yy, zz - 1, sz + 2)] == 0 &&
+						     lights[toLightIndex(xx + 1, yy, zz, sz + 2)] == 0 &&
+						    lights[toLightIndex(xx, yy + 1, zz, sz + 2)] == 0 &&
+						    lights[toLightIndex(xx, yy, zz + 1, sz + 2)] == 0) 
 						{ //Do not draw occluded block faces 모두 막혀있으면 그리지 않는다. 
 							blockCount++;
 						}
 						else if (
-							blocks[toBlockIndex(xx, zz, yy, sz + 2)] == 8 &&
-						         blocks[toBlockIndex(xx - 1, zz, yy, sz + 2)] == 8 &&
-						         blocks[toBlockIndex(xx, zz - 1, yy, sz + 2)] == 8 &&
-						         blocks[toBlockIndex(xx, zz, yy - 1, sz + 2)] == 8 &&
-						         blocks[toBlockIndex(xx + 1, zz, yy, sz + 2)] == 8 &&
-						         blocks[toBlockIndex(xx, zz + 1, yy, sz + 2)] == 8 &&
-						         blocks[toBlockIndex(xx, zz, yy + 1, sz + 2)] == 8)
+							blocks[toBlockIndex(xx, yy, zz, sz + 2)] == 8 &&
+						         blocks[toBlockIndex(xx - 1, yy, zz, sz + 2)] == 8 &&
+						         blocks[toBlockIndex(xx, yy - 1, zz, sz + 2)] == 8 &&
+						         blocks[toBlockIndex(xx, yy, zz - 1, sz + 2)] == 8 &&
+						         blocks[toBlockIndex(xx + 1, yy, zz, sz + 2)] == 8 &&
+						         blocks[toBlockIndex(xx, yy + 1, zz, sz + 2)] == 8 &&
+						         blocks[toBlockIndex(xx, yy, zz + 1, sz + 2)] == 8)
 						{ //Do not draw occluded block faces, ie inside water
 							blockCount++;
 						}
 						else
 						{
 							face_count++;
-							lts[0] = lts[1] = lts[2] = lts[3] = lights[toLightIndex(xx, zz, yy - 1, sz + 2)];
+							lts[0] = lts[1] = lts[2] = lts[3] = lights[toLightIndex(xx, yy, zz - 1, sz + 2)];
 							if (lts[0] != 0) { // lt!=0 밝기가 0이 아니면 
 								// low profile 이고 rotatable 인면은 그리지 않는다. 
-								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx, zz, yy - 1, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx, zz, yy - 1, sz + 2)]/10000) != 2)
+								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx, yy, zz - 1, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx, yy, zz - 1, sz + 2)]/10000) != 2)
 								{
 								drawflags[0] = 1;
 								}
@@ -957,7 +951,7 @@ public class ChunkMaker : MonoBehaviour
 							{
 								drawflags[0] = 0;
 							}
-							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, zz, yy - 1, sz + 2)]))
+							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, yy, zz - 1, sz + 2)]))
 							{ // 물 높이만큼만 들어오면 끝의 면을 그리지 않는다. 
 								drawflags[0] = 0;
 							}
@@ -965,31 +959,31 @@ public class ChunkMaker : MonoBehaviour
 							//////////
 							if (do_block_shadow())
 							{
-								if (lights[toLightIndex(xx, zz - 1, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz - 1, sz + 2)] == 0)
 								 	lts[0] -= 2;
-								if (lights[toLightIndex(xx - 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz - 1, sz + 2)] == 0)
 								 	lts[0] -= 2;
 
 
-								if (lights[toLightIndex(xx, zz - 1, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz - 1, sz + 2)] == 0)
 								 	lts[1] -= 2;
-								if (lights[toLightIndex(xx + 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz - 1, sz + 2)] == 0)
 								 	lts[1] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz - 1, sz + 2)] == 0)
 								 	lts[2] -= 2;
-								if (lights[toLightIndex(xx, zz + 1, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz - 1, sz + 2)] == 0)
 								 	lts[2] -= 2;
 
-								if (lights[toLightIndex(xx - 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz - 1, sz + 2)] == 0)
 								 	lts[3] -= 2;
-								if (lights[toLightIndex(xx, zz + 1, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz - 1, sz + 2)] == 0)
 								 	lts[3] -= 2;
 							}
 
-							lts[4] = lts[5] = lts[6] = lts[7] = lights[toLightIndex(xx, zz, yy + 1, sz + 2)];
+							lts[4] = lts[5] = lts[6] = lts[7] = lights[toLightIndex(xx, yy, zz + 1, sz + 2)];
 							if (lts[4] != 0) { // lt!=0 밝기가 0이 아니면 
-								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx, zz, yy + 1, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx, zz, yy + 1, sz + 2)]/10000) != 0)
+								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx, yy, zz + 1, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx, yy, zz + 1, sz + 2)]/10000) != 0)
 								{
 								drawflags[1] = 1;
 								}
@@ -1000,37 +994,37 @@ public class ChunkMaker : MonoBehaviour
 								drawflags[1] = 0;
 							}
 
-							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, zz, yy + 1, sz + 2)]))
+							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, yy, zz + 1, sz + 2)]))
 							{ // 물 높이만큼만 들어오면 끝의 면을 그리지 않는다. 
 								drawflags[1] = 0;
 							}
 							//////////
 							if (do_block_shadow())
 							{
-								if (lights[toLightIndex(xx - 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[4] -= 2;
-								if (lights[toLightIndex(xx, zz - 1, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[4] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[5] -= 2;
-								if (lights[toLightIndex(xx, zz - 1, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[5] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[6] -= 2;
-								if (lights[toLightIndex(xx, zz + 1, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[6] -= 2;
 
-								if (lights[toLightIndex(xx - 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[7] -= 2;
-								if (lights[toLightIndex(xx, zz + 1, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[7] -= 2;
 							}
 
-							lts[8] = lts[9] = lts[10] = lts[11] = lights[toLightIndex(xx - 1, zz, yy, sz + 2)];
+							lts[8] = lts[9] = lts[10] = lts[11] = lights[toLightIndex(xx - 1, yy, zz, sz + 2)];
 							if (lts[8] != 0) { // lt!=0 밝기가 0이 아니면 
-								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx - 1, zz, yy, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx - 1, zz, yy, sz + 2)]/10000) != 3)
+								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx - 1, yy, zz, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx - 1, yy, zz, sz + 2)]/10000) != 3)
 								{
 								drawflags[2] = 1;
 								}
@@ -1040,39 +1034,39 @@ public class ChunkMaker : MonoBehaviour
 							{
 								drawflags[2] = 0;
 							}
-							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx - 1, zz, yy, sz + 2)]))
+							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx - 1, yy, zz, sz + 2)]))
 							{ // 물 높이만큼만 들어오면 끝의 면을 그리지 않는다. 
 								drawflags[2] = 0;
 							}
 							//////////
 							if (do_block_shadow())
 							{
-								if (lights[toLightIndex(xx - 1, zz - 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy - 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz - 1, sz + 2)] == 0)
 									lts[8] -= 2;
-								if (lights[toLightIndex(xx - 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz - 1, sz + 2)] == 0)
 									lts[8] -= 2;
 
-								if (lights[toLightIndex(xx - 1, zz - 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy - 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[9] -= 2;
-								if (lights[toLightIndex(xx - 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[9] -= 2;
 
-								if (lights[toLightIndex(xx - 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[10] -= 2;
-								if (lights[toLightIndex(xx - 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[10] -= 2;
 
-								if (lights[toLightIndex(xx - 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz - 1, sz + 2)] == 0)
 									lts[11] -= 2;
-								if (lights[toLightIndex(xx - 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz - 1, sz + 2)] == 0)
 									lts[11] -= 2;
 							}
 
-							lts[12] = lts[13] = lts[14] = lts[15] = lights[toLightIndex(xx + 1, zz, yy, sz + 2)];
+							lts[12] = lts[13] = lts[14] = lts[15] = lights[toLightIndex(xx + 1, yy, zz, sz + 2)];
 
 
 							if (lts[12] != 0) { // lt!=0 밝기가 0이 아니면 
-								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx + 1, zz, yy, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx + 1, zz, yy, sz + 2)]/10000) != 1)
+								if(lordevan_block_util.block_shape[blocks[toBlockIndex(xx + 1, yy, zz, sz + 2)]%10000] != 1 || Mathf.Floor(blocks[toBlockIndex(xx + 1, yy, zz, sz + 2)]/10000) != 1)
 								{
 								drawflags[3] = 1;
 								}
@@ -1083,7 +1077,7 @@ public class ChunkMaker : MonoBehaviour
 								drawflags[3] = 0;
 							}
 
-							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx + 1, zz, yy, sz + 2)]))
+							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx + 1, yy, zz, sz + 2)]))
 							{ // 물 높이만큼만 들어오면 끝의 면을 그리지 않는다. 
 								drawflags[3] = 0;
 							}
@@ -1091,27 +1085,27 @@ public class ChunkMaker : MonoBehaviour
 							//////////
 							if (do_block_shadow())
 							{
-								if (lights[toLightIndex(xx + 1, zz - 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy - 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz - 1, sz + 2)] == 0)
 									lts[12] -= 2;
-								if (lights[toLightIndex(xx + 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz - 1, sz + 2)] == 0)
 									lts[12] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz - 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy - 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[13] -= 2;
-								if (lights[toLightIndex(xx + 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[13] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[14] -= 2;
-								if (lights[toLightIndex(xx + 1, zz, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[14] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy - 1, sz + 2)] == 0) lts[15] -= 2;
-								if (lights[toLightIndex(xx + 1, zz, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy - 1, sz + 2)] == 0) lts[15] -= 2;
+								if (lights[toLightIndex(xx + 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz - 1, sz + 2)] == 0) lts[15] -= 2;
+								if (lights[toLightIndex(xx + 1, yy, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz - 1, sz + 2)] == 0) lts[15] -= 2;
 							}
 
 
-							lts[16] = lts[17] = lts[18] = lts[19] = lights[toLightIndex(xx, zz - 1, yy, sz + 2)];
+							lts[16] = lts[17] = lts[18] = lts[19] = lights[toLightIndex(xx, yy - 1, zz, sz + 2)];
 							if (lts[16] != 0) { // lt!=0 밝기가 0이 아니면 
 								drawflags[4] = 1;
 							}
@@ -1119,7 +1113,7 @@ public class ChunkMaker : MonoBehaviour
 							{
 								drawflags[4] = 0;
 							}
-							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, zz - 1, yy, sz + 2)]))
+							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, yy - 1, zz, sz + 2)]))
 							{ // 물 높이만큼만 들어오면 끝의 면을 그리지 않는다. 
 								drawflags[4] = 0;
 							}
@@ -1127,35 +1121,35 @@ public class ChunkMaker : MonoBehaviour
 							//////////
 							if (do_block_shadow())
 							{
-								if (lights[toLightIndex(xx - 1, zz - 1, yy, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy - 1, zz, sz + 2)] == 0)
 									lts[16] -= 2;
-								if (lights[toLightIndex(xx, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz - 1, sz + 2)] == 0)
 									lts[16] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz - 1, yy, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy - 1, zz, sz + 2)] == 0)
 									lts[17] -= 2;
-								if (lights[toLightIndex(xx, zz - 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz - 1, sz + 2)] == 0)
 									lts[17] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz - 1, yy, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy - 1, zz, sz + 2)] == 0)
 									lts[18] -= 2;
-								if (lights[toLightIndex(xx, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[18] -= 2;
 
-								if (lights[toLightIndex(xx, zz - 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy - 1, zz + 1, sz + 2)] == 0)
 									lts[19] -= 2;
-								if (lights[toLightIndex(xx - 1, zz - 1, yy, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy - 1, zz, sz + 2)] == 0)
 									lts[19] -= 2;
 							}
 
-							lts[20] = lts[21] = lts[22] = lts[23] = lights[toLightIndex(xx, zz + 1, yy, sz + 2)];
+							lts[20] = lts[21] = lts[22] = lts[23] = lights[toLightIndex(xx, yy + 1, zz, sz + 2)];
 
-							if (lts[20] != 0 && lordevan_block_util.block_shape[blocks[toBlockIndex(xx, zz + 1, yy, sz + 2)]%10000] != 1) { // lt!=0 밝기가 0이 아니면 
+							if (lts[20] != 0 && lordevan_block_util.block_shape[blocks[toBlockIndex(xx, yy + 1, zz, sz + 2)]%10000] != 1) { // lt!=0 밝기가 0이 아니면 
 								drawflags[5] = 1;
 							}
 							else
  								drawflags[5] = 0;
-							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, zz + 1, yy, sz + 2)]))
+							if (objmode == 2 && isBlock(blocks[toBlockIndex(xx, yy + 1, zz, sz + 2)]))
 							{ // 물 높이만큼만 들어오면 끝의 면을 그리지 않는다. 
 								drawflags[5] = 0;
 							}
@@ -1163,24 +1157,24 @@ public class ChunkMaker : MonoBehaviour
 							//////////
 							if (do_block_shadow())
 							{
-								if (lights[toLightIndex(xx - 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz - 1, sz + 2)] == 0)
 									lts[20] -= 2;
-								if (lights[toLightIndex(xx, zz + 1, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz - 1, sz + 2)] == 0)
 									lts[20] -= 2;
 
-								if (lights[toLightIndex(xx, zz + 1, yy - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz - 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz - 1, sz + 2)] == 0)
 									lts[21] -= 2;
-								if (lights[toLightIndex(xx + 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy - 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz - 1, sz + 2)] == 0)
 									lts[21] -= 2;
 
-								if (lights[toLightIndex(xx + 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx + 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[22] -= 2;
-								if (lights[toLightIndex(xx, zz + 1, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx + 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[22] -= 2;
 
-								if (lights[toLightIndex(xx, zz + 1, yy + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx, yy + 1, zz + 1, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[23] -= 2;
-								if (lights[toLightIndex(xx - 1, zz + 1, yy, sz + 2)] == 0 && lights[toLightIndex(xx - 1, zz + 1, yy + 1, sz + 2)] == 0)
+								if (lights[toLightIndex(xx - 1, yy + 1, zz, sz + 2)] == 0 && lights[toLightIndex(xx - 1, yy + 1, zz + 1, sz + 2)] == 0)
 									lts[23] -= 2;
 							}
 
@@ -1247,7 +1241,7 @@ public class ChunkMaker : MonoBehaviour
 						}
 						else
 							drawflags[3] = 0;
-						makeFlowerObj(new Vector3(x, y, z), vertices, uv, normals, vi, triangles, ti, t, lights[toLightIndex(xx, zz, yy, sz + 2)], drawflags);
+						makeFlowerObj(new Vector3(x, y, z), vertices, uv, normals, vi, triangles, ti, t, lights[toLightIndex(xx, yy, zz, sz + 2)], drawflags);
 
 						vi += 8; // 4면 x 2평면 
 						ti += 24; // Triangle 은 12면 x 2 
@@ -1309,7 +1303,7 @@ public class ChunkMaker : MonoBehaviour
 		 	for (int j = -1; j <= 1; j++)
 			 	for (int k = -1; k <= 1; k++)
 			{
-				man_dis = (int)(Mathf.Abs(i) + Mathf.Abs(j) + Mathf.Abs(k));
+				man_dis = Mathf.Abs(i) + Mathf.Abs(j) + Mathf.Abs(k);
 				if (man_dis <= 2)
 					block_obj_damage(_param[0], p + new Vector3(i, j, k));
 			}
@@ -2264,9 +2258,5 @@ public class ChunkMaker : MonoBehaviour
 			for (i = 0; i < 6; i++)
 			 	uv_textures[i] = 6;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }
