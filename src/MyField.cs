@@ -351,10 +351,10 @@ public class MyField
 	}
 	
 	//청크블럭 을 조각블럭으로 복사
-	public static object copy_to_fld(Chunk chk,int x0, int y0, int z0, int x1, int y1, int z1) {
+	public static void copy_to_fld(Chunk chk,int x0, int y0, int z0, int x1, int y1, int z1) {
 		if(x0 < 0 || y0 < 0 || z0 < 0 || x0 > CHUNKMAX*CHUNKSZ || y0 > CHUNKVMAX*CHUNKSZ || z0 > CHUNKMAX*CHUNKSZ ||
 			x1 < 0 || y1 < 0 || z1 < 0 || x1 > CHUNKMAX*CHUNKSZ || y1 > CHUNKVMAX*CHUNKSZ || z1 > CHUNKMAX*CHUNKSZ)
-			return null;
+			return;
 
 		for (var y = y0; y < y1+2; y++) {
 			for (var z = z0; z < z1+2; z++) {
@@ -374,7 +374,6 @@ public class MyField
 				}
 			}
 		}
-		return null;
 	}
 	
 	/// <summary>
@@ -472,8 +471,8 @@ public class MyField
 			CHUNKSZ = 16;
 			// Chunk counts come from the stored sizes in blocks. An hsize of 80 gives 80/16 = 5
 			// chunks.
-			CHUNKMAX = (int)(load_field_result.hsize) / CHUNKSZ;
-			CHUNKVMAX = (int)(load_field_result.vsize) / CHUNKSZ;
+			CHUNKMAX = load_field_result.hsize / CHUNKSZ;
+			CHUNKVMAX = load_field_result.vsize / CHUNKSZ;
 			Debug.Log ("Chunk max : " + CHUNKMAX);
 			insert_flds ();
 			
@@ -521,7 +520,7 @@ public class MyField
 	}
 
 	//t 타입의 블럭으로 조각블럭 지정된 블럭 사이를 채움
-	public static void fill(int x0, int y0, int z0, int x1, int y1, int z1, object t) {
+	public static void fill(int x0, int y0, int z0, int x1, int y1, int z1, int t) {
 		var x = Mathf.Min (x0, x1);
 		var maxX = Mathf.Max (x0, x1);
 		var y = Mathf.Min (y0, y1);
@@ -531,13 +530,13 @@ public class MyField
 		for (;x < maxX; x++) {
 			for (var cy = y; cy < maxY; cy++) {
 				for (var cz = z; cz < maxZ; cz++)
-					setBlock (x, cy, cz, Convert.ToInt16(t));
+					setBlock (x, cy, cz, (short)t);
 			}
 		}
 	}
 
 	//t 타입의 블럭으로 조각블럭 지정된 블럭 사이를 채움 fill의 maxX maxY maxZ에 1씩 더함
-	public static void fill2(int x0, int y0, int z0, int x1, int y1, int z1, object t) {
+	public static void fill2(int x0, int y0, int z0, int x1, int y1, int z1, int t) {
 		var x = Mathf.Min (x0, x1);
 		var maxX = Mathf.Max (x0, x1) + 1;
 		var y = Mathf.Min (y0, y1);
@@ -547,7 +546,7 @@ public class MyField
 		for (;x < maxX; x++) {
 			for (var cy = y; cy < maxY; cy++) {
 				for (var cz = z; cz < maxZ; cz++)
-					setBlock (x, cy, cz, Convert.ToInt16(t));
+					setBlock (x, cy, cz, (short)t);
 			}
 		}
 	}
@@ -561,11 +560,8 @@ public class MyField
 		var z = Mathf.Min (z0, z1);
 		var maxZ = Mathf.Max (z0, z1) + 1;
 
-		StreamWriter sw = null;
-		FileInfo t = null;
-		t = new FileInfo(f_name);
 		// AppendText adds to an existing file rather than replacing it.
-		sw = t.AppendText();
+		StreamWriter sw = new FileInfo(f_name).AppendText();
 		
 		var temp_str = string.Empty;
 		for (var cx = x; cx < maxX; cx++) {
@@ -1048,16 +1044,16 @@ public class MyField
 		p_fld.deallocate_blocks();
 		if(p_fld.loaded == true) {
 			for (var i = 0 ;i < p_fld.chunks.Length; i ++) {
-				if((p_fld.chunks[i] as Chunk).loaded == true){
-					UnityEngine.Object.Destroy((p_fld.chunks[i] as Chunk).block_obj);
-					UnityEngine.Object.Destroy((p_fld.chunks[i] as Chunk).item_obj);
-					UnityEngine.Object.Destroy((p_fld.chunks[i] as Chunk).water_obj);
+				if(p_fld.chunks[i].loaded == true){
+					UnityEngine.Object.Destroy(p_fld.chunks[i].block_obj);
+					UnityEngine.Object.Destroy(p_fld.chunks[i].item_obj);
+					UnityEngine.Object.Destroy(p_fld.chunks[i].water_obj);
 				
 
-					(p_fld.chunks[i] as Chunk).needBlockUpdate = true;
-					(p_fld.chunks[i] as Chunk).needItemUpdate = true;
-					(p_fld.chunks[i] as Chunk).needWaterUpdate = true;
-					(p_fld.chunks[i] as Chunk).loaded = false;
+					p_fld.chunks[i].needBlockUpdate = true;
+					p_fld.chunks[i].needItemUpdate = true;
+					p_fld.chunks[i].needWaterUpdate = true;
+					p_fld.chunks[i].loaded = false;
 				}
 			}
 		}
@@ -1176,11 +1172,11 @@ public class MyField
 	/// Copies blocks into a chunk buffer over x0..x1+1 on each axis, one cell wider than the range.
 	/// Cells past the world edge are skipped.
 	/// </summary>
-	public static object getBlockBox(Chunk chk, int x0, int y0, int z0, int x1, int y1, int z1)
+	public static void getBlockBox(Chunk chk, int x0, int y0, int z0, int x1, int y1, int z1)
 	{
 		if(x0 < 0 || y0 < 0 || z0 < 0 || x0 > CHUNKMAX*CHUNKSZ || y0 > CHUNKVMAX*CHUNKSZ || z0 > CHUNKMAX*CHUNKSZ 
 		   || x1 < 0 || y1 < 0 || z1 < 0 || x1 > CHUNKMAX*CHUNKSZ || y1 > CHUNKVMAX*CHUNKSZ || z1 > CHUNKMAX*CHUNKSZ)
-			return null;
+			return;
 		for(var y = y0; y < y1+2; y++)
 			for(var z = z0; z < z1+2; z++)
 			for(var x = x0; x < x1+2; x++)
@@ -1190,18 +1186,17 @@ public class MyField
 			var t = getBlock(x, y, z);
 			chk.blocks[chk.toBlockIndex(x-x0, y-y0, z-z0)] = (Int16)t;
 		}
-		return null;
 	}
 	
 	/// <summary>
 	/// Fills chunk light over the same box. Air (0), block 20, objects and water (8) take
 	/// sunlight+1, and everything else gets 0. Cells outside the world get 0.
 	/// </summary>
-	public static object getLightBox(Chunk chk, int x0, int y0, int z0, int x1, int y1, int z1)
+	public static void getLightBox(Chunk chk, int x0, int y0, int z0, int x1, int y1, int z1)
 	{
 		if(x0 < 0 || y0 < 0 || z0 < 0 || x0 > CHUNKMAX*CHUNKSZ || y0 > CHUNKVMAX*CHUNKSZ || z0 > CHUNKMAX*CHUNKSZ 
 		   || x1 < 0 || y1 < 0 || z1 < 0 || x1 > CHUNKMAX*CHUNKSZ || y1 > CHUNKVMAX*CHUNKSZ || z1 > CHUNKMAX*CHUNKSZ)
-			return null;
+			return;
 		for(var y = y0; y < y1+2; y++)
 			for(var z = z0; z < z1+2; z++)
 			for(var x = x0; x < x1+2; x++)
@@ -1229,7 +1224,6 @@ public class MyField
 			}
 			chk.lights[chk.toBlockIndex(x-x0, y-y0, z-z0)] = (byte)light;
 		}
-		return null;
 	}
 	
 	/// <summary>
@@ -1237,11 +1231,11 @@ public class MyField
 	/// by the chunk's field origin for reads. Light uses is_translate instead of the air/20/object
 	/// rule.
 	/// </summary>
-	public static object getBothBox(Chunk chk, int x0, int y0, int z0, int x1, int y1, int z1) 
+	public static void getBothBox(Chunk chk, int x0, int y0, int z0, int x1, int y1, int z1) 
 	{
 		if(x0 < 0 || y0 < 0 || z0 < 0 || x0 > CHUNKMAX*CHUNKSZ || y0 > CHUNKVMAX*CHUNKSZ || z0 > CHUNKMAX*CHUNKSZ 
 		   || x1 < 0 || y1 < 0 || z1 < 0 || x1 > CHUNKMAX*CHUNKSZ || y1 > CHUNKVMAX*CHUNKSZ || z1 > CHUNKMAX*CHUNKSZ)
-			return null;
+			return;
 		for(var y = y0; y < y1+2; y++)
 			for(var z = z0; z < z1+2; z++)
 			for(var x = x0; x < x1+2; x++)
@@ -1254,7 +1248,6 @@ public class MyField
 				l = (byte)(getSunlight (x + chk.f_x * CHUNKMAX*CHUNKSZ, y, z + chk.f_z * CHUNKMAX*CHUNKSZ) + 1);
 			chk.lights[chk_index] = l;
 		}
-		return null;
 	}
 	
 	/// <summary>
@@ -1276,9 +1269,7 @@ public class MyField
 		
 		// Two boxes overlap unless one lies fully past the other on x or z.
 		if(is_check_area && (plan_area_objs != null)) {
-			PlanObjArea temp_area;
-			foreach (var temp_area_ in plan_area_objs) {
-				temp_area = temp_area_ as PlanObjArea;
+			foreach (PlanObjArea temp_area in plan_area_objs) {
 				if(rot_num == 0 &&
 				   (!((set_pos.x - max_x) > temp_area.end_pos.x) && !((set_pos.x - min_x) < temp_area.start_pos.x)
 					&& !((set_pos.z - max_z) > temp_area.end_pos.z) && !((set_pos.z - min_z) < temp_area.start_pos.z)))
@@ -1715,13 +1706,12 @@ public class MyField
 	//지정된 영역이 특정 영역에 속하는지 검사 (p_min_x, p_max_x, p_min_z, p_max_z)
 	public static bool is_include_in_area(int[] put_area, int p_min_x, int p_max_x, int p_min_z, int p_max_z ) {
 		
-		var result = true;
 		if (put_area != null && put_area [0] == -1)
 			return true;
-		if ((check_area(put_area, get_area_type(p_min_x, p_min_z)) == result
-		     && check_area(put_area, get_area_type(p_max_x, p_min_z)) == result
-		     && check_area(put_area, get_area_type(p_min_x, p_max_z)) == result
-		     && check_area(put_area, get_area_type(p_max_x, p_max_z)) == result))
+		if (check_area(put_area, get_area_type(p_min_x, p_min_z))
+		     && check_area(put_area, get_area_type(p_max_x, p_min_z))
+		     && check_area(put_area, get_area_type(p_min_x, p_max_z))
+		     && check_area(put_area, get_area_type(p_max_x, p_max_z)))
 			return true;
 		return false;
 	}
