@@ -14,10 +14,6 @@ public class game_stage : MonoBehaviour
 
 	private GameStage item;
 
-	public game_stage()
-	{
-	}
-
 	public virtual void Start()
 	{
 	}
@@ -39,9 +35,9 @@ public class game_stage : MonoBehaviour
 
 	public virtual IEnumerator goto_stage()
 	{
-		if (!(transform.position.x < (double)-0.5f))
+		if (!(transform.position.x < -0.5f))
 		{
-			if (!(transform.position.x >= (double)0.5f))
+			if (!(transform.position.x >= 0.5f))
 			{
 				hf_menu_controller menu = (hf_menu_controller)FindObjectOfType(typeof(hf_menu_controller));
 				if (!menu.check_stamina())

@@ -33,8 +33,4 @@ public class generate_terrain_params : MonoBehaviour
 	public int p_octave5 = 7;
 
 	public int ground_level = 7;
-
-	public virtual void Main()
-	{
-	}
 }

@@ -11,9 +11,6 @@ public class init_stage_background : MonoBehaviour
 	public GameObject sky_obj;
 	public Color[] fog_colors;
 	public string[] sky_materials_r;
-	public init_stage_background()
-	{
-	}
 	public virtual void Start()
 	{
 		// This runs only on the server or offline; clients do not set it here.
@@ -38,10 +35,7 @@ public class init_stage_background : MonoBehaviour
 		// Resources/materials/<name>.
 		if (this.sky_materials_r[index] != null)
 		{
-			this.sky_obj.renderer.material = (Material)(Resources.Load("materials/" + this.sky_materials_r[index], typeof(Material)));
+			this.sky_obj.renderer.material = (Material)Resources.Load("materials/" + this.sky_materials_r[index], typeof(Material));
 		}
-	}
-	public virtual void Main()
-	{
 	}
 }
