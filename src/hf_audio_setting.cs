@@ -16,8 +16,4 @@ public class hf_audio_setting : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -26,8 +26,4 @@ public class hf_auto_inactive : MonoBehaviour
 	{
 		current_time = time;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

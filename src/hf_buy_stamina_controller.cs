@@ -90,8 +90,4 @@ public class hf_buy_stamina_controller : MonoBehaviour
 		full_stamina_price_label_comp.text = ((10 - DataController.data_stamina) * 100).ToString() + "G";
 		gold_label_comp.text = LordevanDataManager.data_total_gems.ToString();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

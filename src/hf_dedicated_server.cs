@@ -72,8 +72,4 @@ public class hf_dedicated_server : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

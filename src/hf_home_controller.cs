@@ -84,8 +84,4 @@ public class hf_home_controller : MonoBehaviour
 		root_anim_comp4.enabled = true;
 		root_anim_comp4.Play("com_btn_back_C");
 	}
-
-	public virtual void Main()
-	{
-	}
 }

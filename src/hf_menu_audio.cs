@@ -52,8 +52,4 @@ public class hf_menu_audio : MonoBehaviour
 		this.audio.clip = this.se_screen_change;
 		this.audio.Play();
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -5,10 +5,6 @@ using System.Collections;
 [Serializable]
 public class hf_menu_controller : MonoBehaviour
 {
-
-	public hf_menu_controller()
-	{
-	}
 	
 	private string playerName;
 	
@@ -230,8 +226,4 @@ public class hf_menu_controller : MonoBehaviour
 	{
 		Application.OpenURL("https://social.example/pages/game-page");
 	}
-	
- 	public virtual void Main ()
- 	{
- 	}
  }

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class hf_panel_scaler : MonoBehaviour {
 
-	public hf_panel_scaler()
-	{
-	}
-
 	public virtual void Start()
 	{
 		float df = (float)Screen.width * 1f / ((float)Screen.height * 1f);
@@ -17,10 +13,6 @@ public class hf_panel_scaler : MonoBehaviour {
 	}
 	
 	public virtual void Update()
-	{
-	}
-	
-	public virtual void Main()
 	{
 	}
 }

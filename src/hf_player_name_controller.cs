@@ -11,10 +11,6 @@ public class hf_player_name_controller : MonoBehaviour
 	
 	public GameObject ugui_user_name_input;
 	public InputField ugui_name_input_c;
-	
-	public hf_player_name_controller()
-	{	
-	}
 		
 	public virtual void Start()
 	{
@@ -63,8 +59,4 @@ public class hf_player_name_controller : MonoBehaviour
 			ZDatabase.instance.WriteEnc("PlayerName", name_input_c.text);
 		}
 	}
-	
- 	public virtual void Main ()
- 	{
- 	}
  }

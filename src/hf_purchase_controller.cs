@@ -17,10 +17,6 @@ public class hf_purchase_controller : MonoBehaviour
 	public GameObject price_25000_label_obj;
 	public GameObject price_90000_label_obj;
 	
-	public hf_purchase_controller()
-	{
-	}
-	
 	public virtual void Start()
 	{
 		this.camera_ui_c = (UICamera)this.camera_obj.GetComponent("UICamera");
@@ -199,9 +195,5 @@ public class hf_purchase_controller : MonoBehaviour
 		LordevanDataManager.data_total_gems += points;
 		ZDatabase.instance.WriteEnc("data_total_gems", LordevanDataManager.data_total_gems);
 		this.gameObject.SendMessage("refresh_top_bar_info");
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

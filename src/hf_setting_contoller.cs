@@ -464,7 +464,4 @@ public class hf_setting_contoller : MonoBehaviour
 		this.aim_button_text.text = "SNIPER RIFLE ONLY";
 		MobileMove.is_aim_enable = false;
 	}
-	public virtual void Main()
-	{
-	}
 }

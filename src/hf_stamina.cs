@@ -9,9 +9,6 @@ public class hf_stamina : MonoBehaviour
 	private UILabel stamina_label_comp;
 	public GameObject[] stamina_gauges;
 	public int stamina;
-	public hf_stamina()
-	{
-	}
 	public virtual void Start()
 	{
 		this.stamina_label_comp = ((UILabel)this.stamina_label.GetComponent<UILabel>());
@@ -79,8 +76,5 @@ public class hf_stamina : MonoBehaviour
 		FmStatSharp.pre_scene_name = Application.loadedLevelName;
 		yield return new WaitForSeconds(0.4f);
 		Application.LoadLevel("menu_buy_stamina");
-	}
-	public virtual void Main()
-	{
 	}
 }

@@ -125,7 +125,4 @@ public class hf_stamina_time_manager : MonoBehaviour
 			}
 		}
 	}
-	public virtual void Main()
-	{
-	}
 }

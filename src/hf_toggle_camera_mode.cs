@@ -6,9 +6,6 @@ public class hf_toggle_camera_mode : MonoBehaviour
 {
 	public GameObject another_camera;
 	public int current_camera_mode;
-	public hf_toggle_camera_mode()
-	{
-	}
 	/// <summary>
 	/// Mode 0 assumes this camera starts enabled and the other disabled.
 	/// </summary>
@@ -37,8 +34,5 @@ public class hf_toggle_camera_mode : MonoBehaviour
 			this.another_camera.camera.enabled = false;
 			this.current_camera_mode = 0;
 		}
-	}
-	public virtual void Main()
-	{
 	}
 }

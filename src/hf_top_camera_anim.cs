@@ -5,9 +5,6 @@ using UnityEngine;
 public class hf_top_camera_anim : MonoBehaviour
 {
 	private Animation anim_comp;
-	public hf_top_camera_anim()
-	{
-	}
 	public virtual void Start()
 	{
 		this.anim_comp = ((Animation)this.GetComponent(typeof(Animation)));
@@ -19,8 +16,5 @@ public class hf_top_camera_anim : MonoBehaviour
 	{
 		// This needs Start to have run and an Animation component to be present.
 		this.anim_comp.Play("dashCamera");
-	}
-	public virtual void Main()
-	{
 	}
 }

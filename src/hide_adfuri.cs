@@ -5,18 +5,12 @@ using UnityEngine;
 public class hide_adfuri : MonoBehaviour
 {
 	private GameObject adf_manager_obj;
-	public hide_adfuri()
-	{
-	}
 	[NonSerialized]
 	public static bool is_adfuri_hide;
 	public virtual void Start()
 	{
 	}
 	public virtual void Update()
-	{
-	}
-	public virtual void Main()
 	{
 	}
 	static hide_adfuri()

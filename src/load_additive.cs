@@ -5,17 +5,11 @@ using UnityEngine;
 public class load_additive : MonoBehaviour
 {
 	public string scene_name;
-	public load_additive()
-	{
-	}
 	public virtual void Start()
 	{
 		Application.LoadLevelAdditive(this.scene_name);
 	}
 	public virtual void Update()
-	{
-	}
-	public virtual void Main()
 	{
 	}
 }

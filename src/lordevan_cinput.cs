@@ -113,5 +113,4 @@ public class lordevan_cinput : MonoBehaviour {
 			cInput.ForbidKey ("Mouse0");
 		}
 	}
-	public virtual void Main (){}
 }

@@ -10,5 +10,4 @@ public class lordevan_cinput_options : MonoBehaviour {
 		cInput.ShowMenu (true);
 	}
 	public virtual void Update (){}
-	public virtual void Main (){}
 }
