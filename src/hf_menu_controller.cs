@@ -23,7 +23,7 @@ public class hf_menu_controller : MonoBehaviour
 	
 	public virtual IEnumerator goto_menu_home()
 	{
-		if (((bool)UniFileBrowser.use) && UniFileBrowser.use.enabled) {
+		if (UniFileBrowser.use && UniFileBrowser.use.enabled) {
 			yield break;
 		}
 		this.gameObject.SendMessage("play_se_scene_change", SendMessageOptions.DontRequireReceiver);		
@@ -52,12 +52,12 @@ public class hf_menu_controller : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		
 		GameObject mul_per_obj = GameObject.Find("Multiplayer_persistent");
-		if ((bool)mul_per_obj) {
+		if (mul_per_obj) {
 			Destroy(mul_per_obj);
 		}
 		
 		mul_per_obj = GameObject.Find("Persistent");
-		if ((bool)mul_per_obj) {
+		if (mul_per_obj) {
 			Destroy(mul_per_obj);
 		}
 		
@@ -103,12 +103,12 @@ public class hf_menu_controller : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);		
 		
 		GameObject mul_per_obj = GameObject.Find("Multiplayer_persistent");
-		if ((bool)mul_per_obj) {
+		if (mul_per_obj) {
 			Destroy(mul_per_obj);
 		}
 		
 		mul_per_obj = GameObject.Find("Persistent");
-		if ((bool)mul_per_obj) {
+		if (mul_per_obj) {
 			Destroy(mul_per_obj);
 		}
 		

@@ -20,13 +20,13 @@ public class hf_player_name_controller : MonoBehaviour
 		if(playerName == string.Empty) playerName = "Player";
 		
 		user_name_input = GameObject.Find ("user_name_input");
-		if ((bool)this.user_name_input) {
+		if (this.user_name_input) {
 			this.name_input_c = (UIInput)this.user_name_input.GetComponent("UIInput");
 			this.name_input_c.text = playerName;
 		}
 		
 		ugui_user_name_input = GameObject.Find ("ugui_user_name_input");
-		if ((bool)this.ugui_user_name_input) {
+		if (this.ugui_user_name_input) {
 			this.ugui_name_input_c = this.ugui_user_name_input.GetComponent("InputField") as InputField;
 			this.ugui_name_input_c.text = playerName;
 		}
@@ -53,9 +53,9 @@ public class hf_player_name_controller : MonoBehaviour
 	public virtual void rename_player_name()
 	{
 		
-		if((bool)this.ugui_user_name_input) { 
+		if(this.ugui_user_name_input) { 
 			ZDatabase.instance.WriteEnc("PlayerName", ugui_name_input_c.text);
-		} else if ((bool)this.user_name_input) {
+		} else if (this.user_name_input) {
 			ZDatabase.instance.WriteEnc("PlayerName", name_input_c.text);
 		}
 	}

@@ -46,7 +46,7 @@ public class hf_setting_contoller : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		this.control_button_label_comp = ((Text)this.control_button_label.GetComponent<Text>());
+		this.control_button_label_comp = this.control_button_label.GetComponent<Text>();
 		if (DataController.data_control == 1)
 		{
 			this.control_button_label_comp.text = "JOYSTICK";
@@ -58,7 +58,7 @@ public class hf_setting_contoller : MonoBehaviour
 				this.control_button_label_comp.text = "D-PAD";
 			}
 		}
-		this.sound_button_label_comp = ((Text)this.sound_button_label.GetComponent<Text>());
+		this.sound_button_label_comp = this.sound_button_label.GetComponent<Text>();
 		if (DataController.data_sound == 1)
 		{
 			this.sound_button_label_comp.text = "ON";
@@ -79,7 +79,7 @@ public class hf_setting_contoller : MonoBehaviour
 		{
 			AudioListener.volume = 1f;
 		}
-		this.block_shadow_label_comp = ((Text)this.block_shadow_label.GetComponent<Text>());
+		this.block_shadow_label_comp = this.block_shadow_label.GetComponent<Text>();
 		if (DataController.data_block_shadow == 1)
 		{
 			this.block_shadow_label_comp.text = "ON";
@@ -91,13 +91,13 @@ public class hf_setting_contoller : MonoBehaviour
 				this.block_shadow_label_comp.text = "OFF";
 			}
 		}
-		this.sensi_slider_comp = ((Slider)this.slider_obj.GetComponent<Slider>());
+		this.sensi_slider_comp = this.slider_obj.GetComponent<Slider>();
 		// The stored sensitivity is divided by max_sensi to get the slider position, e.g. 1.0 / 2
 		// gives 0.5.
 		this.sensi = MonoSingleton<ZDatabase>.instance.ReadEncFloat("data_sensi", 1f);
 		this.on_sensitivity_change(this.sensi / this.max_sensi);
 		this.sensi_slider_comp.value = this.sensi / this.max_sensi;
-		this.control_size_slider_comp = ((Slider)this.control_size_slider_obj.GetComponent<Slider>());
+		this.control_size_slider_comp = this.control_size_slider_obj.GetComponent<Slider>();
 		this.control_size = MonoSingleton<ZDatabase>.instance.ReadEncFloat("data_control_size", 0.5f);
 		// Runs the size handler first so MobileMove and the joystick pick up the saved size before
 		// the slider shows it.

@@ -11,7 +11,7 @@ public class hf_stamina : MonoBehaviour
 	public int stamina;
 	public virtual void Start()
 	{
-		this.stamina_label_comp = ((UILabel)this.stamina_label.GetComponent<UILabel>());
+		this.stamina_label_comp = this.stamina_label.GetComponent<UILabel>();
 		this.stamina = DataController.data_stamina;
 		this.refresh_stamina();
 	}

@@ -7,7 +7,7 @@ public class hf_top_camera_anim : MonoBehaviour
 	private Animation anim_comp;
 	public virtual void Start()
 	{
-		this.anim_comp = ((Animation)this.GetComponent(typeof(Animation)));
+		this.anim_comp = (Animation)this.GetComponent(typeof(Animation));
 	}
 	public virtual void Update()
 	{
