@@ -459,9 +459,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 		vote_b_num = 0;
 		vote_a_label_comp.text = vote_a_num.ToString();
 		vote_b_label_comp.text = vote_b_num.ToString();
-		int base_n = -1000;
 		Vector3 cursor_pos = vote_cursor_obj.transform.localPosition;
-		cursor_pos.y = base_n;
+		cursor_pos.y = -1000;
 		vote_cursor_obj.transform.localPosition = cursor_pos;
 	}
 
@@ -474,9 +473,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 	public virtual void vote_a(){
 		if (Network.peerType != NetworkPeerType.Disconnected) {
 			if (!vote_cursor_obj.activeSelf) vote_cursor_obj.SetActive(true);
-			int base_n = 70;
 			Vector3 cursor_pos = vote_cursor_obj.transform.localPosition;
-			cursor_pos.y = base_n;
+			cursor_pos.y = 70;
 			vote_cursor_obj.transform.localPosition = cursor_pos;
 			this.vote_map(Network.player, 1);
 			this.networkView.RPC("vote_map", RPCMode.OthersBuffered
@@ -486,9 +484,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 	public virtual void vote_b(){
 		if (Network.peerType != NetworkPeerType.Disconnected) {
 			if (!vote_cursor_obj.activeSelf) vote_cursor_obj.SetActive(true);
-			int base_n = -130;
 			Vector3 cursor_pos = vote_cursor_obj.transform.localPosition;
-			cursor_pos.y = base_n;
+			cursor_pos.y = -130;
 			vote_cursor_obj.transform.localPosition = cursor_pos;
 			this.vote_map(Network.player, 2);
 			this.networkView.RPC("vote_map", RPCMode.OthersBuffered

@@ -46,7 +46,6 @@ public class hf_home_controller : MonoBehaviour
 		gameObject = GameObject.Find("Persistent");
 		if (gameObject)
 			Destroy(gameObject);
-		return;
 	}
 
 	public virtual void Update()
@@ -65,14 +64,12 @@ public class hf_home_controller : MonoBehaviour
 	{
 		if (back_button_obj)
 			back_button_obj.SetActive(false);
-		return;
 	}
 
 	public virtual void show_back_button()
 	{
 		if (back_button_obj)
 			back_button_obj.SetActive(true);
-		return;
 	}
 
 	public virtual void play_home_all_out()

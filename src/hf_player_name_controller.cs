@@ -14,8 +14,7 @@ public class hf_player_name_controller : MonoBehaviour
 		
 	public virtual void Start()
 	{
-		string playerName = null;
-		playerName = DataController.road_string("PlayerName", "Player");
+		string playerName = DataController.road_string("PlayerName", "Player");
 		
 		if(playerName == string.Empty) playerName = "Player";
 		

@@ -295,9 +295,8 @@ public class hf_setting_contoller : MonoBehaviour
 	}
 	public static void load_aim_button_setting()
 	{
-		int aim_enable_value;
 		// A missing key defaults to 1, so the aim button starts enabled.
-		aim_enable_value = DataController.road_int("data_is_aim_enable", 1);
+		int aim_enable_value = DataController.road_int("data_is_aim_enable", 1);
 		if (aim_enable_value == 1)
 		{
 			MobileMove.is_aim_enable = true;
@@ -401,17 +400,15 @@ public class hf_setting_contoller : MonoBehaviour
 	public virtual void on_aim_vertival_change(float input)
 	{
 		MobileMove.aim_button_v = hf_setting_contoller.get_aim_button_y(input);
-		float pos_y = hf_setting_contoller.get_aim_button_y(input);
 		Vector3 position = this.aim_button_tran.localPosition;
-		position.y = pos_y;
+		position.y = hf_setting_contoller.get_aim_button_y(input);
 		this.aim_button_tran.localPosition = position;
 	}
 	public virtual void on_aim_horizontal_change(float input)
 	{
 		MobileMove.aim_button_h = hf_setting_contoller.get_aim_button_x(input);
-		float pos_x = hf_setting_contoller.get_aim_button_x(input);
 		Vector3 position = this.aim_button_tran.localPosition;
-		position.x = pos_x;
+		position.x = hf_setting_contoller.get_aim_button_x(input);
 		this.aim_button_tran.localPosition = position;
 	}
 	/// <summary>

@@ -32,10 +32,8 @@ public class hf_stamina : MonoBehaviour
 		{
 			this.stamina_label_comp.text = System.Convert.ToString(this.stamina);
 		}
-		int gauge_count;
-		gauge_count = 0;
-		int index;
-		index = 0;
+		int gauge_count = 0;
+		int index = 0;
 		GameObject[] gauges = this.stamina_gauges;
 		for (int length = gauges.Length; index < length; ++index)
 		{
@@ -53,8 +51,7 @@ public class hf_stamina : MonoBehaviour
 	}
 	public virtual void clear_stamina()
 	{
-		int index;
-		index = 0;
+		int index = 0;
 		GameObject[] gauges = this.stamina_gauges;
 		for (int length = gauges.Length; index < length; ++index)
 		{

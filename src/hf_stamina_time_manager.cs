@@ -60,10 +60,8 @@ public class hf_stamina_time_manager : MonoBehaviour
 	/// </summary>
 	public virtual void save_stamina_time()
 	{
-		long now_ticks;
-		now_ticks = DateTime.Now.Ticks;
-		string stored_ticks;
-		stored_ticks = PlayerPrefs.GetString("data_stamina_time", now_ticks.ToString());
+		long now_ticks = DateTime.Now.Ticks;
+		string stored_ticks = PlayerPrefs.GetString("data_stamina_time", now_ticks.ToString());
 		PlayerPrefs.SetString("data_stamina_time", stored_ticks);
 		PlayerPrefs.Save();
 		Debug.Log("Save stamina time : " + stored_ticks);
@@ -71,32 +69,26 @@ public class hf_stamina_time_manager : MonoBehaviour
 	public virtual void check_stamina_time()
 	{
 		Debug.Log("check_stamina_time");
-		string text;
-		text = PlayerPrefs.GetString("data_stamina_time", string.Empty);
-		long saved_ticks;
-		saved_ticks = 0;
-		if (text != string.Empty)
+		string stored_ticks = PlayerPrefs.GetString("data_stamina_time", string.Empty);
+		long saved_ticks = 0;
+		if (stored_ticks != string.Empty)
 		{
-			saved_ticks = Convert.ToInt64(text);
+			saved_ticks = Convert.ToInt64(stored_ticks);
 			print(new DateTime(saved_ticks));
 		}
 		else
 		{
-			long first_ticks;
-			first_ticks = DateTime.Now.Ticks;
+			long first_ticks = DateTime.Now.Ticks;
 			PlayerPrefs.SetString("data_stamina_time", first_ticks.ToString());
 			PlayerPrefs.Save();
 			return;
 		}
-		long now_ticks;
-		now_ticks = DateTime.Now.Ticks;
-		long diff_seconds;
+		long now_ticks = DateTime.Now.Ticks;
 		// 10,000,000 ticks make one second, so a difference of 9,000,000,000 ticks is 900 s, which
 		// adds 2 stamina.
-		diff_seconds = (now_ticks - saved_ticks) / 10000000;
+		long diff_seconds = (now_ticks - saved_ticks) / 10000000;
 		Debug.Log("diff time : " + diff_seconds.ToString());
-		int add_stamina;
-		add_stamina = (int)Mathf.Floor(diff_seconds / 450);
+		int add_stamina = (int)Mathf.Floor(diff_seconds / 450);
 		Debug.Log("add_stamina : " + add_stamina.ToString());
 		if (add_stamina > 0)
 		{
@@ -104,10 +96,9 @@ public class hf_stamina_time_manager : MonoBehaviour
 			// The total is capped at 10.
 			DataController.data_stamina = Mathf.Min(10, DataController.data_stamina + add_stamina);
 			MonoSingleton<ZDatabase>.instance.WriteEnc("data_stamina", DataController.data_stamina);
-			long updated_ticks;
 			// The timestamp moves on by the points given, so the remainder is kept: 800 s gives 1
 			// stamina and the leftover 350 s counts toward the next.
-			updated_ticks = saved_ticks + add_stamina * 450 * 10000000L;
+			long updated_ticks = saved_ticks + add_stamina * 450 * 10000000L;
 			PlayerPrefs.SetString("data_stamina_time", updated_ticks.ToString());
 			PlayerPrefs.Save();
 			// The buy screen's UI takes priority; the gauge is refreshed only when that object is

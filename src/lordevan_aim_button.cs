@@ -9,13 +9,11 @@ public class lordevan_aim_button : MonoBehaviour {
 		// Scale and position come from MobileMove settings and are reapplied each time the button
 		// is enabled.
 		transform.localScale = new Vector3 (1, 1, 1) * MobileMove.aim_button_scale;
-		float button_v = MobileMove.aim_button_v;
 		Vector3 temp_pos = transform.localPosition;
-		temp_pos.y = button_v;
+		temp_pos.y = MobileMove.aim_button_v;
 		transform.localPosition = temp_pos;
-		float button_h = MobileMove.aim_button_h;
 		temp_pos = transform.localPosition;
-		temp_pos.x = button_h;
+		temp_pos.x = MobileMove.aim_button_h;
 		transform.localPosition = temp_pos;
 
 

@@ -9,10 +9,8 @@ public class lordevan_panel_pos_limit : MonoBehaviour {
 	/// Defaults allow x between -250 and 250; Inspector values override them.
 	/// </summary>
 	public lordevan_panel_pos_limit () {
-		float def_max_x = 250.0f;
-		float def_min_x = -250.0f;
-		this.max_x = (int) def_max_x;
-		this.min_x = (int) def_min_x;
+		this.max_x = 250;
+		this.min_x = -250;
 	}
 	public virtual void Awake (){
 		my_transform = transform;
@@ -22,15 +20,13 @@ public class lordevan_panel_pos_limit : MonoBehaviour {
 	/// </summary>
 	public virtual void LateUpdate (){
 		if ( my_transform.localPosition.x > max_x ){
-			float pos_x = max_x;
 			Vector3 temp_pos = my_transform.localPosition;
-			temp_pos.x = pos_x;
+			temp_pos.x = max_x;
 			my_transform.localPosition = temp_pos;			
 		}
 		if ( my_transform.localPosition.x < min_x ){
-			float pos_x = min_x;
 			Vector3 temp_pos = my_transform.localPosition;
-			temp_pos.x = pos_x;
+			temp_pos.x = min_x;
 			my_transform.localPosition = temp_pos;			
 		}
 	}

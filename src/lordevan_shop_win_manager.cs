@@ -20,16 +20,14 @@ public class lordevan_shop_win_manager : MonoBehaviour {
 	public virtual void show_coin_buy_win (){
 
 
-		float pos_x = 0;
 		Vector3 temp_pos = this.coin_buy_win_obj.transform.localPosition;
-		temp_pos.x = pos_x;
+		temp_pos.x = 0;
 		this.coin_buy_win_obj.transform.localPosition = temp_pos;
 		// The main window's camera is turned off while the coin window is shown.
 		this.main_win_obj.camera.enabled = false;
 
-		float pos_x2 = 2000;
 		Vector3 temp_pos2 = this.weapon_win.transform.localPosition;
-		temp_pos2.x = pos_x2;
+		temp_pos2.x = 2000;
 		this.weapon_win.transform.localPosition = temp_pos2;
 
 		this.ugui_top_bar_obj.SetActive ( false );
@@ -38,16 +36,14 @@ public class lordevan_shop_win_manager : MonoBehaviour {
 	public virtual void back_main_win (){
 
 
-		float pos_x = 2000;
 		Vector3 temp_pos = this.coin_buy_win_obj.transform.localPosition;
-		temp_pos.x = pos_x;
+		temp_pos.x = 2000;
 		this.coin_buy_win_obj.transform.localPosition = temp_pos;
 		this.main_win_obj.camera.enabled = true;
 
 		// Restores the weapon window to its normal on-screen x.
-		float pos_x2 =  316.9256f;
 		Vector3 temp_pos2 = this.weapon_win.transform.localPosition;
-		temp_pos2.x = pos_x2;
+		temp_pos2.x = 316.9256f;
 		this.weapon_win.transform.localPosition = temp_pos2;
 
 		this.ugui_top_bar_obj.SetActive ( true );

@@ -41,7 +41,6 @@ public class ugui_adventure_ui : MonoBehaviour {
 			, p_file_name 
 			, p_dir_name
 		,  p_update_time);
-		return;
 	}
 
 	public virtual GameObject set_entry ( GameObject p_contents ,  GameObject p_entry_prefab){

@@ -15,8 +15,7 @@ public class ugui_test_cont : MonoBehaviour {
 	public virtual void Start () {
 
 		_sprite = new UnityScript.Lang.Array(Resources.LoadAll("terrain_rep", typeof(Sprite)));
-		GameObject entry;
-		entry = (GameObject) GameObject.Instantiate (entry_map_prefab, contents_map.transform.position, Quaternion.identity);
+		GameObject entry = (GameObject) GameObject.Instantiate (entry_map_prefab, contents_map.transform.position, Quaternion.identity);
 		entry.transform.SetParent ( contents_map.transform, false );
 
 		entry = (GameObject) GameObject.Instantiate (entry_map_prefab, contents_map.transform.position, Quaternion.identity);
