@@ -728,17 +728,17 @@ public class MultiplayerMenu2 : MonoBehaviour
 		}
 
 		int counter = 0;
-		foreach(MyHostData p_data_b in this.hostDataList) {
+		foreach(MyHostData host_data in this.hostDataList) {
 			if (ping_init && (counter < ServerPing.Length) && ServerPing[counter].isDone) {
 				if (ServerPing[counter].time == -1) {
-					p_data_b.ping_time = -1;
+					host_data.ping_time = -1;
 				}
 				else {
-					p_data_b.ping_time = ServerPing[counter].time;
+					host_data.ping_time = ServerPing[counter].time;
 				}
 			}
 			else {
-				p_data_b.ping_time = -2;
+				host_data.ping_time = -2;
 			}
 			counter++;
 		}
@@ -799,8 +799,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 		{
 			ServerPing = new Ping[hostDataList.Count];
 			int counter = 0;
-			foreach(MyHostData p_data_b in this.hostDataList) {
-				ServerPing[counter] = new Ping( p_data_b.IP[p_data_b.IP.Length-1] );
+			foreach(MyHostData host_data in this.hostDataList) {
+				ServerPing[counter] = new Ping( host_data.IP[host_data.IP.Length-1] );
 				counter++;
 			}
 			ping_init = true;
@@ -1014,18 +1014,18 @@ public class MultiplayerMenu2 : MonoBehaviour
 	}
 	
 	//	dedicated hostが多い順
-	public virtual int CompareListByDedicated(MyHostData i1, MyHostData i2)
+	public virtual int CompareListByDedicated(MyHostData host_a, MyHostData host_b)
 	{
-		return i2.isDedicated.CompareTo(i1.isDedicated);
+		return host_b.isDedicated.CompareTo(host_a.isDedicated);
 	}
 	//  dedicated hostが多い順でそのあとplayerが多い順
-	public virtual int CompareListByConnected(MyHostData i1, MyHostData i2)
+	public virtual int CompareListByConnected(MyHostData host_a, MyHostData host_b)
 	{
-		if (i2.isDedicated.CompareTo(i1.isDedicated) != 0) {
-			return i2.isDedicated.CompareTo(i1.isDedicated);
+		if (host_b.isDedicated.CompareTo(host_a.isDedicated) != 0) {
+			return host_b.isDedicated.CompareTo(host_a.isDedicated);
 		}
 		else {
-			return i2.connectedPlayers.CompareTo(i1.connectedPlayers);
+			return host_b.connectedPlayers.CompareTo(host_a.connectedPlayers);
 		}
 	}
 	
@@ -1252,9 +1252,9 @@ public class MultiplayerMenu2 : MonoBehaviour
 	}
 	
 	public virtual void update_base_map_name(int p_map_index) {
-		GameStage temp_stage = GameParams.GetGameStage(GameParams.CLLASIC_STAGES[p_map_index]);
-		this.map_name_text.text = temp_stage.show_name;
-		if (temp_stage != null) selected_map_index = p_map_index;
+		GameStage stage = GameParams.GetGameStage(GameParams.CLLASIC_STAGES[p_map_index]);
+		this.map_name_text.text = stage.show_name;
+		if (stage != null) selected_map_index = p_map_index;
 	}
 	
 	public virtual void default_map_next() {

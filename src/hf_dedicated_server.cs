@@ -7,12 +7,12 @@ public class hf_dedicated_server : MonoBehaviour
 {
 	public virtual void Start()
 	{
-	  GameObject gameObject = GameObject.Find("Multiplayer_persistent");
-		if (gameObject)
-			Destroy(gameObject);
-		gameObject = GameObject.Find("Persistent");
-		if (gameObject)
-			Destroy(gameObject);
+		GameObject persistent_obj = GameObject.Find("Multiplayer_persistent");
+		if (persistent_obj)
+			Destroy(persistent_obj);
+		persistent_obj = GameObject.Find("Persistent");
+		if (persistent_obj)
+			Destroy(persistent_obj);
 		exe_command_line_server();
 		FmStatSharp.is_dedicated = true;
 		AudioListener.volume = 0;

@@ -40,12 +40,12 @@ public class hf_home_controller : MonoBehaviour
 	{
 		Screen.lockCursor = false;
 		hide_back_button();
-		GameObject gameObject = GameObject.Find("Multiplayer_persistent");
-		if (gameObject)
-			Destroy(gameObject);
-		gameObject = GameObject.Find("Persistent");
-		if (gameObject)
-			Destroy(gameObject);
+		GameObject persistent_obj = GameObject.Find("Multiplayer_persistent");
+		if (persistent_obj)
+			Destroy(persistent_obj);
+		persistent_obj = GameObject.Find("Persistent");
+		if (persistent_obj)
+			Destroy(persistent_obj);
 	}
 
 	public virtual void Update()

@@ -6,9 +6,9 @@ public class hf_panel_scaler : MonoBehaviour {
 
 	public virtual void Start()
 	{
-		float df = (float)Screen.width * 1f / ((float)Screen.height * 1f);
-		float s = df * 0.54545f + 0.031819f;
-		this.transform.localScale = new Vector3(s, s, s);
+		float aspect = (float)Screen.width * 1f / ((float)Screen.height * 1f);
+		float scale = aspect * 0.54545f + 0.031819f;
+		this.transform.localScale = new Vector3(scale, scale, scale);
 		
 	}
 	

@@ -122,9 +122,9 @@ public class map_edit : MonoBehaviour {
 	/// </summary>
 	public virtual void update_base_map_name(int p_map_index){
 
-		GameStage temp = GameParams.GetGameStage(GameParams.BASE_STAGES[p_map_index]);
-		base_map_name_text.text = temp.show_name;
-		if(temp != null)FmStatSharp.edit_base_map_path = temp.fm_file_name + ".fm";
+		GameStage base_stage = GameParams.GetGameStage(GameParams.BASE_STAGES[p_map_index]);
+		base_map_name_text.text = base_stage.show_name;
+		if(base_stage != null)FmStatSharp.edit_base_map_path = base_stage.fm_file_name + ".fm";
 	}
 
 	/// <summary>
@@ -176,8 +176,8 @@ public class map_edit : MonoBehaviour {
 
 		// Looks up stages by the "base_" prefix plus the control's name; an unknown name leaves
 		// the current path as it is.
-		GameStage temp = GameParams.GetGameStage("base_" + cont_name);
-		if(temp != null)FmStatSharp.edit_base_map_path = temp.fm_file_name + ".fm";
+		GameStage base_stage = GameParams.GetGameStage("base_" + cont_name);
+		if(base_stage != null)FmStatSharp.edit_base_map_path = base_stage.fm_file_name + ".fm";
 	}
 
 	public virtual void OnBaseMapActivate(bool is_checked){
@@ -205,9 +205,9 @@ public class map_edit : MonoBehaviour {
 	//front end obj generate
 	public virtual GameObject set_entry(GameObject p_contents, GameObject p_entry_prefab){
 		
-		var temp = (GameObject)Instantiate(p_entry_prefab, p_contents.transform.position, Quaternion.identity);
-		temp.transform.SetParent(p_contents.transform, false);
-		return temp;
+		var entry = (GameObject)Instantiate(p_entry_prefab, p_contents.transform.position, Quaternion.identity);
+		entry.transform.SetParent(p_contents.transform, false);
+		return entry;
 	}
 
     /// <summary>
