@@ -920,7 +920,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 
 	public virtual void StartHostingGame(string hostSettingTitle, int hostPlayers, int hostPort, string motd, string description, string password)
 	{
-		if ((Network.isServer)) {
+		if (Network.isServer) {
 			Network.Disconnect();
 		}
 		if (hostSettingTitle == string.Empty)
@@ -986,7 +986,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 			cHost.title = data.gameName;
 			cHost.useNAT = data.useNat;
 			
-			string[] comments = data.comment.Split(new char[] {"#"[0]} );
+			string[] comments = data.comment.Split(new char[] {'#'} );
 			int parsed_value;
 			cHost.gameStat = comments[0];
 			if (comments.Length > 1) cHost.testKbn = comments[1];

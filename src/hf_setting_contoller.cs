@@ -355,14 +355,14 @@ public class hf_setting_contoller : MonoBehaviour
 	/// </summary>
 	public static float get_vertical_pos(float p_input)
 	{
-		return (1f - p_input) * 2f + 0;
+		return (1f - p_input) * 2f;
 	}
 	/// <summary>
 	/// This is inverted: slider 0 gives 4, and the default 0.75 gives 1.
 	/// </summary>
 	public static float get_horizontal_pos(float p_input)
 	{
-		return (1f - p_input) * 4f + 0;
+		return (1f - p_input) * 4f;
 	}
 	public virtual void on_gun_size_change(float input)
 	{

@@ -22,13 +22,13 @@ public class lordevan_animation_test : MonoBehaviour {
 
     public virtual void Update ()
 	{
-		baseCurrentState = animator.GetCurrentAnimatorStateInfo(0+0);
-		baseNextState = animator.GetNextAnimatorStateInfo(0+0);
+		baseCurrentState = animator.GetCurrentAnimatorStateInfo(0);
+		baseNextState = animator.GetNextAnimatorStateInfo(0);
 
 		// With a single layer, otherMovesCurrentState is never refreshed and keeps its previous
 		// value.
 		if(animator.layerCount>1)
-		otherMovesCurrentState = animator.GetCurrentAnimatorStateInfo(0+1);
+		otherMovesCurrentState = animator.GetCurrentAnimatorStateInfo(1);
 
 
 		if(Input.GetKeyDown(KeyCode.W))
@@ -73,7 +73,7 @@ public class lordevan_animation_test : MonoBehaviour {
 		else if(baseCurrentState.IsName("Base.Jump"))
 		{
 			//Jump to Idle
-			if(!animator.IsInTransition(0+0))
+			if(!animator.IsInTransition(0))
 				animator.SetBool("Jump", false);
 		}
 

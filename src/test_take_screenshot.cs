@@ -27,7 +27,7 @@ public class test_take_screenshot : MonoBehaviour {
 	
 	public virtual void Update ()
 	{
-		if ((Input.GetKeyUp(KeyCode.P)))
+		if (Input.GetKeyUp(KeyCode.P))
 		{
 			Capture2("sc" + sc_width.ToString() + "x" + sc_height.ToString() + DateTime.Now.ToString("-MM-dd-yyyy--hh-mm-ss"));
 			
