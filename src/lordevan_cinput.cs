@@ -13,8 +13,7 @@ public class lordevan_cinput : MonoBehaviour {
 	public virtual IEnumerator  Start (){
 		input_iko = false;
 		Debug.Log ("lordevan cinput");
-		var coro = set_init_bindings ();
-		StartCoroutine (coro);
+		StartCoroutine (set_init_bindings ());
 		yield return null;
 
 		// The reset runs only while the flag is 0, so saved bindings are cleared once per install
