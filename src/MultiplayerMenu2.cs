@@ -459,9 +459,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 		vote_b_num = 0;
 		vote_a_label_comp.text = vote_a_num.ToString();
 		vote_b_label_comp.text = vote_b_num.ToString();
-		int base_n = -1000;
 		Vector3 cursor_pos = vote_cursor_obj.transform.localPosition;
-		cursor_pos.y = base_n;
+		cursor_pos.y = -1000;
 		vote_cursor_obj.transform.localPosition = cursor_pos;
 	}
 
@@ -474,9 +473,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 	public virtual void vote_a(){
 		if (Network.peerType != NetworkPeerType.Disconnected) {
 			if (!vote_cursor_obj.activeSelf) vote_cursor_obj.SetActive(true);
-			int base_n = 70;
 			Vector3 cursor_pos = vote_cursor_obj.transform.localPosition;
-			cursor_pos.y = base_n;
+			cursor_pos.y = 70;
 			vote_cursor_obj.transform.localPosition = cursor_pos;
 			this.vote_map(Network.player, 1);
 			this.networkView.RPC("vote_map", RPCMode.OthersBuffered
@@ -486,9 +484,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 	public virtual void vote_b(){
 		if (Network.peerType != NetworkPeerType.Disconnected) {
 			if (!vote_cursor_obj.activeSelf) vote_cursor_obj.SetActive(true);
-			int base_n = -130;
 			Vector3 cursor_pos = vote_cursor_obj.transform.localPosition;
-			cursor_pos.y = base_n;
+			cursor_pos.y = -130;
 			vote_cursor_obj.transform.localPosition = cursor_pos;
 			this.vote_map(Network.player, 2);
 			this.networkView.RPC("vote_map", RPCMode.OthersBuffered
@@ -731,17 +728,17 @@ public class MultiplayerMenu2 : MonoBehaviour
 		}
 
 		int counter = 0;
-		foreach(MyHostData p_data_b in this.hostDataList) {
+		foreach(MyHostData host_data in this.hostDataList) {
 			if (ping_init && (counter < ServerPing.Length) && ServerPing[counter].isDone) {
 				if (ServerPing[counter].time == -1) {
-					p_data_b.ping_time = -1;
+					host_data.ping_time = -1;
 				}
 				else {
-					p_data_b.ping_time = ServerPing[counter].time;
+					host_data.ping_time = ServerPing[counter].time;
 				}
 			}
 			else {
-				p_data_b.ping_time = -2;
+				host_data.ping_time = -2;
 			}
 			counter++;
 		}
@@ -802,8 +799,8 @@ public class MultiplayerMenu2 : MonoBehaviour
 		{
 			ServerPing = new Ping[hostDataList.Count];
 			int counter = 0;
-			foreach(MyHostData p_data_b in this.hostDataList) {
-				ServerPing[counter] = new Ping( p_data_b.IP[p_data_b.IP.Length-1] );
+			foreach(MyHostData host_data in this.hostDataList) {
+				ServerPing[counter] = new Ping( host_data.IP[host_data.IP.Length-1] );
 				counter++;
 			}
 			ping_init = true;
@@ -923,7 +920,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 
 	public virtual void StartHostingGame(string hostSettingTitle, int hostPlayers, int hostPort, string motd, string description, string password)
 	{
-		if ((Network.isServer)) {
+		if (Network.isServer) {
 			Network.Disconnect();
 		}
 		if (hostSettingTitle == string.Empty)
@@ -989,7 +986,7 @@ public class MultiplayerMenu2 : MonoBehaviour
 			cHost.title = data.gameName;
 			cHost.useNAT = data.useNat;
 			
-			string[] comments = data.comment.Split(new char[] {"#"[0]} );
+			string[] comments = data.comment.Split(new char[] {'#'} );
 			int parsed_value;
 			cHost.gameStat = comments[0];
 			if (comments.Length > 1) cHost.testKbn = comments[1];
@@ -1017,18 +1014,18 @@ public class MultiplayerMenu2 : MonoBehaviour
 	}
 	
 	//	dedicated hostが多い順
-	public virtual int CompareListByDedicated(MyHostData i1, MyHostData i2)
+	public virtual int CompareListByDedicated(MyHostData host_a, MyHostData host_b)
 	{
-		return i2.isDedicated.CompareTo(i1.isDedicated);
+		return host_b.isDedicated.CompareTo(host_a.isDedicated);
 	}
 	//  dedicated hostが多い順でそのあとplayerが多い順
-	public virtual int CompareListByConnected(MyHostData i1, MyHostData i2)
+	public virtual int CompareListByConnected(MyHostData host_a, MyHostData host_b)
 	{
-		if (i2.isDedicated.CompareTo(i1.isDedicated) != 0) {
-			return i2.isDedicated.CompareTo(i1.isDedicated);
+		if (host_b.isDedicated.CompareTo(host_a.isDedicated) != 0) {
+			return host_b.isDedicated.CompareTo(host_a.isDedicated);
 		}
 		else {
-			return i2.connectedPlayers.CompareTo(i1.connectedPlayers);
+			return host_b.connectedPlayers.CompareTo(host_a.connectedPlayers);
 		}
 	}
 	
@@ -1255,9 +1252,9 @@ public class MultiplayerMenu2 : MonoBehaviour
 	}
 	
 	public virtual void update_base_map_name(int p_map_index) {
-		GameStage temp_stage = GameParams.GetGameStage(GameParams.CLLASIC_STAGES[p_map_index]);
-		this.map_name_text.text = temp_stage.show_name;
-		if (temp_stage != null) selected_map_index = p_map_index;
+		GameStage stage = GameParams.GetGameStage(GameParams.CLLASIC_STAGES[p_map_index]);
+		this.map_name_text.text = stage.show_name;
+		if (stage != null) selected_map_index = p_map_index;
 	}
 	
 	public virtual void default_map_next() {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class hf_buy_stamina_controller : MonoBehaviour
@@ -89,9 +88,5 @@ public class hf_buy_stamina_controller : MonoBehaviour
 		left_minutes_label_comp.text = Mathf.Floor((float)(450 * (10 - DataController.data_stamina) / 60)).ToString() + " minutes left until the stamina recovery  ";
 		full_stamina_price_label_comp.text = ((10 - DataController.data_stamina) * 100).ToString() + "G";
 		gold_label_comp.text = LordevanDataManager.data_total_gems.ToString();
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -40,13 +40,12 @@ public class hf_home_controller : MonoBehaviour
 	{
 		Screen.lockCursor = false;
 		hide_back_button();
-		GameObject gameObject = GameObject.Find("Multiplayer_persistent");
-		if (gameObject)
-			Destroy(gameObject);
-		gameObject = GameObject.Find("Persistent");
-		if (gameObject)
-			Destroy(gameObject);
-		return;
+		GameObject persistent_obj = GameObject.Find("Multiplayer_persistent");
+		if (persistent_obj)
+			Destroy(persistent_obj);
+		persistent_obj = GameObject.Find("Persistent");
+		if (persistent_obj)
+			Destroy(persistent_obj);
 	}
 
 	public virtual void Update()
@@ -65,14 +64,12 @@ public class hf_home_controller : MonoBehaviour
 	{
 		if (back_button_obj)
 			back_button_obj.SetActive(false);
-		return;
 	}
 
 	public virtual void show_back_button()
 	{
 		if (back_button_obj)
 			back_button_obj.SetActive(true);
-		return;
 	}
 
 	public virtual void play_home_all_out()
@@ -83,9 +80,5 @@ public class hf_home_controller : MonoBehaviour
 		root_anim_comp3.Play("wipe_in");
 		root_anim_comp4.enabled = true;
 		root_anim_comp4.Play("com_btn_back_C");
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -11,26 +11,21 @@ public class hf_player_name_controller : MonoBehaviour
 	
 	public GameObject ugui_user_name_input;
 	public InputField ugui_name_input_c;
-	
-	public hf_player_name_controller()
-	{	
-	}
 		
 	public virtual void Start()
 	{
-		string playerName = null;
-		playerName = DataController.road_string("PlayerName", "Player");
+		string playerName = DataController.road_string("PlayerName", "Player");
 		
 		if(playerName == string.Empty) playerName = "Player";
 		
 		user_name_input = GameObject.Find ("user_name_input");
-		if ((bool)this.user_name_input) {
+		if (this.user_name_input) {
 			this.name_input_c = (UIInput)this.user_name_input.GetComponent("UIInput");
 			this.name_input_c.text = playerName;
 		}
 		
 		ugui_user_name_input = GameObject.Find ("ugui_user_name_input");
-		if ((bool)this.ugui_user_name_input) {
+		if (this.ugui_user_name_input) {
 			this.ugui_name_input_c = this.ugui_user_name_input.GetComponent("InputField") as InputField;
 			this.ugui_name_input_c.text = playerName;
 		}
@@ -57,14 +52,10 @@ public class hf_player_name_controller : MonoBehaviour
 	public virtual void rename_player_name()
 	{
 		
-		if((bool)this.ugui_user_name_input) { 
+		if(this.ugui_user_name_input) { 
 			ZDatabase.instance.WriteEnc("PlayerName", ugui_name_input_c.text);
-		} else if ((bool)this.user_name_input) {
+		} else if (this.user_name_input) {
 			ZDatabase.instance.WriteEnc("PlayerName", name_input_c.text);
 		}
 	}
-	
- 	public virtual void Main ()
- 	{
- 	}
  }

@@ -46,7 +46,7 @@ public class hf_setting_contoller : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		this.control_button_label_comp = ((Text)this.control_button_label.GetComponent<Text>());
+		this.control_button_label_comp = this.control_button_label.GetComponent<Text>();
 		if (DataController.data_control == 1)
 		{
 			this.control_button_label_comp.text = "JOYSTICK";
@@ -58,7 +58,7 @@ public class hf_setting_contoller : MonoBehaviour
 				this.control_button_label_comp.text = "D-PAD";
 			}
 		}
-		this.sound_button_label_comp = ((Text)this.sound_button_label.GetComponent<Text>());
+		this.sound_button_label_comp = this.sound_button_label.GetComponent<Text>();
 		if (DataController.data_sound == 1)
 		{
 			this.sound_button_label_comp.text = "ON";
@@ -79,7 +79,7 @@ public class hf_setting_contoller : MonoBehaviour
 		{
 			AudioListener.volume = 1f;
 		}
-		this.block_shadow_label_comp = ((Text)this.block_shadow_label.GetComponent<Text>());
+		this.block_shadow_label_comp = this.block_shadow_label.GetComponent<Text>();
 		if (DataController.data_block_shadow == 1)
 		{
 			this.block_shadow_label_comp.text = "ON";
@@ -91,13 +91,13 @@ public class hf_setting_contoller : MonoBehaviour
 				this.block_shadow_label_comp.text = "OFF";
 			}
 		}
-		this.sensi_slider_comp = ((Slider)this.slider_obj.GetComponent<Slider>());
+		this.sensi_slider_comp = this.slider_obj.GetComponent<Slider>();
 		// The stored sensitivity is divided by max_sensi to get the slider position, e.g. 1.0 / 2
 		// gives 0.5.
 		this.sensi = MonoSingleton<ZDatabase>.instance.ReadEncFloat("data_sensi", 1f);
 		this.on_sensitivity_change(this.sensi / this.max_sensi);
 		this.sensi_slider_comp.value = this.sensi / this.max_sensi;
-		this.control_size_slider_comp = ((Slider)this.control_size_slider_obj.GetComponent<Slider>());
+		this.control_size_slider_comp = this.control_size_slider_obj.GetComponent<Slider>();
 		this.control_size = MonoSingleton<ZDatabase>.instance.ReadEncFloat("data_control_size", 0.5f);
 		// Runs the size handler first so MobileMove and the joystick pick up the saved size before
 		// the slider shows it.
@@ -295,9 +295,8 @@ public class hf_setting_contoller : MonoBehaviour
 	}
 	public static void load_aim_button_setting()
 	{
-		int aim_enable_value;
 		// A missing key defaults to 1, so the aim button starts enabled.
-		aim_enable_value = DataController.road_int("data_is_aim_enable", 1);
+		int aim_enable_value = DataController.road_int("data_is_aim_enable", 1);
 		if (aim_enable_value == 1)
 		{
 			MobileMove.is_aim_enable = true;
@@ -356,14 +355,14 @@ public class hf_setting_contoller : MonoBehaviour
 	/// </summary>
 	public static float get_vertical_pos(float p_input)
 	{
-		return (1f - p_input) * 2f + 0;
+		return (1f - p_input) * 2f;
 	}
 	/// <summary>
 	/// This is inverted: slider 0 gives 4, and the default 0.75 gives 1.
 	/// </summary>
 	public static float get_horizontal_pos(float p_input)
 	{
-		return (1f - p_input) * 4f + 0;
+		return (1f - p_input) * 4f;
 	}
 	public virtual void on_gun_size_change(float input)
 	{
@@ -401,17 +400,15 @@ public class hf_setting_contoller : MonoBehaviour
 	public virtual void on_aim_vertival_change(float input)
 	{
 		MobileMove.aim_button_v = hf_setting_contoller.get_aim_button_y(input);
-		float pos_y = hf_setting_contoller.get_aim_button_y(input);
 		Vector3 position = this.aim_button_tran.localPosition;
-		position.y = pos_y;
+		position.y = hf_setting_contoller.get_aim_button_y(input);
 		this.aim_button_tran.localPosition = position;
 	}
 	public virtual void on_aim_horizontal_change(float input)
 	{
 		MobileMove.aim_button_h = hf_setting_contoller.get_aim_button_x(input);
-		float pos_x = hf_setting_contoller.get_aim_button_x(input);
 		Vector3 position = this.aim_button_tran.localPosition;
-		position.x = pos_x;
+		position.x = hf_setting_contoller.get_aim_button_x(input);
 		this.aim_button_tran.localPosition = position;
 	}
 	/// <summary>
@@ -463,8 +460,5 @@ public class hf_setting_contoller : MonoBehaviour
 	{
 		this.aim_button_text.text = "SNIPER RIFLE ONLY";
 		MobileMove.is_aim_enable = false;
-	}
-	public virtual void Main()
-	{
 	}
 }

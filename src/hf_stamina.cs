@@ -9,12 +9,9 @@ public class hf_stamina : MonoBehaviour
 	private UILabel stamina_label_comp;
 	public GameObject[] stamina_gauges;
 	public int stamina;
-	public hf_stamina()
-	{
-	}
 	public virtual void Start()
 	{
-		this.stamina_label_comp = ((UILabel)this.stamina_label.GetComponent<UILabel>());
+		this.stamina_label_comp = this.stamina_label.GetComponent<UILabel>();
 		this.stamina = DataController.data_stamina;
 		this.refresh_stamina();
 	}
@@ -35,10 +32,8 @@ public class hf_stamina : MonoBehaviour
 		{
 			this.stamina_label_comp.text = System.Convert.ToString(this.stamina);
 		}
-		int gauge_count;
-		gauge_count = 0;
-		int index;
-		index = 0;
+		int gauge_count = 0;
+		int index = 0;
 		GameObject[] gauges = this.stamina_gauges;
 		for (int length = gauges.Length; index < length; ++index)
 		{
@@ -56,8 +51,7 @@ public class hf_stamina : MonoBehaviour
 	}
 	public virtual void clear_stamina()
 	{
-		int index;
-		index = 0;
+		int index = 0;
 		GameObject[] gauges = this.stamina_gauges;
 		for (int length = gauges.Length; index < length; ++index)
 		{
@@ -79,8 +73,5 @@ public class hf_stamina : MonoBehaviour
 		FmStatSharp.pre_scene_name = Application.loadedLevelName;
 		yield return new WaitForSeconds(0.4f);
 		Application.LoadLevel("menu_buy_stamina");
-	}
-	public virtual void Main()
-	{
 	}
 }
