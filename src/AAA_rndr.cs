@@ -158,8 +158,6 @@ public class CharScript : MonoBehaviour {
             }
         }
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class FPSCounterScript : MonoBehaviour {
@@ -186,8 +184,6 @@ public class FPSCounterScript : MonoBehaviour {
             GUIText gt = ((GUIText)(((GUIText)(fpsText)).GetComponent("GUIText")));
             gt.text = ("FPS: " + fps.ToString("f2"));
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -230,8 +226,6 @@ public class HandNorm : MonoBehaviour {
             }
             mesh.normals = newNormals;
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -317,8 +311,6 @@ public class MakeSimpleObj : MonoBehaviour {
         mesh.triangles = tri;
         mesh.normals = nor;
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class MarkScript : MonoBehaviour {
@@ -332,8 +324,6 @@ public class MarkScript : MonoBehaviour {
             UnityEngine.MonoBehaviour.Destroy(gameObject);
         }
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class Materials : MonoBehaviour {
@@ -344,8 +334,6 @@ public class Materials : MonoBehaviour {
         // Vertical input moves along local x and horizontal input along local z. The step is a
         // fifth of the axis value per frame, so speed follows frame rate.
         transform.Translate((y / 5), 0, (x / 5));
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -383,8 +371,6 @@ public class MinecraftChar : MonoBehaviour {
             }
             mesh.normals = newNormals;
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -424,8 +410,6 @@ public class MinecraftCharBody : MonoBehaviour {
             mesh.normals = newNormals;
         }
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class NormalChanger : MonoBehaviour {
@@ -442,8 +426,6 @@ public class NormalChanger : MonoBehaviour {
             normals[i].z = mesh.normals[i].z;
         }
         mesh.normals = normals;
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -551,13 +533,9 @@ public class ProceduralScript : MonoBehaviour {
     }
     public virtual void Update() {
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class Unused : MonoBehaviour {
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class WF : MonoBehaviour {
@@ -574,7 +552,5 @@ public class WF : MonoBehaviour {
         GL.Vertex(v1);
         GL.Color(Color.white);
         GL.End();
-    }
-    public virtual void Main() {
     }
 }

@@ -16,8 +16,4 @@ public class hf_cure_zone : MonoBehaviour
 	{
 		other.gameObject.SendMessage("OnCureZone", SendMessageOptions.DontRequireReceiver);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

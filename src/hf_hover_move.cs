@@ -101,8 +101,4 @@ public class hf_hover_move : MonoBehaviour
 		this.parent_camera.fov = Mathf.Lerp(this.parent_camera.fov, this.target_fov, blend);
 		this.center_y = this.my_transform.localPosition.y;
 	}
-		
-	public virtual void Main()
-	{
-	}
 }

@@ -66,8 +66,4 @@ public class hf_item : MonoBehaviour
 			Network.Destroy(this.gameObject);
 		}
 	}
-		
-	public virtual void Main()
-	{
-	}
 }

@@ -69,8 +69,4 @@ public class hf_item_box : MonoBehaviour
 			lordevan_mine_controller.SP.send_put_item(item_c.item_type, item_obj.transform.position, viewID);
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

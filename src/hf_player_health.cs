@@ -10,10 +10,6 @@ public class hf_player_health : MonoBehaviour
 	private UILabel player_name_comp;
 	private UISprite health_gauge_comp;
 	
-	public hf_player_health()
-	{
-	}
-	
 	public virtual void Awake()
 	{
 		this.player_name_comp = (UILabel)this.player_name.GetComponent(typeof(UILabel));
@@ -52,8 +48,4 @@ public class hf_player_health : MonoBehaviour
 		
 		this.set_player_color(Color.white);
 	}
-	
- 	public virtual void Main ()
- 	{
- 	}
  }

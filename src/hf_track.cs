@@ -5,16 +5,10 @@ using UnityEngine;
 public class hf_track : MonoBehaviour
 {
 	public GameObject end_point;
-	public hf_track()
-	{
-	}
 	public virtual void Start()
 	{
 	}
 	public virtual void Update()
-	{
-	}
-	public virtual void Main()
 	{
 	}
 }

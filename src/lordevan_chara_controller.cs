@@ -1392,9 +1392,5 @@ public class lordevan_chara_controller : MonoBehaviour
 		audio.Play ();
 	}
 	
-	public void Main ()
-	{
-	}
-	
 	 
 }
