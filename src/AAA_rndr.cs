@@ -23,10 +23,10 @@ public class CharScript : MonoBehaviour {
         mesh.normals = _normals;
     }
     /// <summary>
-    /// Writes one face's four UV corners into the uv array in place. The four index arguments are
-    /// unboxed to int, so they must hold boxed ints that are valid indices into uv.
+    /// Writes one face's four UV corners into the uv array in place. The four index arguments must
+    /// be valid indices into uv.
     /// </summary>
-    public virtual void charbaseUV(int ind, Vector2[] uv, object uviLD, object uviRD, object uviLU, object uviRU) {
+    public virtual void charbaseUV(int ind, Vector2[] uv, int uviLD, int uviRD, int uviLU, int uviRU) {
         float charsN = 0.25f;
         float con = 0.01f;
         int uvY = (ind / 4);
@@ -34,29 +34,29 @@ public class CharScript : MonoBehaviour {
         // The atlas is a 4×4 grid of 0.25 cells, with cell 0 at the top left. Each corner is inset
         // by con (0.01) so that bilinear filtering does not pull in the neighbouring cell. For
         // example, ind 13 gives uvX 1 and uvY 3, so u runs 0.26–0.49 and v runs 0.01–0.24.
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLD)] = new Vector2((((uvX * charsN) + con)), (((1f - (uvY * charsN)) - (charsN - con))));
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRD)] = new Vector2((((uvX * charsN) + (charsN - con))), (((1f - (uvY * charsN)) - (charsN - con))));
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLU)] = new Vector2((((uvX * charsN) + con)), ((1f - (uvY * charsN)) - con));
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRU)] = new Vector2((((uvX * charsN) + (charsN - con))), ((1f - (uvY * charsN)) - con));
+        uv[uviLD] = new Vector2(uvX * charsN + con, 1f - uvY * charsN - (charsN - con));
+        uv[uviRD] = new Vector2(uvX * charsN + (charsN - con), 1f - uvY * charsN - (charsN - con));
+        uv[uviLU] = new Vector2(uvX * charsN + con, 1f - uvY * charsN - con);
+        uv[uviRU] = new Vector2(uvX * charsN + (charsN - con), 1f - uvY * charsN - con);
         // Only cells 0 and 1 are logged, which limits console output to the head's front and back
         // faces.
         if ((ind == 1) || (ind == 0)) {
-            print((((((((((string.Empty + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLD)]) + ",") + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRD)]) + ",") + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLU)]) + ",") + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRU)]))));
+            print(string.Empty + uv[uviLD] + "," + uv[uviRD] + "," + uv[uviLU] + "," + uv[uviRU]);
         }
     }
     /// <summary>
-    /// Puts one atlas cell on all six faces of a cube mesh. ind must be a boxed int.
+    /// Puts one atlas cell on all six faces of a cube mesh.
     /// </summary>
-    public virtual void charbaseUVall(Mesh mesh, object ind) {
+    public virtual void charbaseUVall(Mesh mesh, int ind) {
         Vector2[] _uvs = mesh.uv;
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 0, 1, 2, 3);
+        charbaseUV(ind, _uvs, 0, 1, 2, 3);
         // Each call maps one cube face to the same atlas cell. The index quadruples follow the
         // prefab's vertex order for each face, so they must change if the prefab mesh changes.
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 7, 6, 11, 10);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 16, 18, 19, 17);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 22, 20, 21, 23);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 9, 5, 8, 4);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 12, 13, 14, 15);
+        charbaseUV(ind, _uvs, 7, 6, 11, 10);
+        charbaseUV(ind, _uvs, 16, 18, 19, 17);
+        charbaseUV(ind, _uvs, 22, 20, 21, 23);
+        charbaseUV(ind, _uvs, 9, 5, 8, 4);
+        charbaseUV(ind, _uvs, 12, 13, 14, 15);
         mesh.uv = _uvs;
     }
     public virtual void Start() {
@@ -73,7 +73,7 @@ public class CharScript : MonoBehaviour {
         transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         print((((string)("charscript start: rot:")) + transform.rotation));
         Mesh m = null;
-        object _uvs = null;
+        Vector2[] _uvs = null;
         body = ((GameObject)(UnityEngine.MonoBehaviour.Instantiate(simpleCubePrefab, transform.position, transform.rotation)));
         // Parenting before setting localPosition and localScale makes those values relative to the
         // character root, which was scaled to 0.5 above.
@@ -109,13 +109,13 @@ public class CharScript : MonoBehaviour {
         // The head takes a separate cell per face: 0 and 1 for two faces, 5 for two, 1 again and
         // 4.
         _uvs = m.uv;
-        charbaseUV(0, ((Vector2[])(_uvs)), 0, 1, 2, 3);
-        charbaseUV(1, ((Vector2[])(_uvs)), 7, 6, 11, 10);
-        charbaseUV(5, ((Vector2[])(_uvs)), 16, 18, 19, 17);
-        charbaseUV(5, ((Vector2[])(_uvs)), 22, 20, 21, 23);
-        charbaseUV(1, ((Vector2[])(_uvs)), 9, 5, 8, 4);
-        charbaseUV(4, ((Vector2[])(_uvs)), 12, 13, 14, 15);
-        m.uv = ((Vector2[])(_uvs));
+        charbaseUV(0, _uvs, 0, 1, 2, 3);
+        charbaseUV(1, _uvs, 7, 6, 11, 10);
+        charbaseUV(5, _uvs, 16, 18, 19, 17);
+        charbaseUV(5, _uvs, 22, 20, 21, 23);
+        charbaseUV(1, _uvs, 9, 5, 8, 4);
+        charbaseUV(4, _uvs, 12, 13, 14, 15);
+        m.uv = _uvs;
         rightLeg = ((GameObject)(UnityEngine.MonoBehaviour.Instantiate(simpleCubePrefab, transform.position, transform.rotation)));
         rightLeg.transform.parent = transform;
         rightLeg.transform.localPosition = new Vector3(0.3f, -1, 0);
@@ -133,13 +133,8 @@ public class CharScript : MonoBehaviour {
     }
     public virtual void Update() {
         bool simulateBody = true;
-        Transform b;
-        // Walks the direct children of this transform; each element is coerced to Transform.
-        System.Collections.IEnumerator i1 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-        while (i1.MoveNext()) {
-            object _temp = i1.Current;
-            if (!(_temp is Transform)) _temp = Boo.Lang.Runtime.RuntimeServices.Coerce(_temp, typeof(Transform));
-            b = ((Transform)(_temp));
+        // Walks the direct children of this transform.
+        foreach (Transform b in transform) {
         }
         // The random arm rotation runs only on objects whose isBody is set in the inspector.
         if ((isBody == simulateBody)) {
