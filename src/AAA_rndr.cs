@@ -71,7 +71,7 @@ public class CharScript : MonoBehaviour {
             return;
         }
         transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        print((((string)("charscript start: rot:")) + transform.rotation));
+        print("charscript start: rot:" + transform.rotation);
         Mesh m = null;
         Vector2[] _uvs = null;
         body = ((GameObject)(UnityEngine.MonoBehaviour.Instantiate(simpleCubePrefab, transform.position, transform.rotation)));
@@ -143,13 +143,12 @@ public class CharScript : MonoBehaviour {
             print((" rh:" + rh));
             if ((rh != null)) {
                 print(("rh:name:" + this.name));
-                float _yValue = UnityEngine.Random.value;
+                float _xValue = UnityEngine.Random.value;
                 // Quaternion is a struct, so it is copied, changed and assigned back. Setting only
                 // x writes a non-normalized quaternion with a random value in 0–1 every frame.
-                Quaternion _temp1 = rh.rotation;
-                _temp1.x = _yValue;
-                Quaternion _temp2;
-                rh.rotation = _temp2 = _temp1;
+                Quaternion rotation = rh.rotation;
+                rotation.x = _xValue;
+                rh.rotation = rotation;
             }
         }
     }
@@ -169,14 +168,14 @@ public class FPSCounterScript : MonoBehaviour {
         frames++;
         // realtimeSinceStartup ignores Time.timeScale, so the counter keeps measuring while the
         // game is paused.
-        float dt = UnityEngine.Time.realtimeSinceStartup;
-        if ((dt > (lastInterval + updateInterval))) {
+        float now = UnityEngine.Time.realtimeSinceStartup;
+        if (now > lastInterval + updateInterval) {
             // Average rate over the interval. For example, 30 frames in 0.5 s gives 60.00.
-            fps = ((float)((frames / (dt - lastInterval))));
+            fps = (float)(frames / (now - lastInterval));
             frames = 0;
-            lastInterval = dt;
+            lastInterval = now;
             // fpsText must be assigned, or the update throws once the first interval passes.
-            GUIText gt = ((GUIText)(((GUIText)(fpsText)).GetComponent("GUIText")));
+            GUIText gt = (GUIText)fpsText.GetComponent("GUIText");
             gt.text = ("FPS: " + fps.ToString("f2"));
         }
     }
@@ -184,7 +183,7 @@ public class FPSCounterScript : MonoBehaviour {
 [System.Serializable]
 public class HandNorm : MonoBehaviour {
     public virtual void Start() {
-        float ShiftX = 0.5f;
+        float ShiftY = 0.5f;
         String[] paths = new string[] {
             "toolhand_1_animated/toolhand_board/Bone01"
         };
@@ -194,12 +193,11 @@ public class HandNorm : MonoBehaviour {
         Vector3[] normals;
         Vector3[] newNormals;
         int i;
-        String[] tempArray2 = paths;
-        for (int pathIndex = 0; (pathIndex < tempArray2.Length); pathIndex++) {
-            t = transform.Find(tempArray2[pathIndex]);
+        for (int pathIndex = 0; pathIndex < paths.Length; pathIndex++) {
+            t = transform.Find(paths[pathIndex]);
             // A missing path is logged and skipped so the remaining paths are still processed.
             if ((t == null)) {
-                print(("hh null.name:" + tempArray2[pathIndex]));
+                print("hh null.name:" + paths[pathIndex]);
                 continue;
             }
             print(("hh:" + t));
@@ -211,12 +209,12 @@ public class HandNorm : MonoBehaviour {
             // stacking on an earlier shift to the shared mesh.
             mesh.RecalculateNormals();
             normals = mesh.normals;
-            newNormals = new Vector3[((Array)(normals)).Length];
-            for (i = 0; (i < ((Array)(newNormals)).Length); i++) {
+            newNormals = new Vector3[normals.Length];
+            for (i = 0; i < newNormals.Length; i++) {
                 newNormals[i].x = mesh.normals[i].x;
                 // Adding 0.5 to y tilts every normal upward, which brightens top-lit shading. The
                 // result is not renormalized.
-                newNormals[i].y = (mesh.normals[i].y + ShiftX);
+                newNormals[i].y = mesh.normals[i].y + ShiftY;
                 newNormals[i].z = mesh.normals[i].z;
             }
             mesh.normals = newNormals;
@@ -257,7 +255,7 @@ public class MakeSimpleObj : MonoBehaviour {
         float baseV = 1.0f - row * gpU - gpU;
         // A 0.001 inset keeps sampling inside the cell.
         float con = 0.001f;
-        print((((((((((string)("u:")) + baseU) + " v:") + baseV) + " col:") + col) + " row:") + row));
+        print("u:" + baseU + " v:" + baseV + " col:" + col + " row:" + row);
         {
             uv[0] = new Vector2(baseU + con, baseV + con);
             uv[1] = new Vector2(baseU + gpU - con, baseV + con);
@@ -269,11 +267,11 @@ public class MakeSimpleObj : MonoBehaviour {
             uv[6] = uv[2];
             uv[7] = uv[3];
         }
-        float ShiftX = 0.3f;
+        float ShiftY = 0.3f;
         // Normals are set for the 8 used vertices only and all point up at 0.3 length, giving
         // flat, direction-independent lighting.
         for (int i = 0; (i < 8); i++) {
-            nor[i] = new Vector3(0, ShiftX, 0);
+            nor[i] = new Vector3(0, ShiftY, 0);
         }
         // Each quad is listed with both windings so it shows from either side. That is 4 triangles
         // per quad and 24 indices in total.
@@ -334,7 +332,7 @@ public class Materials : MonoBehaviour {
 [System.Serializable]
 public class MinecraftChar : MonoBehaviour {
     public virtual void Start() {
-        float ShiftX = 0.5f;
+        float ShiftY = 0.5f;
         String[] paths = new string[] {
             "minecraftchar_2mo/minecraftchar:Layer2",
             "minecraftchar_2mo/minecraftchar:Layer3",
@@ -349,19 +347,18 @@ public class MinecraftChar : MonoBehaviour {
         Vector3[] normals;
         Vector3[] newNormals;
         int i;
-        String[] tempArray = paths;
-        for (int pathIndex = 0; (pathIndex < tempArray.Length); pathIndex++) {
+        for (int pathIndex = 0; pathIndex < paths.Length; pathIndex++) {
             // This loop skips the null check used in MinecraftCharBody, so a path that no longer
             // exists stops Start with an exception.
-            t = transform.Find(tempArray[pathIndex]);
+            t = transform.Find(paths[pathIndex]);
             skinnedMeshRenderer = ((SkinnedMeshRenderer)(t.GetComponent(typeof(SkinnedMeshRenderer))));
             mesh = skinnedMeshRenderer.sharedMesh;
             mesh.RecalculateNormals();
             normals = mesh.normals;
-            newNormals = new Vector3[((Array)(normals)).Length];
-            for (i = 0; (i < ((Array)(newNormals)).Length); i++) {
+            newNormals = new Vector3[normals.Length];
+            for (i = 0; i < newNormals.Length; i++) {
                 newNormals[i].x = mesh.normals[i].x;
-                newNormals[i].y = (mesh.normals[i].y + ShiftX);
+                newNormals[i].y = mesh.normals[i].y + ShiftY;
                 newNormals[i].z = mesh.normals[i].z;
             }
             mesh.normals = newNormals;
@@ -371,7 +368,7 @@ public class MinecraftChar : MonoBehaviour {
 [System.Serializable]
 public class MinecraftCharBody : MonoBehaviour {
     public virtual void Start() {
-        float ShiftX = 0.5f;
+        float ShiftY = 0.5f;
         String[] paths = new string[] {
             "minecraftchar_body_3_animated/minecraftchar_body_3:Layer3",
             "minecraftchar_body_3_animated/minecraftchar_body_3:Layer4",
@@ -385,21 +382,20 @@ public class MinecraftCharBody : MonoBehaviour {
         Vector3[] normals;
         Vector3[] newNormals;
         int i;
-        String[] tempArray2 = paths;
-        for (int pathIndex = 0; (pathIndex < tempArray2.Length); pathIndex++) {
-            t = transform.Find(tempArray2[pathIndex]);
+        for (int pathIndex = 0; pathIndex < paths.Length; pathIndex++) {
+            t = transform.Find(paths[pathIndex]);
             if ((t == null)) {
-                print(("hh null.name:" + tempArray2[pathIndex]));
+                print("hh null.name:" + paths[pathIndex]);
                 continue;
             }
             skinnedMeshRenderer = ((SkinnedMeshRenderer)(t.GetComponent(typeof(SkinnedMeshRenderer))));
             mesh = skinnedMeshRenderer.sharedMesh;
             mesh.RecalculateNormals();
             normals = mesh.normals;
-            newNormals = new Vector3[((Array)(normals)).Length];
-            for (i = 0; (i < ((Array)(newNormals)).Length); i++) {
+            newNormals = new Vector3[normals.Length];
+            for (i = 0; i < newNormals.Length; i++) {
                 newNormals[i].x = mesh.normals[i].x;
-                newNormals[i].y = (mesh.normals[i].y + ShiftX);
+                newNormals[i].y = mesh.normals[i].y + ShiftY;
                 newNormals[i].z = mesh.normals[i].z;
             }
             mesh.normals = newNormals;
@@ -414,8 +410,8 @@ public class NormalChanger : MonoBehaviour {
         mesh.RecalculateNormals();
         // filter.mesh is a per-object copy, so unlike the skinned scripts this shift stays local
         // to this object.
-        Vector3[] normals = new Vector3[((Array)(mesh.normals)).Length];
-        for (int i = 0; (i < ((Array)(mesh.normals)).Length); i++) {
+        Vector3[] normals = new Vector3[mesh.normals.Length];
+        for (int i = 0; i < mesh.normals.Length; i++) {
             normals[i].x = mesh.normals[i].x;
             normals[i].y = (mesh.normals[i].y + 0.5f);
             normals[i].z = mesh.normals[i].z;
