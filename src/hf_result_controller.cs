@@ -213,8 +213,7 @@ public class hf_result_controller : MonoBehaviour
 			next_count_label.SetActive(true);
 			retry_button_obj.SetActive(false);
 		}
-		Text mission_label = null;
-		mission_label = (Text)label_mission_obj.GetComponent(typeof(Text));
+		Text mission_label = (Text)label_mission_obj.GetComponent(typeof(Text));
 		if (FmStatSharp.is_mission_success == true)
 		{
 			mission_label.text = "MISSION\nSUCCESS";
@@ -364,46 +363,41 @@ public class hf_result_controller : MonoBehaviour
 
 	public virtual void set_overview_entry(int p_place, FPSPlayerNodeFm p_entry)
 	{
-		GameObject p_entry_prefab = set_entry(contents_overview, entry_overview_prefab);
-		entry_result_overview entry_result_overview = (entry_result_overview)p_entry_prefab.GetComponent(typeof(entry_result_overview));
-		entry_result_overview.set_info(p_place, p_entry);
+		GameObject entry_obj = set_entry(contents_overview, entry_overview_prefab);
+		entry_result_overview entry_comp = (entry_result_overview)entry_obj.GetComponent(typeof(entry_result_overview));
+		entry_comp.set_info(p_place, p_entry);
 	}
 
 	public virtual void set_weapon_entry(Sprite p_sprite, string p_name, string p_kills)
 	{
-		GameObject p_entry_prefab = set_entry(contents_weapons, entry_weapon_prefab);
-		entry_weapons entry_weapons = (entry_weapons)p_entry_prefab.GetComponent(typeof(entry_weapons));
-		entry_weapons.set_info(p_sprite, p_name, p_kills);
+		GameObject entry_obj = set_entry(contents_weapons, entry_weapon_prefab);
+		entry_weapons entry_comp = (entry_weapons)entry_obj.GetComponent(typeof(entry_weapons));
+		entry_comp.set_info(p_sprite, p_name, p_kills);
 	}
 
 	public virtual void set_achievement_entry(lordevan_achievement p_achieve)
 	{
-		GameObject p_entry_prefab = set_entry(contents_achivements, entry_achivement_prefab);
-		entry_achievement entry_achievement = (entry_achievement)p_entry_prefab.GetComponent(typeof(entry_achievement));
-		entry_achievement.set_info(p_achieve);
+		GameObject entry_obj = set_entry(contents_achivements, entry_achivement_prefab);
+		entry_achievement entry_comp = (entry_achievement)entry_obj.GetComponent(typeof(entry_achievement));
+		entry_comp.set_info(p_achieve);
 	}
 
 	public virtual GameObject set_entry(GameObject p_contents, GameObject p_entry_prefab)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(p_entry_prefab, p_contents.transform.position, Quaternion.identity);
-		gameObject.transform.SetParent(p_contents.transform, false);
-		return gameObject;
+		GameObject entry_obj = (GameObject)UnityEngine.Object.Instantiate(p_entry_prefab, p_contents.transform.position, Quaternion.identity);
+		entry_obj.transform.SetParent(p_contents.transform, false);
+		return entry_obj;
 	}
 
 	public virtual int get_score_reward()
 	{
-		int result = 0;
-		result += get_zombie_kills_reward();
-		result += get_achievement_reward();
-		return result;
+		return get_zombie_kills_reward() + get_achievement_reward();
 	}
 
 	public virtual int get_zombie_kills_reward()
 	{
-		int result = 0;
 		// Eight gems per score point, e.g. a score of 5 gives 40.
-		result += current_score * 8;
-		return result;
+		return current_score * 8;
 	}
 
 	public virtual int get_achievement_reward()
@@ -427,8 +421,7 @@ public class hf_result_controller : MonoBehaviour
 
 	public virtual int get_add_gems()
 	{
-		int gems = 0;
-		gems += get_achievement_reward();
+		int gems = get_achievement_reward();
 		int result;
 		// Custom games earn only achievement gems, without mission or kill rewards.
 		if (FmStatSharp.is_custom_map || FmStatSharp.is_custom_multi)
