@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class hf_explosive : MonoBehaviour
@@ -81,17 +80,17 @@ public class hf_explosive : MonoBehaviour
 
   public virtual void put_item()
   {
-    GameObject gameObject = null;
-    if (!((double) UnityEngine.Random.Range(0.0f, 1f) > 0.5))
-      gameObject = (GameObject) UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemShield, this.transform.position, Quaternion.identity);
+    GameObject item_obj = null;
+    if (!(UnityEngine.Random.Range(0.0f, 1f) > 0.5))
+      item_obj = (GameObject) UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemShield, this.transform.position, Quaternion.identity);
     else
-      gameObject = (GameObject) UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemSpeed, this.transform.position, Quaternion.identity);
+      item_obj = (GameObject) UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemSpeed, this.transform.position, Quaternion.identity);
     if (Network.isServer)
     {
       NetworkViewID viewID = Network.AllocateViewID();
-	  gameObject.networkView.viewID = viewID;
-      hf_item component = (hf_item) gameObject.GetComponent("hf_item");
-      lordevan_mine_controller.SP.send_put_item(component.item_type, gameObject.transform.position, viewID);
+	  item_obj.networkView.viewID = viewID;
+      hf_item item_c = (hf_item) item_obj.GetComponent("hf_item");
+      lordevan_mine_controller.SP.send_put_item(item_c.item_type, item_obj.transform.position, viewID);
     }
   }
 
@@ -105,41 +104,41 @@ public class hf_explosive : MonoBehaviour
     
     if (this.gameObject.tag != "other_shot" && !Network.isClient)
     {
-      Collider[] hitColliders1 = Physics.OverlapSphere(my_transform.position, this.Radius);
-      float multi1 = 0;
+      Collider[] hit_colliders = Physics.OverlapSphere(my_transform.position, this.Radius);
+      float damage_multi = 0;
       float[] bullet_params = new float[4];
       BulletMes bmes = null;
       float dist;
 
-      foreach (Collider col in hitColliders1)
+      foreach (Collider col in hit_colliders)
       {
         dist = Vector3.Distance(this.transform.position, col.transform.position);
         if (col.rigidbody)
         {
-          multi1 = 1 - dist / this.Radius;
+          damage_multi = 1 - dist / this.Radius;
           if (col.gameObject.layer != 29 && col.gameObject.layer != 15)
           {
-            bmes = new BulletMes(p_np, 46, multi1 * this.exp_Damage, my_transform.position);
+            bmes = new BulletMes(p_np, 46, damage_multi * this.exp_Damage, my_transform.position);
             col.collider.SendMessage(this.DamageMethodName, bmes, SendMessageOptions.DontRequireReceiver);
           }
           col.rigidbody.AddExplosionForce(this.Force, my_transform.position, this.Radius, this.UpForce);
         }
         else
         {
-          vp_FPSController component = (vp_FPSController) col.GetComponent(typeof (vp_FPSController));
-          if (component != null)
+          vp_FPSController controller = (vp_FPSController) col.GetComponent(typeof (vp_FPSController));
+          if (controller != null)
           {
-            multi1 = 1 - dist / this.Radius;
-            vp_FPSCamera viewPitch = (vp_FPSCamera) col.GetComponentInChildren(typeof (vp_FPSCamera));
-            if (viewPitch != null)
-              viewPitch.DoBomb(multi1 * this.CameraShake);
+            damage_multi = 1 - dist / this.Radius;
+            vp_FPSCamera fps_camera = (vp_FPSCamera) col.GetComponentInChildren(typeof (vp_FPSCamera));
+            if (fps_camera != null)
+              fps_camera.DoBomb(damage_multi * this.CameraShake);
             if (col.gameObject.layer != 29)
-              col.gameObject.SendMessage(this.DamageMethodName, UnityBuiltins.parseFloat(multi1 * this.exp_Damage), SendMessageOptions.DontRequireReceiver);
+              col.gameObject.SendMessage(this.DamageMethodName, damage_multi * this.exp_Damage, SendMessageOptions.DontRequireReceiver);
           }
           else if (col.gameObject.tag == "other_player" || col.gameObject.tag == "titan")
           {
-            multi1 = 1 - dist / this.Radius;
-            bmes = new BulletMes(p_np, 46, multi1 * this.exp_Damage, my_transform.position);
+            damage_multi = 1 - dist / this.Radius;
+            bmes = new BulletMes(p_np, 46, damage_multi * this.exp_Damage, my_transform.position);
             col.SendMessage(this.DamageMethodName, bmes, SendMessageOptions.DontRequireReceiver);
           }
           else if (col.gameObject.tag == "bobj")
@@ -150,11 +149,7 @@ public class hf_explosive : MonoBehaviour
         }
       }
 	  
-	  float tmp_pos_x = Mathf.Floor(my_transform.position.x);
-      float tmp_pos_y = Mathf.Floor(my_transform.position.y);
-	  float tmp_pos_z = Mathf.Floor(my_transform.position.z);
-      
-      Vector3 end_pos = new Vector3(tmp_pos_x, tmp_pos_y, tmp_pos_z);
+      Vector3 end_pos = new Vector3(Mathf.Floor(my_transform.position.x), Mathf.Floor(my_transform.position.y), Mathf.Floor(my_transform.position.z));
       int cd_power = 30;
       
       lordevan_mine_controller.chunk_damage(cd_power, end_pos);
