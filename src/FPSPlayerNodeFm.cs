@@ -81,7 +81,7 @@ public class FPSPlayerNodeFm
 
 	public static bool check_sentry_count(NetworkPlayer nplayer)
 	{
-		using (List<FPSPlayerNodeFm>.Enumerator enumerator = (lordevan_mine_controller.playerList as List<FPSPlayerNodeFm>).GetEnumerator())
+		using (List<FPSPlayerNodeFm>.Enumerator enumerator = lordevan_mine_controller.playerList.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{

@@ -55,10 +55,10 @@ public class hf_item_box : MonoBehaviour
 		
 		float rand = UnityEngine.Random.Range(0f, 1f);
 		if (rand > 0.5f) {
-			item_obj = ((GameObject)(UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemShield, this.transform.position, Quaternion.identity))) as GameObject;
+			item_obj = (GameObject)UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemShield, this.transform.position, Quaternion.identity);
 		}
 		else {
-			item_obj = ((GameObject)(UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemSpeed, this.transform.position, Quaternion.identity))) as GameObject;
+			item_obj = (GameObject)UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemSpeed, this.transform.position, Quaternion.identity);
 		}
 		
 		if (Network.isServer) {

@@ -1342,7 +1342,7 @@ public class lordevan_chara_controller : MonoBehaviour
 					_damage_multi = 1 - Vector3.Distance (my_transform.position, _col.transform.position) / DamageRadius;
 
 					float[] p = new float[1];
-					p [0] = (float)_damage_multi * ExpDamage;
+					p [0] = _damage_multi * ExpDamage;
 					_col.gameObject.SendMessage ("Damage", p, SendMessageOptions.DontRequireReceiver);
 				}
 
