@@ -50,9 +50,7 @@ public Text damage_text;
 		// A negative z means the target is behind the camera; pushing one axis to 5000 moves the
 		// label off the HUD.
 		if (screenPos.z < 0) {
-			var pos_x = screenPos.x;
-			var pos_y = screenPos.y;
-			if (pos_x < pos_y) screenPos.x = 5000;
+			if (screenPos.x < screenPos.y) screenPos.x = 5000;
 			else screenPos.y = 5000;
 		}
 		screenPos = HudCamera.ViewportToWorldPoint(screenPos);

@@ -18,9 +18,8 @@ public class hf_item : MonoBehaviour
 		if (this.is_persistent) {
 			return;
 		}
-		float py = 1.5f;
 		Vector3 pos = this.transform.position;
-		pos.y = py;
+		pos.y = 1.5f;
 		this.transform.position = pos;
 		this.destroy_time = 10.0f;
 	}

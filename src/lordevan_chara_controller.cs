@@ -896,14 +896,12 @@ public class lordevan_chara_controller : MonoBehaviour
 					}				
 				} 
 
-				int _x = 0;
 				Quaternion _temp_rot = my_transform.rotation;
-				_temp_rot.x = _x;
+				_temp_rot.x = 0;
 				my_transform.rotation = _temp_rot;
 
-				int _z = 0;
 				Quaternion _temp_rot2 = my_transform.rotation;
-				_temp_rot2.z = _z;
+				_temp_rot2.z = 0;
 				my_transform.rotation = _temp_rot2;
 				
 				animator.SetFloat ("Speed", v);
@@ -1186,9 +1184,7 @@ public class lordevan_chara_controller : MonoBehaviour
 	
 	public virtual void set_final_target ()
 	{
-		GameObject[] _objs = null;
-
-		_objs = lordevan_mine_controller.satellite_objs;
+		GameObject[] _objs = lordevan_mine_controller.satellite_objs;
 		
 		GameObject _target_obj = null;
 		float _dist = Mathf.Infinity;
@@ -1252,8 +1248,7 @@ public class lordevan_chara_controller : MonoBehaviour
 			SkinnedMeshRenderer _mesh_renderer = chara_mesh_trans.GetComponent (typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 			_mesh_renderer.material = lordevan_material_manager.SP.chara_skins [7];
 		} else {
-			Collider[] _colliders;
-			_colliders = Physics.OverlapSphere (transform.position, Radius);
+			Collider[] _colliders = Physics.OverlapSphere (transform.position, Radius);
 			foreach (Collider _col in _colliders) {
 				if (_col.rigidbody && _col.tag != "enemy") {
 					_col.rigidbody.AddForce (Vector3.up * 1500);

@@ -142,8 +142,7 @@ public class sentry_gun : MonoBehaviour {
 	public virtual void set_target(){
 
 		//get objs
-		GameObject[] look_for_objs = null;
-		look_for_objs = lordevan_chara_controller.exist_zombie_objs;
+		GameObject[] look_for_objs = lordevan_chara_controller.exist_zombie_objs;
 
 		GameObject nearest_target = null;
 		float nearest_dis = Mathf.Infinity;
