@@ -144,7 +144,7 @@ public class lordevan_chara_controller : MonoBehaviour
 	[System.NonSerialized]
 	public static int _HIT_FLOOR = 7;
 
-	private int attack_target = -1;
+	private int attack_target = _NO_ATTACK;
 
 	//パス検索部分
 	
@@ -409,7 +409,7 @@ public class lordevan_chara_controller : MonoBehaviour
 			attack_target = is_attack ();
 		}
 
-		if (attack_target != -1 && passed_time - last_attack_time > attack_inteval) {
+		if (attack_target != _NO_ATTACK && passed_time - last_attack_time > attack_inteval) {
 
 			float[] _bk_params = null;
 			
