@@ -112,12 +112,12 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
     }
 
     [global::UnityEngine.RPC]
-    public virtual void SpawnOnNetwork(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1, bool amOwner, global::UnityEngine.NetworkPlayer np, int p_skin_0, int p_skin_1, int p_skin_2, int p_skin_3, int p_skin_4, int p_skin_5)
+    public virtual void SpawnOnNetwork(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id, bool amOwner, global::UnityEngine.NetworkPlayer np, int p_skin_0, int p_skin_1, int p_skin_2, int p_skin_3, int p_skin_4, int p_skin_5)
     {
         global::UnityEngine.Debug.Log("SpawnLocalPlayer ");
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabPlayerMesh, pos, rot);
-        global::Target target = gameObject.GetComponent<global::Target>();
-        global::CharaMeshManager meshManager = gameObject.GetComponent<global::CharaMeshManager>();
+        global::UnityEngine.GameObject player_mesh_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabPlayerMesh, pos, rot);
+        global::Target target = player_mesh_obj.GetComponent<global::Target>();
+        global::CharaMeshManager meshManager = player_mesh_obj.GetComponent<global::CharaMeshManager>();
         meshManager.change_skin(p_skin_0, p_skin_1, p_skin_2, p_skin_3, p_skin_4, p_skin_5);
         for (int i = 0; i < playerList.Count; i++)
         {
@@ -126,14 +126,14 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
             {
                 target.TargetName = current.playerName;
                 target.Redraw(-1);
-                current.player_view_id = id1;
-                current.player_obj = gameObject;
+                current.player_view_id = view_id;
+                current.player_obj = player_mesh_obj;
                 playerList[i] = current;
                 current.player_obj.SendMessage("set_player_color", current.color_id, global::UnityEngine.SendMessageOptions.DontRequireReceiver);
                 break;
             }
         }
-        gameObject.networkView.viewID = id1;
+        player_mesh_obj.networkView.viewID = view_id;
         lordevan_mine_controller.other_player_objs = global::UnityEngine.GameObject.FindGameObjectsWithTag("other_player");
         return;
     }
@@ -144,10 +144,10 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         return;
     }
 
-    public virtual void SetNetworkViewIDs(global::UnityEngine.GameObject go, global::UnityEngine.NetworkViewID id1)
+    public virtual void SetNetworkViewIDs(global::UnityEngine.GameObject go, global::UnityEngine.NetworkViewID view_id)
     {
         global::UnityEngine.Component[] components = go.GetComponentsInChildren(typeof(global::UnityEngine.NetworkView));
-        (components[0] as global::UnityEngine.NetworkView).viewID = id1;
+        (components[0] as global::UnityEngine.NetworkView).viewID = view_id;
         return;
     }
 
@@ -225,89 +225,89 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
 
     public virtual void send_rpc_rocket(global::UnityEngine.GameObject obj)
     {
-        global::UnityEngine.Transform transform = obj.transform;
-        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_rocket", global::UnityEngine.RPCMode.Others, new object[] { transform.position, transform.rotation, obj.networkView.viewID });
+        global::UnityEngine.Transform shot_transform = obj.transform;
+        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_rocket", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
         return;
     }
 
     [global::UnityEngine.RPC]
-    public virtual void rpc_rocket(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1)
+    public virtual void rpc_rocket(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id)
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabRocket, pos, rot);
-        gameObject.networkView.viewID = id1;
-        gameObject.tag = "other_shot";
-        gameObject.collider.enabled = false;
+        global::UnityEngine.GameObject shot_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabRocket, pos, rot);
+        shot_obj.networkView.viewID = view_id;
+        shot_obj.tag = "other_shot";
+        shot_obj.collider.enabled = false;
         return;
     }
 
     public virtual void send_rpc_grenade(global::UnityEngine.GameObject obj)
     {
-        global::UnityEngine.Transform transform = obj.transform;
-        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_grenade", global::UnityEngine.RPCMode.Others, new object[] { transform.position, transform.rotation, obj.networkView.viewID });
+        global::UnityEngine.Transform shot_transform = obj.transform;
+        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_grenade", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
         return;
     }
 
     [global::UnityEngine.RPC]
-    public virtual void rpc_grenade(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1)
+    public virtual void rpc_grenade(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id)
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabGrenade, pos, rot);
-        gameObject.networkView.viewID = id1;
-        gameObject.tag = "other_shot";
+        global::UnityEngine.GameObject shot_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabGrenade, pos, rot);
+        shot_obj.networkView.viewID = view_id;
+        shot_obj.tag = "other_shot";
         return;
     }
 
     public virtual void send_rpc_grenade_launcher(global::UnityEngine.GameObject obj)
     {
-        global::UnityEngine.Transform transform = obj.transform;
-        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_grenade_launcher", global::UnityEngine.RPCMode.Others, new object[] { transform.position, transform.rotation, obj.networkView.viewID });
+        global::UnityEngine.Transform shot_transform = obj.transform;
+        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_grenade_launcher", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
         return;
     }
 
     [global::UnityEngine.RPC]
-    public virtual void rpc_grenade_launcher(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1)
+    public virtual void rpc_grenade_launcher(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id)
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabGrenadeLauncher, pos, rot);
-        gameObject.networkView.viewID = id1;
-        gameObject.tag = "other_shot";
-        gameObject.collider.enabled = false;
+        global::UnityEngine.GameObject shot_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabGrenadeLauncher, pos, rot);
+        shot_obj.networkView.viewID = view_id;
+        shot_obj.tag = "other_shot";
+        shot_obj.collider.enabled = false;
         return;
     }
 
     public virtual void send_rpc_titan_fire(global::UnityEngine.GameObject obj)
     {
-        global::UnityEngine.Transform transform = obj.transform;
-        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_titan_fire", global::UnityEngine.RPCMode.Others, new object[] { transform.position, transform.rotation, obj.networkView.viewID });
+        global::UnityEngine.Transform shot_transform = obj.transform;
+        if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_titan_fire", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
         return;
     }
 
     [global::UnityEngine.RPC]
-    public virtual void rpc_titan_fire(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1)
+    public virtual void rpc_titan_fire(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id)
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabTitanFire, pos, rot);
-        gameObject.networkView.viewID = id1;
-        gameObject.tag = "other_shot";
+        global::UnityEngine.GameObject shot_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabTitanFire, pos, rot);
+        shot_obj.networkView.viewID = view_id;
+        shot_obj.tag = "other_shot";
         return;
     }
 
     public virtual void send_mine()
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabMine, lordevan_mine_controller.player_obj.transform.position, global::UnityEngine.Quaternion.identity);
-        gameObject.layer = 29;
+        global::UnityEngine.GameObject mine_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabMine, lordevan_mine_controller.player_obj.transform.position, global::UnityEngine.Quaternion.identity);
+        mine_obj.layer = 29;
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected)
         {
-            global::UnityEngine.Transform transform = gameObject.transform;
-            global::UnityEngine.NetworkViewID id1 = global::UnityEngine.Network.AllocateViewID();
-            gameObject.networkView.viewID = id1;
-            this.networkView.RPC("rpc_mine", global::UnityEngine.RPCMode.Others, new object[] { transform.position, transform.rotation, gameObject.networkView.viewID });
+            global::UnityEngine.Transform mine_transform = mine_obj.transform;
+            global::UnityEngine.NetworkViewID view_id = global::UnityEngine.Network.AllocateViewID();
+            mine_obj.networkView.viewID = view_id;
+            this.networkView.RPC("rpc_mine", global::UnityEngine.RPCMode.Others, new object[] { mine_transform.position, mine_transform.rotation, mine_obj.networkView.viewID });
         }
         return;
     }
 
     [global::UnityEngine.RPC]
-    public virtual void rpc_mine(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1)
+    public virtual void rpc_mine(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id)
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabMine, pos, rot);
-        gameObject.networkView.viewID = id1;
+        global::UnityEngine.GameObject mine_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabMine, pos, rot);
+        mine_obj.networkView.viewID = view_id;
         return;
     }
 
@@ -319,15 +319,15 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         return;
     }
 
-    public virtual void gene_object_bullet(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID id1, global::UnityEngine.NetworkPlayer np, float p_damage, global::UnityEngine.GameObject p_prefab)
+    public virtual void gene_object_bullet(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id, global::UnityEngine.NetworkPlayer np, float p_damage, global::UnityEngine.GameObject p_prefab)
     {
-        global::UnityEngine.GameObject gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(p_prefab, pos, rot);
-        gameObject.layer = 21;
-        gameObject.networkView.viewID = id1;
-        gameObject.tag = "other_shot";
-        global::lordevan_bullet_controller component = gameObject.GetComponent<global::lordevan_bullet_controller>();
-        component.owner = np;
-        component.Damage = p_damage;
+        global::UnityEngine.GameObject bullet_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(p_prefab, pos, rot);
+        bullet_obj.layer = 21;
+        bullet_obj.networkView.viewID = view_id;
+        bullet_obj.tag = "other_shot";
+        global::lordevan_bullet_controller bullet_comp = bullet_obj.GetComponent<global::lordevan_bullet_controller>();
+        bullet_comp.owner = np;
+        bullet_comp.Damage = p_damage;
         return;
     }
 
