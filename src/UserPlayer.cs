@@ -36,27 +36,27 @@ public class UserPlayer
         
         put_count_setry = 0;
         
-		for (var i1 = 0; i1 < item_slots.Length; i1++)
-			item_slots[i1] = (short)0;
-		for (var i2 = 0; i2 < item_slots_num.Length; i2++)
-			item_slots_num[i2] = (short)item_num;
-		for (var i3 = 0; i3 < weapon_slots.Length; i3++)
-			weapon_slots[i3] = (short)0;
-		for (var i4 = 0; i4 < weapon_slots_num.Length; i4++)
-			weapon_slots_num[i4] = (short)item_num;
-		for (var i5 = 0; i5 < cash_weapon_slots.Length; i5++)
-			cash_weapon_slots[i5] = (short)0;
-		for (var i6 = 0; i6 < cash_weapon_slots_num.Length; i6++)
-			cash_weapon_slots_num[i6] = (short)item_num;
+		for (var i = 0; i < item_slots.Length; i++)
+			item_slots[i] = (short)0;
+		for (var i = 0; i < item_slots_num.Length; i++)
+			item_slots_num[i] = (short)item_num;
+		for (var i = 0; i < weapon_slots.Length; i++)
+			weapon_slots[i] = (short)0;
+		for (var i = 0; i < weapon_slots_num.Length; i++)
+			weapon_slots_num[i] = (short)item_num;
+		for (var i = 0; i < cash_weapon_slots.Length; i++)
+			cash_weapon_slots[i] = (short)0;
+		for (var i = 0; i < cash_weapon_slots_num.Length; i++)
+			cash_weapon_slots_num[i] = (short)item_num;
 		
     }
     
     public virtual void load_slots()
     {
-		for (var i1 = 0; i1 < weapon_slots.Length; i1++)
-			weapon_slots[i1] = (short)0;
-		for (var i2 = 0; i2 < item_slots.Length; i2++)
-			item_slots[i2] = (short)0;
+		for (var i = 0; i < weapon_slots.Length; i++)
+			weapon_slots[i] = (short)0;
+		for (var i = 0; i < item_slots.Length; i++)
+			item_slots[i] = (short)0;
         
         
 		weapon_slots[0] = (short)5;
@@ -189,11 +189,11 @@ public class UserPlayer
     {
         int nBt = bt % 10000;
         
-		for (var i1 = 0; i1 < weapon_slots.Length; i1++)
-            if (weapon_slots[i1] == nBt)
+		for (var i = 0; i < weapon_slots.Length; i++)
+            if (weapon_slots[i] == nBt)
                 return true;
-		for (var i2 = 0; i2 < item_slots.Length; i2++)
-            if (item_slots[i2] == nBt)
+		for (var i = 0; i < item_slots.Length; i++)
+            if (item_slots[i] == nBt)
                 return true;
             
         return false;
@@ -203,33 +203,33 @@ public class UserPlayer
     public virtual void add_item_to_slot(int bt)
     {
 		int nBt = bt % 10000;		
-		for (var i1 = 0; i1 < weapon_slots.Length; i1++)
-        if (weapon_slots[i1] == nBt && weapon_slots_num[i1] < 500) {
-            weapon_slots_num[i1]++;
+		for (var i = 0; i < weapon_slots.Length; i++)
+        if (weapon_slots[i] == nBt && weapon_slots_num[i] < 500) {
+            weapon_slots_num[i]++;
             lordevan_mine_controller.refresh_slots ();
             return;
 		}
-		for (var i2 = 0; i2 < item_slots.Length; i2++)
-			if (item_slots[i2] == nBt && item_slots_num[i2] < 500) {
-            item_slots_num[i2]++;
+		for (var i = 0; i < item_slots.Length; i++)
+			if (item_slots[i] == nBt && item_slots_num[i] < 500) {
+            item_slots_num[i]++;
             lordevan_mine_controller.refresh_slots ();
             return;
 			}
 		
         if (!lordevan_mine_controller.player_p_comp.is_riding_titan)
 		{
-			for (var i3 = 0; i3 < weapon_slots.Length; i3++)
-				if (weapon_slots[i3] == 0) {
-					weapon_slots[i3] = (short)nBt;
-					weapon_slots_num[i3] = 1;
+			for (var i = 0; i < weapon_slots.Length; i++)
+				if (weapon_slots[i] == 0) {
+					weapon_slots[i] = (short)nBt;
+					weapon_slots_num[i] = 1;
 					lordevan_mine_controller.refresh_slots ();
 					return;
 				}
 		}
-		for (var i4 = 0; i4 < item_slots.Length; i4++)
-			if (item_slots[i4] == 0) {
-				item_slots[i4] = (short)nBt;
-				item_slots_num[i4] = 1;
+		for (var i = 0; i < item_slots.Length; i++)
+			if (item_slots[i] == 0) {
+				item_slots[i] = (short)nBt;
+				item_slots_num[i] = 1;
 				lordevan_mine_controller.refresh_slots ();
 				return;
 			}
