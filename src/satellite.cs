@@ -118,7 +118,7 @@ public class satellite : MonoBehaviour {
                 {
                     // Falls off linearly with distance, from 1 at the center to 0 at Radius. At
                     // 3.5 of 7, the sent damage is 0.5 * 10 = 5.
-                    float tempDamage = 1 - (Vector3.Distance(transform.position, TargetM.transform.position) / Radius);
+                    float damage_multi = 1 - (Vector3.Distance(transform.position, TargetM.transform.position) / Radius);
 
                     Ray ray = new Ray(TargetM.transform.position, -Vector3.up);
                     RaycastHit info = new RaycastHit();
@@ -129,7 +129,7 @@ public class satellite : MonoBehaviour {
                     if (TargetM.gameObject.layer != 29)
                     {
                         float[] damage_args = new float[1];
-                        damage_args[0] = tempDamage * 10;
+                        damage_args[0] = damage_multi * 10;
                         TargetM.gameObject.SendMessage(DamageMethodName, damage_args, SendMessageOptions.DontRequireReceiver);
                     }
                 }

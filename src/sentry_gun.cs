@@ -151,11 +151,11 @@ public class sentry_gun : MonoBehaviour {
 		Vector3 df;
 		float sq;
 
-		foreach(GameObject temp_obj in look_for_objs) {
+		foreach(GameObject zombie_obj in look_for_objs) {
 
-			if(temp_obj == null || temp_obj.tag == "dead_player")continue;
+			if(zombie_obj == null || zombie_obj.tag == "dead_player")continue;
 
-			df = temp_obj.transform.position - my_pos;
+			df = zombie_obj.transform.position - my_pos;
 			sq = df.sqrMagnitude;
 			// sq is a squared distance, so it is compared with the squared radius.
 			if(sq > search_radius * search_radius){
@@ -163,7 +163,7 @@ public class sentry_gun : MonoBehaviour {
 			}
 			
 			if (sq < nearest_dis){
-				nearest_target = temp_obj;
+				nearest_target = zombie_obj;
 				nearest_dis = sq;
 			}
 		}
