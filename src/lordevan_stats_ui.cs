@@ -21,18 +21,15 @@ public class lordevan_stats_ui : MonoBehaviour {
 		set_overview_entry("TOTAL SCORE", DataController.road_int("data_total_score", 0).ToString());
 		set_overview_entry("BEST TEAM SCORE", DataController.road_int("data_best_team_score", 0).ToString());
 		set_overview_entry("TOTAL TEAM SCORE", DataController.road_int("data_total_team_score", 0).ToString());
-		ShopItem item;
-		int kills;
 		foreach (string weapon in GameParams.WEAPON1_ITEMS) {
-			item = GameParams.GetShopItem(weapon);
+			ShopItem item = GameParams.GetShopItem(weapon);
 			ChunkMaker.select_uv((short)item.icon_id);
 			// Kill counts are keyed by icon id, not by weapon name; a missing key reads as 0.
-			kills = DataController.road_int("weapon_kills_" + item.icon_id.ToString(), 0);
+			int kills = DataController.road_int("weapon_kills_" + item.icon_id.ToString(), 0);
 			set_weapon_entry((Sprite)_sprite[ChunkMaker.uv_textures[2]], item.show_name, kills.ToString());
 		}
-		lordevan_achievement achieve;
 		foreach (string key in lordevan_achievement_data.ac_list) {
-			achieve = lordevan_achievement.get_achievement(key);
+			lordevan_achievement achieve = lordevan_achievement.get_achievement(key);
 			// Achievements reported as too high are left out of the list.
 			if (!achieve.is_too_high()) set_achievement_entry(achieve);
 		}
