@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Collections;
 [System.Serializable]
 public class CharScript : MonoBehaviour {
-    public Vector3 toShift = new Vector3();
+    public Vector3 toShift;
     public GameObject simpleCubePrefab = null;
     public GameObject rightHand = null;
     public GameObject leftHand = null;
@@ -12,7 +12,7 @@ public class CharScript : MonoBehaviour {
     public GameObject rightLeg = null;
     public GameObject leftLeg = null;
     public GameObject body = null;
-    public bool isBody = new bool();
+    public bool isBody;
     public virtual void adjustNormals(Mesh mesh) {
         // Every normal points straight up at half length, so lighting ignores face direction and
         // each part is shaded evenly.
@@ -156,9 +156,9 @@ public class CharScript : MonoBehaviour {
 [System.Serializable]
 public class FPSCounterScript : MonoBehaviour {
     public float updateInterval = 0.5f;
-    private double lastInterval = new double();
-    private int frames = new int();
-    private float fps = new float();
+    private double lastInterval;
+    private int frames;
+    private float fps;
     public GUIText fpsText = null;
     public virtual void Start() {
         lastInterval = UnityEngine.Time.realtimeSinceStartup;
@@ -307,7 +307,7 @@ public class MakeSimpleObj : MonoBehaviour {
 }
 [System.Serializable]
 public class MarkScript : MonoBehaviour {
-    public float startAt = new float();
+    public float startAt;
     public virtual void Start() {
         startAt = UnityEngine.Time.realtimeSinceStartup;
     }
@@ -423,7 +423,7 @@ public class NormalChanger : MonoBehaviour {
 public class ProceduralScript : MonoBehaviour {
     public Texture2D heightMap = null;
     public Material material = null;
-    public Vector3 size = new Vector3();
+    public Vector3 size;
     public ProceduralScript() {
         this.size = new Vector3(200, 30, 200);
     }
