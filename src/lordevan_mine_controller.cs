@@ -83,7 +83,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
     public virtual void OnNetworkLoadedLevel()
     {
         global::UnityEngine.Debug.Log("OnNetworkLoadedLevel yobareta");
-        return;
     }
 
     public virtual void OnDisconnectedFromServer()
@@ -96,7 +95,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
             this.store_weapon_kills();
             global::UnityEngine.Application.LoadLevel("menu_result");
         }
-        return;
     }
 
     public virtual void SpawnLocalPlayer()
@@ -108,7 +106,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         global::UnityEngine.NetworkViewID id = global::UnityEngine.Network.AllocateViewID();
         lordevan_mine_controller.player_obj.networkView.viewID = id;
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("SpawnOnNetwork", global::UnityEngine.RPCMode.OthersBuffered, new object[] { position, rotation, id, false, global::UnityEngine.Network.player, global::FmStatSharp.player_skin_ind[0], global::FmStatSharp.player_skin_ind[1], global::FmStatSharp.player_skin_ind[2], global::FmStatSharp.player_skin_ind[3], global::FmStatSharp.player_skin_ind[4], global::FmStatSharp.player_skin_ind[5] });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -135,20 +132,17 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         }
         player_mesh_obj.networkView.viewID = view_id;
         lordevan_mine_controller.other_player_objs = global::UnityEngine.GameObject.FindGameObjectsWithTag("other_player");
-        return;
     }
 
     public static void reset_other_players()
     {
         lordevan_mine_controller.other_player_objs = global::UnityEngine.GameObject.FindGameObjectsWithTag("other_player");
-        return;
     }
 
     public virtual void SetNetworkViewIDs(global::UnityEngine.GameObject go, global::UnityEngine.NetworkViewID view_id)
     {
         global::UnityEngine.Component[] components = go.GetComponentsInChildren(typeof(global::UnityEngine.NetworkView));
         (components[0] as global::UnityEngine.NetworkView).viewID = view_id;
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -174,7 +168,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         global::FmStatSharp.is_custom_multi = is_cstm_multi;
         global::LordevanMoveUtil.SetMoveRange(m_offset, (float)(global::MyField.CHUNKMAX * global::MyField.CHUNKSZ * global::MyField.FLDMAX - 1));
         this.stage_background_comp.set_background(background_index);
-        return;
     }
 
     private static bool is_chunk_in_range(int p_fx, int p_fz, int chunk_x, int chunk_y, int chunk_z)
@@ -197,7 +190,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         lordevan_mine_controller.blocks_3 = CLZF2.Compress(global::LordevanNbt.short_to_byte_array(chunk.blocks));
         lordevan_mine_controller.lights_3 = CLZF2.Compress(chunk.lights);
         this.networkView.RPC("reply_chunk3", np, new object[] { p_fx, p_fz, chunk_x, chunk_y, chunk_z, lordevan_mine_controller.blocks_3, lordevan_mine_controller.lights_3 });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -213,21 +205,18 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         chunk.network_stats = 2;
         chunk.needBlockUpdate = chunk.needItemUpdate = chunk.needWaterUpdate = true;
         global::MyField.update_edge_chunk(chunk);
-        return;
     }
 
     [global::UnityEngine.RPC]
     public virtual void rpc_damage(float dmg, global::UnityEngine.Vector3 pos)
     {
         this.chunk_damage(dmg, pos, true);
-        return;
     }
 
     public virtual void send_rpc_rocket(global::UnityEngine.GameObject obj)
     {
         global::UnityEngine.Transform shot_transform = obj.transform;
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_rocket", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -237,14 +226,12 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         shot_obj.networkView.viewID = view_id;
         shot_obj.tag = "other_shot";
         shot_obj.collider.enabled = false;
-        return;
     }
 
     public virtual void send_rpc_grenade(global::UnityEngine.GameObject obj)
     {
         global::UnityEngine.Transform shot_transform = obj.transform;
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_grenade", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -253,14 +240,12 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         global::UnityEngine.GameObject shot_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabGrenade, pos, rot);
         shot_obj.networkView.viewID = view_id;
         shot_obj.tag = "other_shot";
-        return;
     }
 
     public virtual void send_rpc_grenade_launcher(global::UnityEngine.GameObject obj)
     {
         global::UnityEngine.Transform shot_transform = obj.transform;
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_grenade_launcher", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -270,14 +255,12 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         shot_obj.networkView.viewID = view_id;
         shot_obj.tag = "other_shot";
         shot_obj.collider.enabled = false;
-        return;
     }
 
     public virtual void send_rpc_titan_fire(global::UnityEngine.GameObject obj)
     {
         global::UnityEngine.Transform shot_transform = obj.transform;
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_titan_fire", global::UnityEngine.RPCMode.Others, new object[] { shot_transform.position, shot_transform.rotation, obj.networkView.viewID });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -286,7 +269,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         global::UnityEngine.GameObject shot_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabTitanFire, pos, rot);
         shot_obj.networkView.viewID = view_id;
         shot_obj.tag = "other_shot";
-        return;
     }
 
     public virtual void send_mine()
@@ -300,7 +282,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
             mine_obj.networkView.viewID = view_id;
             this.networkView.RPC("rpc_mine", global::UnityEngine.RPCMode.Others, new object[] { mine_transform.position, mine_transform.rotation, mine_obj.networkView.viewID });
         }
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -308,7 +289,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
     {
         global::UnityEngine.GameObject mine_obj = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(this.i_prefabMine, pos, rot);
         mine_obj.networkView.viewID = view_id;
-        return;
     }
 
     public virtual void get_item_coin(int p_coin)
@@ -316,7 +296,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         global::LordevanDataManager.data_total_gems += p_coin;
         global::MonoSingleton<global::ZDatabase>.instance.WriteEnc("data_total_gems", global::LordevanDataManager.data_total_gems);
         this.gameObject.SendMessage("show_get_gold", p_coin, global::UnityEngine.SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void gene_object_bullet(global::UnityEngine.Vector3 pos, global::UnityEngine.Quaternion rot, global::UnityEngine.NetworkViewID view_id, global::UnityEngine.NetworkPlayer np, float p_damage, global::UnityEngine.GameObject p_prefab)
@@ -328,7 +307,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         global::lordevan_bullet_controller bullet_comp = bullet_obj.GetComponent<global::lordevan_bullet_controller>();
         bullet_comp.owner = np;
         bullet_comp.Damage = p_damage;
-        return;
     }
 
     public virtual void self_player_dead(bool d_ticket)
@@ -338,13 +316,11 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         this.respawn_label.SetActive(true);
         this.current_respawn_time = 10f;
         this.respawn_label_comp.text = "RESPAWN\n" + this.current_respawn_time.ToString();
-        return;
     }
 
     public virtual void self_player_dead_in_edit_mode()
     {
         if (global::UnityEngine.Network.isServer || global::UnityEngine.Network.peerType == global::UnityEngine.NetworkPeerType.Disconnected) this.rpc_respawn(this.init_start_pos); else this.networkView.RPC("rpc_client_respawn", global::UnityEngine.RPCMode.Server, new object[] { global::UnityEngine.Network.player });
-        return;
     }
 
     public virtual void check_respawn()
@@ -362,7 +338,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
             this.start_from_respawn();
             this.is_waiting_respawn_start = false;
         }
-        return;
     }
 
     public static string get_count_down_text(float p_time)
@@ -396,7 +371,6 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
                 playerList[i] = current;
             }
         }
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -423,14 +397,12 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
                 }
             }
         }
-        return;
     }
 
     [global::UnityEngine.RPC]
     public virtual void rpc_chg_ticket(int t_tk)
     {
         this.team_ticket_label_comp.text = t_tk.ToString();
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -438,26 +410,22 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
     {
         this.set_current_weapon(lordevan_mine_controller.current_cursor_index);
         lordevan_mine_controller.player_obj.SendMessage("respawn", p_pos, global::UnityEngine.SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void start_from_respawn()
     {
         this.respawn_label.SetActive(false);
         lordevan_mine_controller.player_obj.SendMessage("start_from_respawn", global::UnityEngine.SendMessageOptions.DontRequireReceiver);
-        return;
     }
 
     public virtual void killed_by(KillMes p_mes)
     {
         this.killed_by(p_mes.killer, p_mes.weapon_id);
-        return;
     }
 
     public virtual void killed_by(global::UnityEngine.NetworkPlayer np)
     {
         this.killed_by(np, 0);
-        return;
     }
 
     public virtual void killed_by(global::UnityEngine.NetworkPlayer np, int p_weapon_id)
@@ -474,20 +442,17 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
         }
         else
             this.rpc_killed_by(global::UnityEngine.Network.player, np, 1, p_weapon_id);
-        return;
     }
 
     public virtual void titan_killed_by(KillMes p_mes)
     {
         this.titan_killed_by(p_mes.killer, p_mes.weapon_id);
-        return;
     }
 
     public virtual void titan_killed_by(global::UnityEngine.NetworkPlayer np, int p_weapon_id)
     {
         this.rpc_killed_by(global::UnityEngine.Network.player, np, 3, p_weapon_id);
         this.networkView.RPC("rpc_killed_by", global::UnityEngine.RPCMode.OthersBuffered, new object[] { global::UnityEngine.Network.player, np, 3, p_weapon_id });
-        return;
     }
 
     [global::UnityEngine.RPC]
@@ -527,13 +492,11 @@ public partial class lordevan_mine_controller : global::UnityEngine.MonoBehaviou
             this.kill_log_win_obj.SendMessage("add_text", "[KIA][00FF00]" + killed_name + "[-]");
         else
             this.kill_log_win_obj.SendMessage("add_text", "[00FF00]" + killer_name + "[-][" + ShopItem.get_weapon_name(p_weapon_id) + "][FF0000]" + killed_name + "[-]");
-        return;
     }
 
     public virtual void increment_destroy_point(int dp, int p_weapon_id, int p_z_type)
     {
         this.rpc_destroy_point(global::UnityEngine.Network.player, dp, p_weapon_id, p_z_type);
         if (global::UnityEngine.Network.peerType != global::UnityEngine.NetworkPeerType.Disconnected) this.networkView.RPC("rpc_destroy_point", global::UnityEngine.RPCMode.OthersBuffered, new object[] { global::UnityEngine.Network.player, dp, p_weapon_id, p_z_type });
-        return;
     }
 }
