@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Collections;
 [System.Serializable]
 public class CharScript : MonoBehaviour {
-    public Vector3 toShift = new Vector3();
+    public Vector3 toShift;
     public GameObject simpleCubePrefab = null;
     public GameObject rightHand = null;
     public GameObject leftHand = null;
@@ -12,7 +12,7 @@ public class CharScript : MonoBehaviour {
     public GameObject rightLeg = null;
     public GameObject leftLeg = null;
     public GameObject body = null;
-    public bool isBody = new bool();
+    public bool isBody;
     public virtual void adjustNormals(Mesh mesh) {
         // Every normal points straight up at half length, so lighting ignores face direction and
         // each part is shaded evenly.
@@ -23,10 +23,10 @@ public class CharScript : MonoBehaviour {
         mesh.normals = _normals;
     }
     /// <summary>
-    /// Writes one face's four UV corners into the uv array in place. The four index arguments are
-    /// unboxed to int, so they must hold boxed ints that are valid indices into uv.
+    /// Writes one face's four UV corners into the uv array in place. The four index arguments must
+    /// be valid indices into uv.
     /// </summary>
-    public virtual void charbaseUV(int ind, Vector2[] uv, object uviLD, object uviRD, object uviLU, object uviRU) {
+    public virtual void charbaseUV(int ind, Vector2[] uv, int uviLD, int uviRD, int uviLU, int uviRU) {
         float charsN = 0.25f;
         float con = 0.01f;
         int uvY = (ind / 4);
@@ -34,29 +34,29 @@ public class CharScript : MonoBehaviour {
         // The atlas is a 4×4 grid of 0.25 cells, with cell 0 at the top left. Each corner is inset
         // by con (0.01) so that bilinear filtering does not pull in the neighbouring cell. For
         // example, ind 13 gives uvX 1 and uvY 3, so u runs 0.26–0.49 and v runs 0.01–0.24.
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLD)] = new Vector2((((uvX * charsN) + con)), (((1f - (uvY * charsN)) - (charsN - con))));
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRD)] = new Vector2((((uvX * charsN) + (charsN - con))), (((1f - (uvY * charsN)) - (charsN - con))));
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLU)] = new Vector2((((uvX * charsN) + con)), ((1f - (uvY * charsN)) - con));
-        uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRU)] = new Vector2((((uvX * charsN) + (charsN - con))), ((1f - (uvY * charsN)) - con));
+        uv[uviLD] = new Vector2(uvX * charsN + con, 1f - uvY * charsN - (charsN - con));
+        uv[uviRD] = new Vector2(uvX * charsN + (charsN - con), 1f - uvY * charsN - (charsN - con));
+        uv[uviLU] = new Vector2(uvX * charsN + con, 1f - uvY * charsN - con);
+        uv[uviRU] = new Vector2(uvX * charsN + (charsN - con), 1f - uvY * charsN - con);
         // Only cells 0 and 1 are logged, which limits console output to the head's front and back
         // faces.
         if ((ind == 1) || (ind == 0)) {
-            print((((((((((string.Empty + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLD)]) + ",") + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRD)]) + ",") + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviLU)]) + ",") + uv[Boo.Lang.Runtime.RuntimeServices.UnboxInt32(uviRU)]))));
+            print(string.Empty + uv[uviLD] + "," + uv[uviRD] + "," + uv[uviLU] + "," + uv[uviRU]);
         }
     }
     /// <summary>
-    /// Puts one atlas cell on all six faces of a cube mesh. ind must be a boxed int.
+    /// Puts one atlas cell on all six faces of a cube mesh.
     /// </summary>
-    public virtual void charbaseUVall(Mesh mesh, object ind) {
+    public virtual void charbaseUVall(Mesh mesh, int ind) {
         Vector2[] _uvs = mesh.uv;
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 0, 1, 2, 3);
+        charbaseUV(ind, _uvs, 0, 1, 2, 3);
         // Each call maps one cube face to the same atlas cell. The index quadruples follow the
         // prefab's vertex order for each face, so they must change if the prefab mesh changes.
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 7, 6, 11, 10);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 16, 18, 19, 17);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 22, 20, 21, 23);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 9, 5, 8, 4);
-        charbaseUV(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(ind), _uvs, 12, 13, 14, 15);
+        charbaseUV(ind, _uvs, 7, 6, 11, 10);
+        charbaseUV(ind, _uvs, 16, 18, 19, 17);
+        charbaseUV(ind, _uvs, 22, 20, 21, 23);
+        charbaseUV(ind, _uvs, 9, 5, 8, 4);
+        charbaseUV(ind, _uvs, 12, 13, 14, 15);
         mesh.uv = _uvs;
     }
     public virtual void Start() {
@@ -71,9 +71,9 @@ public class CharScript : MonoBehaviour {
             return;
         }
         transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        print((((string)("charscript start: rot:")) + transform.rotation));
+        print("charscript start: rot:" + transform.rotation);
         Mesh m = null;
-        object _uvs = null;
+        Vector2[] _uvs = null;
         body = ((GameObject)(UnityEngine.MonoBehaviour.Instantiate(simpleCubePrefab, transform.position, transform.rotation)));
         // Parenting before setting localPosition and localScale makes those values relative to the
         // character root, which was scaled to 0.5 above.
@@ -109,13 +109,13 @@ public class CharScript : MonoBehaviour {
         // The head takes a separate cell per face: 0 and 1 for two faces, 5 for two, 1 again and
         // 4.
         _uvs = m.uv;
-        charbaseUV(0, ((Vector2[])(_uvs)), 0, 1, 2, 3);
-        charbaseUV(1, ((Vector2[])(_uvs)), 7, 6, 11, 10);
-        charbaseUV(5, ((Vector2[])(_uvs)), 16, 18, 19, 17);
-        charbaseUV(5, ((Vector2[])(_uvs)), 22, 20, 21, 23);
-        charbaseUV(1, ((Vector2[])(_uvs)), 9, 5, 8, 4);
-        charbaseUV(4, ((Vector2[])(_uvs)), 12, 13, 14, 15);
-        m.uv = ((Vector2[])(_uvs));
+        charbaseUV(0, _uvs, 0, 1, 2, 3);
+        charbaseUV(1, _uvs, 7, 6, 11, 10);
+        charbaseUV(5, _uvs, 16, 18, 19, 17);
+        charbaseUV(5, _uvs, 22, 20, 21, 23);
+        charbaseUV(1, _uvs, 9, 5, 8, 4);
+        charbaseUV(4, _uvs, 12, 13, 14, 15);
+        m.uv = _uvs;
         rightLeg = ((GameObject)(UnityEngine.MonoBehaviour.Instantiate(simpleCubePrefab, transform.position, transform.rotation)));
         rightLeg.transform.parent = transform;
         rightLeg.transform.localPosition = new Vector3(0.3f, -1, 0);
@@ -133,13 +133,8 @@ public class CharScript : MonoBehaviour {
     }
     public virtual void Update() {
         bool simulateBody = true;
-        Transform b;
-        // Walks the direct children of this transform; each element is coerced to Transform.
-        System.Collections.IEnumerator i1 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-        while (i1.MoveNext()) {
-            object _temp = i1.Current;
-            if (!(_temp is Transform)) _temp = Boo.Lang.Runtime.RuntimeServices.Coerce(_temp, typeof(Transform));
-            b = ((Transform)(_temp));
+        // Walks the direct children of this transform.
+        foreach (Transform b in transform) {
         }
         // The random arm rotation runs only on objects whose isBody is set in the inspector.
         if ((isBody == simulateBody)) {
@@ -148,25 +143,22 @@ public class CharScript : MonoBehaviour {
             print((" rh:" + rh));
             if ((rh != null)) {
                 print(("rh:name:" + this.name));
-                float _yValue = UnityEngine.Random.value;
+                float _xValue = UnityEngine.Random.value;
                 // Quaternion is a struct, so it is copied, changed and assigned back. Setting only
                 // x writes a non-normalized quaternion with a random value in 0–1 every frame.
-                Quaternion _temp1 = rh.rotation;
-                _temp1.x = _yValue;
-                Quaternion _temp2;
-                rh.rotation = _temp2 = _temp1;
+                Quaternion rotation = rh.rotation;
+                rotation.x = _xValue;
+                rh.rotation = rotation;
             }
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
 public class FPSCounterScript : MonoBehaviour {
     public float updateInterval = 0.5f;
-    private double lastInterval = new double();
-    private int frames = new int();
-    private float fps = new float();
+    private double lastInterval;
+    private int frames;
+    private float fps;
     public GUIText fpsText = null;
     public virtual void Start() {
         lastInterval = UnityEngine.Time.realtimeSinceStartup;
@@ -176,24 +168,22 @@ public class FPSCounterScript : MonoBehaviour {
         frames++;
         // realtimeSinceStartup ignores Time.timeScale, so the counter keeps measuring while the
         // game is paused.
-        float dt = UnityEngine.Time.realtimeSinceStartup;
-        if ((dt > (lastInterval + updateInterval))) {
+        float now = UnityEngine.Time.realtimeSinceStartup;
+        if (now > lastInterval + updateInterval) {
             // Average rate over the interval. For example, 30 frames in 0.5 s gives 60.00.
-            fps = ((float)((frames / (dt - lastInterval))));
+            fps = (float)(frames / (now - lastInterval));
             frames = 0;
-            lastInterval = dt;
+            lastInterval = now;
             // fpsText must be assigned, or the update throws once the first interval passes.
-            GUIText gt = ((GUIText)(((GUIText)(fpsText)).GetComponent("GUIText")));
+            GUIText gt = (GUIText)fpsText.GetComponent("GUIText");
             gt.text = ("FPS: " + fps.ToString("f2"));
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
 public class HandNorm : MonoBehaviour {
     public virtual void Start() {
-        float ShiftX = 0.5f;
+        float ShiftY = 0.5f;
         String[] paths = new string[] {
             "toolhand_1_animated/toolhand_board/Bone01"
         };
@@ -203,12 +193,11 @@ public class HandNorm : MonoBehaviour {
         Vector3[] normals;
         Vector3[] newNormals;
         int i;
-        String[] tempArray2 = paths;
-        for (int pathIndex = 0; (pathIndex < tempArray2.Length); pathIndex++) {
-            t = transform.Find(tempArray2[pathIndex]);
+        for (int pathIndex = 0; pathIndex < paths.Length; pathIndex++) {
+            t = transform.Find(paths[pathIndex]);
             // A missing path is logged and skipped so the remaining paths are still processed.
             if ((t == null)) {
-                print(("hh null.name:" + tempArray2[pathIndex]));
+                print("hh null.name:" + paths[pathIndex]);
                 continue;
             }
             print(("hh:" + t));
@@ -220,18 +209,16 @@ public class HandNorm : MonoBehaviour {
             // stacking on an earlier shift to the shared mesh.
             mesh.RecalculateNormals();
             normals = mesh.normals;
-            newNormals = new Vector3[((Array)(normals)).Length];
-            for (i = 0; (i < ((Array)(newNormals)).Length); i++) {
+            newNormals = new Vector3[normals.Length];
+            for (i = 0; i < newNormals.Length; i++) {
                 newNormals[i].x = mesh.normals[i].x;
                 // Adding 0.5 to y tilts every normal upward, which brightens top-lit shading. The
                 // result is not renormalized.
-                newNormals[i].y = (mesh.normals[i].y + ShiftX);
+                newNormals[i].y = mesh.normals[i].y + ShiftY;
                 newNormals[i].z = mesh.normals[i].z;
             }
             mesh.normals = newNormals;
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -268,7 +255,7 @@ public class MakeSimpleObj : MonoBehaviour {
         float baseV = 1.0f - row * gpU - gpU;
         // A 0.001 inset keeps sampling inside the cell.
         float con = 0.001f;
-        print((((((((((string)("u:")) + baseU) + " v:") + baseV) + " col:") + col) + " row:") + row));
+        print("u:" + baseU + " v:" + baseV + " col:" + col + " row:" + row);
         {
             uv[0] = new Vector2(baseU + con, baseV + con);
             uv[1] = new Vector2(baseU + gpU - con, baseV + con);
@@ -280,11 +267,11 @@ public class MakeSimpleObj : MonoBehaviour {
             uv[6] = uv[2];
             uv[7] = uv[3];
         }
-        float ShiftX = 0.3f;
+        float ShiftY = 0.3f;
         // Normals are set for the 8 used vertices only and all point up at 0.3 length, giving
         // flat, direction-independent lighting.
         for (int i = 0; (i < 8); i++) {
-            nor[i] = new Vector3(0, ShiftX, 0);
+            nor[i] = new Vector3(0, ShiftY, 0);
         }
         // Each quad is listed with both windings so it shows from either side. That is 4 triangles
         // per quad and 24 indices in total.
@@ -317,12 +304,10 @@ public class MakeSimpleObj : MonoBehaviour {
         mesh.triangles = tri;
         mesh.normals = nor;
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class MarkScript : MonoBehaviour {
-    public float startAt = new float();
+    public float startAt;
     public virtual void Start() {
         startAt = UnityEngine.Time.realtimeSinceStartup;
     }
@@ -331,8 +316,6 @@ public class MarkScript : MonoBehaviour {
         if ((UnityEngine.Time.realtimeSinceStartup > (startAt + 10))) {
             UnityEngine.MonoBehaviour.Destroy(gameObject);
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -345,13 +328,11 @@ public class Materials : MonoBehaviour {
         // fifth of the axis value per frame, so speed follows frame rate.
         transform.Translate((y / 5), 0, (x / 5));
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class MinecraftChar : MonoBehaviour {
     public virtual void Start() {
-        float ShiftX = 0.5f;
+        float ShiftY = 0.5f;
         String[] paths = new string[] {
             "minecraftchar_2mo/minecraftchar:Layer2",
             "minecraftchar_2mo/minecraftchar:Layer3",
@@ -366,31 +347,28 @@ public class MinecraftChar : MonoBehaviour {
         Vector3[] normals;
         Vector3[] newNormals;
         int i;
-        String[] tempArray = paths;
-        for (int pathIndex = 0; (pathIndex < tempArray.Length); pathIndex++) {
+        for (int pathIndex = 0; pathIndex < paths.Length; pathIndex++) {
             // This loop skips the null check used in MinecraftCharBody, so a path that no longer
             // exists stops Start with an exception.
-            t = transform.Find(tempArray[pathIndex]);
+            t = transform.Find(paths[pathIndex]);
             skinnedMeshRenderer = ((SkinnedMeshRenderer)(t.GetComponent(typeof(SkinnedMeshRenderer))));
             mesh = skinnedMeshRenderer.sharedMesh;
             mesh.RecalculateNormals();
             normals = mesh.normals;
-            newNormals = new Vector3[((Array)(normals)).Length];
-            for (i = 0; (i < ((Array)(newNormals)).Length); i++) {
+            newNormals = new Vector3[normals.Length];
+            for (i = 0; i < newNormals.Length; i++) {
                 newNormals[i].x = mesh.normals[i].x;
-                newNormals[i].y = (mesh.normals[i].y + ShiftX);
+                newNormals[i].y = mesh.normals[i].y + ShiftY;
                 newNormals[i].z = mesh.normals[i].z;
             }
             mesh.normals = newNormals;
         }
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class MinecraftCharBody : MonoBehaviour {
     public virtual void Start() {
-        float ShiftX = 0.5f;
+        float ShiftY = 0.5f;
         String[] paths = new string[] {
             "minecraftchar_body_3_animated/minecraftchar_body_3:Layer3",
             "minecraftchar_body_3_animated/minecraftchar_body_3:Layer4",
@@ -404,27 +382,24 @@ public class MinecraftCharBody : MonoBehaviour {
         Vector3[] normals;
         Vector3[] newNormals;
         int i;
-        String[] tempArray2 = paths;
-        for (int pathIndex = 0; (pathIndex < tempArray2.Length); pathIndex++) {
-            t = transform.Find(tempArray2[pathIndex]);
+        for (int pathIndex = 0; pathIndex < paths.Length; pathIndex++) {
+            t = transform.Find(paths[pathIndex]);
             if ((t == null)) {
-                print(("hh null.name:" + tempArray2[pathIndex]));
+                print("hh null.name:" + paths[pathIndex]);
                 continue;
             }
             skinnedMeshRenderer = ((SkinnedMeshRenderer)(t.GetComponent(typeof(SkinnedMeshRenderer))));
             mesh = skinnedMeshRenderer.sharedMesh;
             mesh.RecalculateNormals();
             normals = mesh.normals;
-            newNormals = new Vector3[((Array)(normals)).Length];
-            for (i = 0; (i < ((Array)(newNormals)).Length); i++) {
+            newNormals = new Vector3[normals.Length];
+            for (i = 0; i < newNormals.Length; i++) {
                 newNormals[i].x = mesh.normals[i].x;
-                newNormals[i].y = (mesh.normals[i].y + ShiftX);
+                newNormals[i].y = mesh.normals[i].y + ShiftY;
                 newNormals[i].z = mesh.normals[i].z;
             }
             mesh.normals = newNormals;
         }
-    }
-    public virtual void Main() {
     }
 }
 [System.Serializable]
@@ -435,22 +410,20 @@ public class NormalChanger : MonoBehaviour {
         mesh.RecalculateNormals();
         // filter.mesh is a per-object copy, so unlike the skinned scripts this shift stays local
         // to this object.
-        Vector3[] normals = new Vector3[((Array)(mesh.normals)).Length];
-        for (int i = 0; (i < ((Array)(mesh.normals)).Length); i++) {
+        Vector3[] normals = new Vector3[mesh.normals.Length];
+        for (int i = 0; i < mesh.normals.Length; i++) {
             normals[i].x = mesh.normals[i].x;
             normals[i].y = (mesh.normals[i].y + 0.5f);
             normals[i].z = mesh.normals[i].z;
         }
         mesh.normals = normals;
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class ProceduralScript : MonoBehaviour {
     public Texture2D heightMap = null;
     public Material material = null;
-    public Vector3 size = new Vector3();
+    public Vector3 size;
     public ProceduralScript() {
         this.size = new Vector3(200, 30, 200);
     }
@@ -551,13 +524,9 @@ public class ProceduralScript : MonoBehaviour {
     }
     public virtual void Update() {
     }
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class Unused : MonoBehaviour {
-    public virtual void Main() {
-    }
 }
 [System.Serializable]
 public class WF : MonoBehaviour {
@@ -574,7 +543,5 @@ public class WF : MonoBehaviour {
         GL.Vertex(v1);
         GL.Color(Color.white);
         GL.End();
-    }
-    public virtual void Main() {
     }
 }

@@ -55,10 +55,10 @@ public class hf_item_box : MonoBehaviour
 		
 		float rand = UnityEngine.Random.Range(0f, 1f);
 		if (rand > 0.5f) {
-			item_obj = ((GameObject)(UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemShield, this.transform.position, Quaternion.identity))) as GameObject;
+			item_obj = (GameObject)UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemShield, this.transform.position, Quaternion.identity);
 		}
 		else {
-			item_obj = ((GameObject)(UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemSpeed, this.transform.position, Quaternion.identity))) as GameObject;
+			item_obj = (GameObject)UnityEngine.Object.Instantiate(lordevan_mine_controller.SP.i_prefabItemSpeed, this.transform.position, Quaternion.identity);
 		}
 		
 		if (Network.isServer) {
@@ -68,9 +68,5 @@ public class hf_item_box : MonoBehaviour
 			hf_item item_c = (hf_item)item_obj.GetComponent("hf_item");						
 			lordevan_mine_controller.SP.send_put_item(item_c.item_type, item_obj.transform.position, viewID);
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

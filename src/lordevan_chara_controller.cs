@@ -144,7 +144,7 @@ public class lordevan_chara_controller : MonoBehaviour
 	[System.NonSerialized]
 	public static int _HIT_FLOOR = 7;
 
-	private int attack_target = -1;
+	private int attack_target = _NO_ATTACK;
 
 	//パス検索部分
 	
@@ -409,7 +409,7 @@ public class lordevan_chara_controller : MonoBehaviour
 			attack_target = is_attack ();
 		}
 
-		if (attack_target != -1 && passed_time - last_attack_time > attack_inteval) {
+		if (attack_target != _NO_ATTACK && passed_time - last_attack_time > attack_inteval) {
 
 			float[] _bk_params = null;
 			
@@ -896,14 +896,12 @@ public class lordevan_chara_controller : MonoBehaviour
 					}				
 				} 
 
-				int _x = 0;
 				Quaternion _temp_rot = my_transform.rotation;
-				_temp_rot.x = _x;
+				_temp_rot.x = 0;
 				my_transform.rotation = _temp_rot;
 
-				int _z = 0;
 				Quaternion _temp_rot2 = my_transform.rotation;
-				_temp_rot2.z = _z;
+				_temp_rot2.z = 0;
 				my_transform.rotation = _temp_rot2;
 				
 				animator.SetFloat ("Speed", v);
@@ -1186,9 +1184,7 @@ public class lordevan_chara_controller : MonoBehaviour
 	
 	public virtual void set_final_target ()
 	{
-		GameObject[] _objs = null;
-
-		_objs = lordevan_mine_controller.satellite_objs;
+		GameObject[] _objs = lordevan_mine_controller.satellite_objs;
 		
 		GameObject _target_obj = null;
 		float _dist = Mathf.Infinity;
@@ -1252,8 +1248,7 @@ public class lordevan_chara_controller : MonoBehaviour
 			SkinnedMeshRenderer _mesh_renderer = chara_mesh_trans.GetComponent (typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 			_mesh_renderer.material = lordevan_material_manager.SP.chara_skins [7];
 		} else {
-			Collider[] _colliders;
-			_colliders = Physics.OverlapSphere (transform.position, Radius);
+			Collider[] _colliders = Physics.OverlapSphere (transform.position, Radius);
 			foreach (Collider _col in _colliders) {
 				if (_col.rigidbody && _col.tag != "enemy") {
 					_col.rigidbody.AddForce (Vector3.up * 1500);
@@ -1342,7 +1337,7 @@ public class lordevan_chara_controller : MonoBehaviour
 					_damage_multi = 1 - Vector3.Distance (my_transform.position, _col.transform.position) / DamageRadius;
 
 					float[] p = new float[1];
-					p [0] = (float)_damage_multi * ExpDamage;
+					p [0] = _damage_multi * ExpDamage;
 					_col.gameObject.SendMessage ("Damage", p, SendMessageOptions.DontRequireReceiver);
 				}
 
@@ -1390,10 +1385,6 @@ public class lordevan_chara_controller : MonoBehaviour
 	{
 		audio.clip = p_clip;
 		audio.Play ();
-	}
-	
-	public void Main ()
-	{
 	}
 	
 	 
