@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Pathfinding;
-using Boo.Lang;
 
 [System.Serializable]
 public class lordevan_chara_controller : MonoBehaviour

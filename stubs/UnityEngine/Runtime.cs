@@ -1,4 +1,4 @@
-// Stands in for the UnityScript and Boo runtimes that the decompiled scripts call (shipped with the Unity engine).
+// Stands in for the UnityScript runtime that the decompiled scripts call (shipped with the Unity engine).
 using System;
 using System.Collections;
 
@@ -23,21 +23,5 @@ namespace UnityScript.Lang
 	public static class UnityBuiltins
 	{
 		public static int parseInt(string value) { return int.Parse(value, System.Globalization.CultureInfo.InvariantCulture); }
-		public static float parseFloat(float value) { return value; }
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object obj) { return obj is IEnumerable e ? e.GetEnumerator() : new object[] { obj }.GetEnumerator(); }
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static int UnboxInt32(object value) { return Convert.ToInt32(value); }
-
-		public static object Coerce(object value, Type toType) { return toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType); }
 	}
 }
