@@ -506,10 +506,10 @@ public class hf_result_controller : MonoBehaviour
 		lordevan_mine_controller.playerList.Sort(CompareListByScore);
 	}
 
-	public virtual int CompareListByScore(FPSPlayerNodeFm i1, FPSPlayerNodeFm i2)
+	public virtual int CompareListByScore(FPSPlayerNodeFm player_a, FPSPlayerNodeFm player_b)
 	{
 		// Descending by score; List.Sort is not stable, so tied players may come out in any order.
-		return i2.score.CompareTo(i1.score);
+		return player_b.score.CompareTo(player_a.score);
 	}
 
 	public static void sort_players_by_race()
@@ -517,10 +517,10 @@ public class hf_result_controller : MonoBehaviour
 		lordevan_mine_controller.playerList.Sort(CompareListByRace);
 	}
 
-	public static int CompareListByRace(FPSPlayerNodeFm i1, FPSPlayerNodeFm i2)
+	public static int CompareListByRace(FPSPlayerNodeFm player_a, FPSPlayerNodeFm player_b)
 	{
 		// Descending by gate_score.
-		return i2.gate_score.CompareTo(i1.gate_score);
+		return player_b.gate_score.CompareTo(player_a.gate_score);
 	}
 
 	public virtual void decrease_stamina()
